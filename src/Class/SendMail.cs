@@ -1,0 +1,54 @@
+using System;
+using System.Net.Mail;
+using System.Net;
+using System.Net.Mime;
+using System.IO;
+
+
+namespace 会员管理系统.Class
+{
+
+    class sendMail
+    {
+        
+        public sendMail()
+        {}
+        public string Send(MailAddress MessageFrom,string MessageTo,string MessageSubject, string MessageBody,string SUpFile,string mail,string pass)
+        {
+            try
+            {
+                MailMessage se = new MailMessage();
+                se.From = MessageFrom;
+                se.To.Add(MessageTo);
+                se.Subject = MessageSubject;
+                se.Body = MessageBody;
+                if (SUpFile != "")
+                {
+                    Attachment attachment = new Attachment(SUpFile, MediaTypeNames.Application.Octet);
+                    ContentDisposition disposition = attachment.ContentDisposition;
+                    disposition.CreationDate = File.GetCreationTime(SUpFile);
+                    disposition.ModificationDate = File.GetLastWriteTime(SUpFile);
+                    disposition.ReadDate = File.GetLastAccessTime(SUpFile);
+                    //添加一个附件
+                    se.Attachments.Add(attachment);
+                    ContentType content = new ContentType();
+                }
+                se.IsBodyHtml = true;
+                se.Priority = MailPriority.Normal;
+                SmtpClient sc = new SmtpClient();
+                sc.Host = "smtp.qq.com"; //指定发送邮件的服务器  
+                sc.Port = 25;
+                NetworkCredential basicAuthenticationInfo = new NetworkCredential(mail, pass);
+                sc.Credentials = basicAuthenticationInfo;//指定登录服务器的用户名和密码  
+                sc.Send(se);
+                
+            }
+            catch(Exception ee)
+            {
+
+                return "上传数据到邮箱:" + ee.Message ;
+            }
+            return "上传数据到邮箱成功";
+        }
+    }
+}
