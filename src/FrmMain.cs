@@ -48,7 +48,6 @@ using 会员管理系统.营销管理.积分兑换;
 using 会员管理系统.营销管理.积分兑换记录;
 using 会员管理系统.营销管理.积分设置;
 using Microsoft.Win32;
-using 会员管理系统.系统设置.班次管理;
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
 using System.Net.Mail;

@@ -33,7 +33,7 @@ namespace 会员管理系统
                 return null;
             }
 
-            return Encoding.GetEncoding(encodingName).GetBytes(s);
+            return Encoding.GetEncoding(encodingName).GetBytes(s + "\0");
         }
 
         public static string ReadString(string section, string key, string def, string encodingName = "utf-8", int size = 1024)

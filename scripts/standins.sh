@@ -1,0 +1,16 @@
+#!/usr/bin/env bash
+# Starts (start DIR) or stops (stop DIR) the stand-in servers, keeping their data and logs in DIR.
+set -e
+source "$(dirname "${BASH_SOURCE[0]}")/env.sh"
+cmd=$1; data=$(mkdir -p "$2" && cd "$2" && pwd)
+if [ "$cmd" = stop ]; then
+  for f in "$data"/*.pid; do [ -f "$f" ] && kill "$(cat "$f")" 2>/dev/null; rm -f "$f"; done
+  exit 0
+fi
+start() { # name, command...
+  local name=$1; shift
+  nohup "$@" > "$data/$name.log" 2>&1 &
+  echo $! > "$data/$name.pid"
+}
+start sqlserver dotnet "$root/stubs/SqlServer/bin/Debug/net10.0/SqlServer.dll" "$data/huiyuansoft_Data.db" 8829 --bind "$HY_SERVER" --schema "$root/src/huiyuansoft_Data.sql"
+for i in $(seq 50); do (exec 3<>/dev/tcp/$HY_SERVER/8829) 2>/dev/null && break; sleep 0.2; done

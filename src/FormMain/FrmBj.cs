@@ -1,0 +1,13 @@
+using System;
+using System.Windows.Forms;
+using MetroFramework.Forms;
+
+namespace 会员管理系统.FormMain
+{
+    public partial class FrmBj : MetroForm
+    {
+        public FrmBj(FrmMain fm)
+        {
+        }
+    }
+}
