@@ -245,6 +245,54 @@ namespace 会员管理系统
         }
 
         /// <summary>
+        /// A query whose values travel as parameters, on a connection of its own.
+        /// </summary>
+        public DataSet queryWithPar(string sql, params SqlParameter[] par)
+        {
+            using (SqlConnection localConn = CreateConn())
+            {
+                SqlCommand sc = new SqlCommand(sql, localConn);
+                sc.Parameters.AddRange(par);
+                DataSet ds = new DataSet();
+                new SqlDataAdapter(sc).Fill(ds);
+                return ds;
+            }
+        }
+
+        /// <summary>
+        /// As openTrans, for statements whose values travel as parameters: all commit or none.
+        /// </summary>
+        public void openTransWithPar(List<KeyValuePair<string, SqlParameter[]>> lst, string message = "")
+        {
+            using (SqlConnection localConn = CreateConn())
+            {
+                string retMsg = "操作成功";
+                SqlTransaction localtran = localConn.BeginTransaction();
+                try
+                {
+                    foreach (var item in lst)
+                    {
+                        SqlCommand com = new SqlCommand(item.Key, localConn, localtran);
+                        com.Parameters.AddRange(item.Value);
+                        com.ExecuteNonQuery();
+                    }
+                    localtran.Commit();
+                }
+                catch (Exception ex)
+                {
+                    localtran.Rollback();
+                    retMsg = ex.Message;
+                    throw;
+                }
+                finally
+                {
+                    if (message != "")
+                        addLog(message, localConn, retMsg);
+                }
+            }
+        }
+
+        /// <summary>
         /// Returns an open connection, and the caller must close it.
         /// </summary>
         public SqlConnection CreateConn()
