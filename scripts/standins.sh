@@ -13,4 +13,6 @@ start() { # name, command...
   echo $! > "$data/$name.pid"
 }
 start sqlserver dotnet "$root/stubs/SqlServer/bin/Debug/net10.0/SqlServer.dll" "$data/huiyuansoft_Data.db" 8829 --bind "$HY_SERVER" --schema "$root/src/huiyuansoft_Data.sql"
+start smtp python3 "$root/stubs/SmtpServer/smtp_server.py" "$HY_SERVER" 2525 "$data/mail"
+start update python3 "$root/stubs/UpdateServer/update_server.py" "$HY_SERVER" 8830
 for i in $(seq 50); do (exec 3<>/dev/tcp/$HY_SERVER/8829) 2>/dev/null && break; sleep 0.2; done

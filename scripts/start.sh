@@ -9,8 +9,8 @@ dotnet build -v q --nologo 会员管理系统.slnx
 dotnet build -v q --nologo stubs/SqlServer
 folder=$(mkdir -p "${1:-$root/run}" && cd "${1:-$root/run}" && pwd)
 out="$root/src/bin/Debug/net48"
-cp -r "$out"/. "$folder"/
-[ -f "$folder/config.ini" ] || printf '[server]\nserverip=%s\n' "$HY_SERVER" > "$folder/config.ini"
+cp -r "$out"/. "$root/stubs/bin/update.exe" "$folder"/
+[ -f "$folder/config.ini" ] || printf '[server]\nserverip=%s\n[update]\nurl=http://%s:8830/update/updlist.xml\n[mail]\nsmtp_host=%s\nsmtp_port=2525\n' "$HY_SERVER" "$HY_SERVER" "$HY_SERVER" > "$folder/config.ini"
 trap 'bash "$root/scripts/standins.sh" stop "$folder/standins"' EXIT
 bash scripts/standins.sh start "$folder/standins"
 export LD_LIBRARY_PATH="$folder"

@@ -8,6 +8,7 @@ cd "$root"
 dotnet build -v q --nologo 会员管理系统.slnx
 dotnet build -v q --nologo stubs/SqlServer
 data=$(mktemp -d)
+export HY_STANDINS=$data
 trap 'bash "$root/scripts/standins.sh" stop "$data"' EXIT
 bash scripts/standins.sh start "$data"
 export LD_LIBRARY_PATH="$root/tests/会员管理系统.Tests/bin/Debug/net48"
