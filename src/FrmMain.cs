@@ -91,7 +91,8 @@ namespace 会员管理系统
             {
                 this.RequireUIThread(() =>
                 {
-                    Process.Start(@"http://www.member-portal.example/");
+                    try { Process.Start(@"http://www.member-portal.example/"); }
+                    catch (Win32Exception) { Process.Start("xdg-open", "http://www.member-portal.example/"); } // Mono 6 on Linux no longer hands addresses to xdg-open
                 });
             };
             Chromium.WebBrowser.JSFunction suoding = main.AddFunction("suoding");//系统锁定
@@ -103,6 +104,7 @@ namespace 会员管理系统
                     FormMain.FrmSuoding qy = new FormMain.FrmSuoding(this);
                     qy.ShowDialog();
                     qy.Close();
+                    this.Enabled = true; // Mono leaves a form that was hidden during a modal dialog disabled
 
                 });
             };
@@ -801,7 +803,7 @@ namespace 会员管理系统
             {
                 this.RequireUIThread(() =>
                 {
-                    string down_re = UpdateCls.DownLoadFile("http://www.member-portal.example/update/updlist.xml", "NewUpdList.xml");
+                    string down_re = UpdateCls.DownLoadFile(UpdateUrl(), "NewUpdList.xml");
                     if (down_re != "ok")
                     {
                         this.ExecuteJavascript("sendToastMessage(" + JsString("Err:" + down_re) + ")");
@@ -1055,13 +1057,13 @@ namespace 会员管理系统
                                 if (dr == System.Windows.Forms.DialogResult.Yes)
                                 {
 
-                                    List<String> sqllis = new List<string>();
                                     DataSet kaikaSet = global.sqlhelp.query("select * from t_Set_kaika", true, true);
                                     if (kaikaSet.Tables[0].Rows.Count > 0)
                                     {
 
                                         foreach (DataRow item in kaikaSet.Tables[0].Rows)
                                         {
+                                            List<String> sqllis = new List<string>();
                                             string _hy_id = item["id"].ToString();
                                             try
                                             {
@@ -1323,6 +1325,7 @@ namespace 会员管理系统
                         this.Hide();
                         FrmLogin frm = new FrmLogin(null);
                         frm.ShowDialog();
+                        this.Enabled = true;
                         this.Close();
                     }
                     catch (Exception ex)
@@ -1343,6 +1346,11 @@ namespace 会员管理系统
             materialSkinManager.ColorScheme = new ColorScheme(Primary.BlueGrey800, Primary.BlueGrey900, Primary.BlueGrey500, Accent.Orange100, TextShade.WHITE);
 
 
+        }
+
+        private static string UpdateUrl()
+        {
+            return SetIni.ReadString("update", "url", "http://www.member-portal.example/update/updlist.xml");
         }
 
         // 改变背景
@@ -1651,7 +1659,7 @@ namespace 会员管理系统
             BackgroundWorker backWorker = new BackgroundWorker();
             backWorker.DoWork += (object sender, DoWorkEventArgs e) =>
             {
-                String down_re = UpdateCls.DownLoadFile("http://www.member-portal.example/update/updlist.xml", currpath + "\\NewUpdList.xml");
+                String down_re = UpdateCls.DownLoadFile(UpdateUrl(), currpath + "\\NewUpdList.xml");
                 if (down_re == "ok")
                 {
                     string web_xml = UpdateCls.getLocalXml(System.Environment.CurrentDirectory + "\\newupdlist.xml");
@@ -1709,6 +1717,8 @@ namespace 会员管理系统
                 case "Sunday":
                     week = "星期日"; break;
             }
+            this.Text += "  " + title + " " + week;
+            Tim_backup.Start();
             //订阅静态事件
             global.OnMyValueChanged += new global.MyValueChanged(afterMyValueChanged);
         }
@@ -1804,6 +1814,8 @@ namespace 会员管理系统
         {
             if (!isInBackUp)
             {
+                if (!Application.OpenForms.OfType<FrmMain>().Any(f => f != this))
+                    Application.Exit();
             }
 
 

@@ -36,8 +36,8 @@ namespace 会员管理系统.Class
                 se.IsBodyHtml = true;
                 se.Priority = MailPriority.Normal;
                 SmtpClient sc = new SmtpClient();
-                sc.Host = "smtp.qq.com"; //指定发送邮件的服务器  
-                sc.Port = 25;
+                sc.Host = SetIni.ReadString("mail", "smtp_host", "smtp.qq.com"); //指定发送邮件的服务器  
+                sc.Port = int.Parse(SetIni.ReadString("mail", "smtp_port", "25"));
                 NetworkCredential basicAuthenticationInfo = new NetworkCredential(mail, pass);
                 sc.Credentials = basicAuthenticationInfo;//指定登录服务器的用户名和密码  
                 sc.Send(se);
