@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.Windows.Forms;
 using MetroFramework.Forms;
 
@@ -6,7 +7,8 @@ namespace 会员管理系统
 {
     public partial class FrmRl : MetroForm
     {
-        internal readonly MonthCalendar calendar = new MonthCalendar { Location = new System.Drawing.Point(10, 10), TodayDate = DateTime.Today, MaxSelectionCount = 1 };
+        // Mono draws no day grid at the default 8.25pt font, so the calendar gets a larger one.
+        internal readonly MonthCalendar calendar = new MonthCalendar { Location = new Point(10, 10), Font = new Font(FontFamily.GenericSansSerif, 12f), MaxSelectionCount = 1 };
 
         public FrmRl()
         {
@@ -15,7 +17,7 @@ namespace 会员管理系统
             MaximizeBox = MinimizeBox = false;
             calendar.SetDate(DateTime.Today);
             Controls.Add(calendar);
-            ClientSize = calendar.Size + new System.Drawing.Size(20, 20);
+            ClientSize = calendar.Size + new Size(20, 20);
         }
     }
 }
