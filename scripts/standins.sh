@@ -14,3 +14,10 @@ start() { # name, command...
 }
 start sqlserver dotnet "$root/stubs/SqlServer/bin/Debug/net10.0/SqlServer.dll" "$data/huiyuansoft_Data.db" 8829 --bind "$HY_SERVER" --schema "$root/src/huiyuansoft_Data.sql"
 for i in $(seq 50); do (exec 3<>/dev/tcp/$HY_SERVER/8829) 2>/dev/null && break; sleep 0.2; done
+# The receipt printer: CUPS's PDF queue "PDF", the default printer (cups-pdf writes ~/PDF, its Out setting
+# in /etc/cups/cups-pdf.conf). CUPS is a system service: started when not running, and left running.
+if [ -x /usr/sbin/cupsd ]; then
+  lpstat -r 2>/dev/null | grep -q 'is running' || /usr/sbin/cupsd
+  for i in $(seq 50); do lpstat -r 2>/dev/null | grep -q 'is running' && break; sleep 0.2; done
+  lpstat -p PDF >/dev/null 2>&1 || { lpadmin -p PDF -E -v cups-pdf:/ -P /usr/share/ppd/cups-pdf/CUPS-PDF_opt.ppd 2>/dev/null && lpadmin -d PDF; }
+fi

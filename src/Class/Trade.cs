@@ -1,0 +1,133 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using System.Linq;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+using MetroFramework;
+using 会员管理系统.会员管理;
+
+namespace 会员管理系统.Class
+{
+    /// <summary>What the selling dialogs share: statements with @p0.. parameters, the member lookup, money rows, points, layout.</summary>
+    static class Trade
+    {
+        public static readonly string[] PayNames = { "现金", "会员卡", "银行卡", "微信", "支付宝", "其他" };
+        public static readonly string[] PayCols = { "n_pay_cash", "n_pay_card", "n_pay_bank", "n_pay_wx", "n_pay_zfb", "n_pay_qt" };
+
+        public static KeyValuePair<string, SqlParameter[]> Cmd(string sql, params object[] v)
+        {
+            return new KeyValuePair<string, SqlParameter[]>(sql, v.Select((x, i) => new SqlParameter("@p" + i, x ?? "")).ToArray());
+        }
+
+        public static DataTable Query(string sql, params object[] v)
+        {
+            var c = Cmd(sql, v);
+            return global.sqlhelp.queryWithPar(c.Key, c.Value).Tables[0];
+        }
+
+        public static decimal Dec(object o)
+        {
+            decimal d;
+            return decimal.TryParse(Convert.ToString(o), out d) ? d : 0;
+        }
+
+        /// <summary>The one member the condition finds, refused when missing, frozen or expired; the trade password asked when set.</summary>
+        public static DataRow Member(IWin32Window owner, string where, params object[] v)
+        {
+            var t = Query("select * from t_set_kaika where " + where, v);
+            string msg = t.Rows.Count == 0 ? "信息不存在" : t.Rows.Count > 1 ? "此条信息有多个数据，请在列表里选择具体会员！"
+                : t.Rows[0]["状态"].ToString() == "0" ? "此会员已被冻结"
+                : DateTime.Parse(t.Rows[0]["有效期至"].ToString()) < DateTime.Now ? "此会员已到期" : null;
+            if (msg != null)
+            {
+                MetroMessageBox.Show(owner, msg, "提示", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                return null;
+            }
+            string pass = t.Rows[0]["交易密码"].ToString();
+            if (pass == "") return t.Rows[0];
+            var f = new Frm_Edit_From_Ka("输入此会员交易密码", "请输入交易密码");
+            if (f.ShowDialog(owner) != DialogResult.OK) return null;
+            if (f.GetKa() == pass) return t.Rows[0];
+            MetroMessageBox.Show(owner, "交易密码错误", "提示", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+            return null;
+        }
+
+        /// <summary>A t_pos_outin row; pays in the order of PayCols.</summary>
+        public static KeyValuePair<string, SqlParameter[]> PosRow(DataRow m, string type, string note, string bill, decimal jifeng, decimal should, decimal shiji, params decimal[] pays)
+        {
+            var v = new List<object> { m == null ? 0 : m["id"], global.Static_DianPu, global.Static_UserName, m?["卡号"], m?["姓名"], m?["会员类型"], type, note };
+            v.AddRange(PayCols.Select((c, i) => (object)(i < pays.Length ? pays[i] : 0m)));
+            v.AddRange(new object[] { should, shiji, bill, jifeng });
+            return Cmd("insert into t_pos_outin (userid,shopname,usertype,cardNo,c_name,c_ka_type,c_change_type,c_beizhu," + string.Join(",", PayCols)
+                + ",n_pay_should,n_pay_shiji,n_sale_bill,jifeng) values(" + string.Join(",", v.Select((x, i) => "@p" + i)) + ")", v.ToArray());
+        }
+
+        /// <summary>Takes card money from a member and adds points; a sale also sets 最后消费时间.</summary>
+        public static KeyValuePair<string, SqlParameter[]> Charge(object id, decimal card, decimal jifeng, bool sale)
+        {
+            return Cmd("update t_set_kaika set 剩余金额=剩余金额-@p0,积分余额=积分余额+@p1" + (sale ? ",最后消费时间=getdate()" : "") + " where id=@p2", card, jifeng, id);
+        }
+
+        public static decimal Points(decimal total)
+        {
+            return SetIni.ReadString("jifeng", "jifeng_xiaofei", "false").ToLower() == "false" ? 0 : total * Dec(SetIni.ReadString("jifeng", "jifengbili", "1"));
+        }
+
+        public static Task Sms(DataRow m, decimal total, decimal card, decimal jifeng)
+        {
+            string text = string.Format("尊敬的{0}，您本次消费{1:0.00}元，卡内余额{2:0.00}元，获得积分{3:0.##}。{4}", m["姓名"], total, Dec(m["剩余金额"]) - card, jifeng, global.Static_DianPu);
+            return HttpRequestHelper.HttpGetRequestAsync(text, m["手机"].ToString(), bool.Parse(global.static_message_xiaofei));
+        }
+
+        public static string Bill(string prefix)
+        {
+            return prefix + DateTime.Now.ToString("yyyyMMddHHmmssffff");
+        }
+
+        public static T Put<T>(Control p, T c, int x, int y, int w, int h = 24, string text = null) where T : Control
+        {
+            c.SetBounds(x, y, w, h);
+            if (text != null) c.Text = text;
+            p.Controls.Add(c);
+            return c;
+        }
+
+        public static Button Btn(Control p, int x, int y, string text, Action click)
+        {
+            var b = Put(p, new Button(), x, y, 90, 30, text);
+            b.Click += (s, e) => click();
+            return b;
+        }
+
+        public static ListView Grid(Control p, int x, int y, int w, int h, params string[] cols)
+        {
+            var lv = Put(p, new ListView { View = View.Details, FullRowSelect = true, HideSelection = false, MultiSelect = false }, x, y, w, h);
+            foreach (var c in cols) new ListView_Cs(c, (w - 24) / cols.Length, HorizontalAlignment.Center, lv);
+            return lv;
+        }
+
+        /// <summary>One list row per table row, holding the row in its Tag.</summary>
+        public static void Fill(ListView lv, DataTable t, params string[] cols)
+        {
+            lv.Items.Clear();
+            foreach (DataRow r in t.Rows)
+            {
+                ListView_Cs.ListViewAddItems(lv, cols.Select(c => r[c] is decimal ? ((decimal)r[c]).ToString("0.00") : r[c].ToString()).ToArray());
+                lv.Items[lv.Items.Count - 1].Tag = r;
+            }
+        }
+
+        /// <summary>The 14 date presets and the two boxes they fill.</summary>
+        public static void Range(Control p, int x, int y, out ComboBox cmb, out TextBox from, out TextBox to)
+        {
+            var c = cmb = Put(p, new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList }, x, y, 100);
+            TextBox f = from = Put(p, new TextBox(), x + 110, y, 140), t = to = Put(p, new TextBox(), x + 270, y, 140);
+            Put(p, new Label(), x + 252, y + 3, 18, 20, "至");
+            c.Items.AddRange("今天,昨天,前天,本周,上周,这个月,上个月,这季度,上季度,今年,去年,最近7天,最近30天,最近365天".Split(','));
+            c.SelectedIndexChanged += (s, e) => new SetTimeFromComboxSelindex(c, f, t);
+            c.SelectedIndex = 0;
+        }
+    }
+}
