@@ -31,7 +31,7 @@ namespace 会员管理系统.报表查询.销售单据
             lv_bills.SelectedIndexChanged += (s, e) => Trade.Fill(lv_goods, Trade.Query("select * from t_set_product_outin where 销售单号=@p0 and 操作类型='商品销售'", Bill() ?? ""),
                 "编号", "名称", "出库数量", "出库价格", "员工", "操作时间");
             lv_goods = Trade.Grid(this, 15, 320, 870, 185, "编号", "名称", "数量", "单价", "员工", "时间");
-            btn_act = Trade.Btn(this, 795, 518, mode == "顾客退货" ? "退货" : "打印小票", () => { if (Bill() == null) Msg("请选择单据"); else if (mode == "顾客退货") Return(); else PrintReceipt.Print(this, Bill()); });
+            btn_act = Trade.Btn(this, 795, 518, mode == "顾客退货" ? "退货" : "打印小票", Act);
             btn_act.Visible = mode != "销售单据";
             if (bill != "") cmb_time.SelectedIndex = 13;
             Query();
@@ -40,6 +40,13 @@ namespace 会员管理系统.报表查询.销售单据
         void Msg(string text)
         {
             MetroMessageBox.Show(this, text, "提示", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+        }
+
+        internal void Act()
+        {
+            if (Bill() == null) Msg("请选择单据");
+            else if (Text == "顾客退货") Return();
+            else PrintReceipt.Print(this, Bill());
         }
 
         string Bill()

@@ -69,7 +69,7 @@ namespace 会员管理系统.日常业务
             MetroMessageBox.Show(this, text, "提示", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
         }
 
-        void FindMember()
+        internal void FindMember()
         {
             member = txt_ka.Text.Trim() == "" ? null : Trade.Member(this, "卡号=@p0 or 手机=@p0", txt_ka.Text.Trim());
             rate = 100;
@@ -89,7 +89,7 @@ namespace 会员管理系统.日常业务
                 "编号", "名称", "单位", "零售价", "允许打折");
         }
 
-        void Add(DataRow g)
+        internal void Add(DataRow g)
         {
             var it = lv_cart.Items.Cast<ListViewItem>().FirstOrDefault(i => ((DataRow)i.Tag)["编号"].Equals(g["编号"]));
             if (it == null)
@@ -126,7 +126,7 @@ namespace 会员管理系统.日常业务
             txt_cash.Text = (Trade.Dec(lab_total.Text) - pays.Skip(1).Sum(p => Trade.Dec(p.Text))).ToString("0.00");
         }
 
-        async void Pay()
+        internal async void Pay()
         {
             decimal total = Trade.Dec(lab_total.Text), card = Trade.Dec(pays[1].Text);
             decimal[] v = pays.Select(p => Trade.Dec(p.Text)).ToArray();

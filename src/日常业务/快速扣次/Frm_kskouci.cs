@@ -32,7 +32,7 @@ namespace 会员管理系统.日常业务.快速扣次
             Trade.Btn(this, 455, 337, "扣次", Use);
         }
 
-        void Find()
+        internal void Find()
         {
             member = Trade.Member(this, "卡号=@p0 or 手机=@p0", txt_ka.Text.Trim());
             lab_member.Text = member == null ? "" : "会员:" + member["姓名"] + "  卡号:" + member["卡号"];
@@ -45,7 +45,7 @@ namespace 会员管理系统.日常业务.快速扣次
         }
 
         /// <summary>One use of the chosen service: its count down by one and a 会员扣次 stock row (单位 次, no stock).</summary>
-        void Use()
+        internal void Use()
         {
             if (lv.SelectedItems.Count == 0) { MetroMessageBox.Show(this, "请选择服务项目", "提示"); return; }
             var c = (DataRow)lv.SelectedItems[0].Tag;

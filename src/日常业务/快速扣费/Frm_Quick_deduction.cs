@@ -42,7 +42,7 @@ namespace 会员管理系统.日常业务.快速扣费
         }
 
         /// <summary>By 卡号, by 手机 and 卡上编号 as the operator's rights allow; koufeihave lists every member containing the input.</summary>
-        void Find()
+        internal void Find()
         {
             string k = txt_ka.Text.Trim();
             if (k == "") return;
@@ -62,7 +62,7 @@ namespace 会员管理系统.日常业务.快速扣费
             lab_member.Text = member == null ? "" : string.Format("会员:{0}  卡号:{1}  余额:{2:0.00}  积分:{3:0.##}", member["姓名"], member["卡号"], member["剩余金额"], member["积分余额"]);
         }
 
-        async void Deduct()
+        internal async void Deduct()
         {
             decimal money = Trade.Dec(txt_money.Text);
             if (member == null) { Msg("先输入会员卡信息"); return; }

@@ -32,7 +32,7 @@ namespace 会员管理系统.日常业务.非营业收支
             Query();
         }
 
-        void Save()
+        internal void Save()
         {
             decimal money = Trade.Dec(txt_money.Text);
             if (money <= 0)
