@@ -31,7 +31,7 @@ namespace 会员管理系统.Class
                 var doc = new PrintDocument();
                 string printer = SetIni.ReadString("print", "printer_name", "");
                 if (printer != "") doc.PrinterSettings.PrinterName = printer;
-                doc.PrinterSettings.Copies = short.Parse(SetIni.ReadString("print", "print_count", "1"));
+                doc.PrinterSettings.Copies = (short)Math.Max(1, Trade.Dec(SetIni.ReadString("print", "print_count", "1")));
                 doc.PrintPage += (s, e) =>
                 {
                     e.Graphics.DrawString(title, new Font("宋体", 14, FontStyle.Bold), Brushes.Black, 60, 50);
