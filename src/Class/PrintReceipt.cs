@@ -19,7 +19,7 @@ namespace 会员管理系统.Class
                 var t = Trade.Query("select company from t_set_ComSetting");
                 string title = t.Rows.Count > 0 ? t.Rows[0][0].ToString() : global.Static_ComPany;
                 var sb = new StringBuilder();
-                sb.AppendLine("单号:" + bill).AppendLine("时间:" + pos["t_time"]).AppendLine("收银员:" + pos["usertype"]).AppendLine("----------------------------------");
+                sb.AppendLine("单号:" + bill).AppendLine("时间:" + Convert.ToDateTime(pos["t_time"]).ToString("yyyy-MM-dd HH:mm:ss")).AppendLine("收银员:" + pos["usertype"]).AppendLine("----------------------------------");
                 foreach (DataRow g in Trade.Query("select * from t_set_product_outin where 销售单号=@p0 and 操作类型='商品销售'", bill).Rows)
                     sb.AppendFormat("{0}  {1:0.##} x {2:0.00} = {3:0.00}\n", g["名称"], Trade.Dec(g["出库数量"]), Trade.Dec(g["出库价格"]), Trade.Dec(g["出库数量"]) * Trade.Dec(g["出库价格"]));
                 sb.AppendLine("----------------------------------").AppendFormat("应付:{0:0.00}  实付:{1:0.00}\n", Trade.Dec(pos["n_pay_should"]), Trade.Dec(pos["n_pay_shiji"]));
