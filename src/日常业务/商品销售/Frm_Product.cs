@@ -64,9 +64,9 @@ namespace 会员管理系统.日常业务
             FindGoods();
         }
 
-        void Msg(string text)
+        void Msg(string text, MessageBoxIcon icon = MessageBoxIcon.Exclamation)
         {
-            MetroMessageBox.Show(this, text, "提示", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+            MetroMessageBox.Show(this, text, "提示", MessageBoxButtons.OK, icon);
         }
 
         internal void FindMember()
@@ -149,7 +149,7 @@ namespace 会员管理系统.日常业务
             catch (Exception ex) { Msg(ex.Message); return; }
             if (SetIni.ReadString("print", "auto_print", "False") == "True") PrintReceipt.Print(this, bill);
             if (member != null) await Trade.Sms(member, total, card, jf);
-            Msg("结算成功，单号:" + bill);
+            Msg("结算成功，单号:" + bill, MessageBoxIcon.Asterisk);
             lv_cart.Items.Clear();
             foreach (var p in pays) p.Text = "0.00";
             txt_ka.Text = "";

@@ -36,9 +36,9 @@ namespace 会员管理系统.日常业务.快速扣费
             Trade.Btn(this, 455, 370, "确定扣费", Deduct);
         }
 
-        void Msg(string text)
+        void Msg(string text, MessageBoxIcon icon = MessageBoxIcon.Exclamation)
         {
-            MetroMessageBox.Show(this, text, "提示", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+            MetroMessageBox.Show(this, text, "提示", MessageBoxButtons.OK, icon);
         }
 
         /// <summary>By 卡号, by 手机 and 卡上编号 as the operator's rights allow; koufeihave lists every member containing the input.</summary>
@@ -77,7 +77,7 @@ namespace 会员管理系统.日常业务.快速扣费
             }
             catch (Exception ex) { Msg(ex.Message); return; }
             await Trade.Sms(member, money, money, jf);
-            Msg("扣费成功，余额:" + (Trade.Dec(member["剩余金额"]) - money).ToString("0.00"));
+            Msg("扣费成功，余额:" + (Trade.Dec(member["剩余金额"]) - money).ToString("0.00"), MessageBoxIcon.Asterisk);
             Close();
         }
     }
