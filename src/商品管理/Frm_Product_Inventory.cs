@@ -1,12 +1,8 @@
-using System;
-using System.Windows.Forms;
-using MetroFramework.Forms;
-
 namespace 会员管理系统
 {
-    public partial class Frm_Product_Inventory : MetroForm
+    public partial class Frm_Product_Inventory : Frm_Stock_Move
     {
-        public Frm_Product_Inventory()
+        public Frm_Product_Inventory() : base("商品盘点")
         {
         }
     }
