@@ -27,7 +27,7 @@ namespace 会员管理系统
         {
             this.kind = kind;
             Text = kind;
-            ClientSize = new System.Drawing.Size(520, 300);
+            ClientSize = new System.Drawing.Size(520, 270);
             bool transfer = kind == "商品调拨", priced = kind == "商品入库" || kind == "商品出库";
             GoodsStock.Put(this, cmb_goods, "商品", 110, 40, 230);
             GoodsStock.Put(this, lab_stock, null, 350, 44);

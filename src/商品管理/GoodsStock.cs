@@ -38,10 +38,15 @@ namespace 会员管理系统
                 P("@店名", store), P("@分类", g["分类"]), P("@单位", g["单位"]), P("@操作人", global.Static_UserName), P("@备注", note), P("@操作类型", type) });
         }
 
-        /// <summary>Adds c to parent at (x, y), with a label on its left when label is given.</summary>
+        /// <summary>Adds c to parent at (x, y), with a label just left of it when label is given.</summary>
         public static T Put<T>(Control parent, T c, string label, int x, int y, int w = 150) where T : Control
         {
-            if (label != null) parent.Controls.Add(new Label { Text = label, AutoSize = true, Location = new Point(x - 90, y + 4) });
+            if (label != null)
+            {
+                var l = new Label { Text = label, AutoSize = true };
+                l.Location = new Point(x - l.PreferredWidth - 4, y + 4);
+                parent.Controls.Add(l);
+            }
             c.Bounds = new Rectangle(x, y, w, c.Height);
             parent.Controls.Add(c);
             return c;
@@ -56,7 +61,7 @@ namespace 会员管理系统
         public static void Fill(ListView lv, DataTable t)
         {
             if (lv.Columns.Count == 0)
-                foreach (DataColumn c in t.Columns) new ListView_Cs(c.ColumnName, c.ColumnName.Length > 3 ? 140 : 90, HorizontalAlignment.Center, lv);
+                foreach (DataColumn c in t.Columns) new ListView_Cs(c.ColumnName, (lv.Width - 24) / t.Columns.Count, HorizontalAlignment.Center, lv);
             lv.Items.Clear();
             foreach (DataRow r in t.Rows) ListView_Cs.ListViewAddItems(lv, Array.ConvertAll(r.ItemArray, v => v.ToString()));
         }
