@@ -89,7 +89,7 @@ namespace 会员管理系统
             {
                 Func<SqlParameter[]> par = () => cols.Select(c => GoodsStock.P("@" + c, f[c].Text.Trim())).Concat(new[] {
                     GoodsStock.P("@名称缩写", GetPy.GetPYString(f["名称"].Text.Trim())), GoodsStock.P("@id", edit ? lv.SelectedItems[0].Text : "0") }).ToArray();
-                if (!edit && global.sqlhelp.queryWithPar("select id from t_set_shop_list where 编号=@编号", par()).Tables[0].Rows.Count > 0)
+                if (global.sqlhelp.queryWithPar("select id from t_set_shop_list where 编号=@编号 and id<>@id", par()).Tables[0].Rows.Count > 0)
                 {
                     MetroMessageBox.Show(this, "编号已存在！");
                     return;
