@@ -12,5 +12,6 @@ start() { # name, command...
   nohup "$@" > "$data/$name.log" 2>&1 &
   echo $! > "$data/$name.pid"
 }
+start smsgateway python3 "$root/stubs/SmsGateway/smsgateway.py" "$HY_SERVER" 8831 "$data/smsgateway"
 start sqlserver dotnet "$root/stubs/SqlServer/bin/Debug/net10.0/SqlServer.dll" "$data/huiyuansoft_Data.db" 8829 --bind "$HY_SERVER" --schema "$root/src/huiyuansoft_Data.sql"
 for i in $(seq 50); do (exec 3<>/dev/tcp/$HY_SERVER/8829) 2>/dev/null && break; sleep 0.2; done

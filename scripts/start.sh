@@ -10,7 +10,7 @@ dotnet build -v q --nologo stubs/SqlServer
 folder=$(mkdir -p "${1:-$root/run}" && cd "${1:-$root/run}" && pwd)
 out="$root/src/bin/Debug/net48"
 cp -r "$out"/. "$folder"/
-[ -f "$folder/config.ini" ] || printf '[server]\nserverip=%s\n' "$HY_SERVER" > "$folder/config.ini"
+[ -f "$folder/config.ini" ] || printf '[server]\nserverip=%s\n[message]\nmessage_url=http://%s:8831/\n' "$HY_SERVER" "$HY_SERVER" > "$folder/config.ini"
 trap 'bash "$root/scripts/standins.sh" stop "$folder/standins"' EXIT
 bash scripts/standins.sh start "$folder/standins"
 export LD_LIBRARY_PATH="$folder"

@@ -28,7 +28,8 @@ namespace 会员管理系统.Tests
             string bin = Path.GetDirectoryName(typeof(TestEnv).Assembly.Location);
             foreach (var f in Directory.GetFiles(bin, "*.xml")) File.Copy(f, Path.Combine(Dir, Path.GetFileName(f)), true);
             CopyDir(Path.Combine(bin, "html"), Path.Combine(Dir, "html"));
-            File.WriteAllText(Path.Combine(Dir, "config.ini"), "[server]\nserverip=" + (Environment.GetEnvironmentVariable("HY_SERVER") ?? "127.0.0.1") + "\n");
+            string ip = Environment.GetEnvironmentVariable("HY_SERVER") ?? "127.0.0.1";
+            File.WriteAllText(Path.Combine(Dir, "config.ini"), "[server]\nserverip=" + ip + "\n[message]\nmessage_url=http://" + ip + ":8831/\n");
             Environment.CurrentDirectory = Dir;
             global.static_serverPath = Dir + "\\";
         }
