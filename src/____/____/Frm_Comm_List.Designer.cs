@@ -496,7 +496,7 @@ namespace 会员管理系统.营销管理.积分兑换
         }
 
         private System.Windows.Forms.Label label1;
-        private MaterialSkin.Controls.MaterialListView listView1;
+        internal MaterialSkin.Controls.MaterialListView listView1;
         private System.Windows.Forms.TextBox textBox1;
         private MetroFramework.Controls.MetroButton Item_delete;
         private MetroFramework.Controls.MetroButton Item_Clear;
@@ -520,9 +520,9 @@ namespace 会员管理系统.营销管理.积分兑换
         private System.Windows.Forms.Label label3;
         private System.Windows.Forms.Label label2;
         private System.Windows.Forms.TextBox gift_Number;
-        private MetroFramework.Controls.MetroButton button1;
-        private System.Windows.Forms.TextBox txt_kahao;
-        private MaterialSkin.Controls.MaterialRaisedButton mabutton3;
+        internal MetroFramework.Controls.MetroButton button1;
+        internal System.Windows.Forms.TextBox txt_kahao;
+        internal MaterialSkin.Controls.MaterialRaisedButton mabutton3;
         private MaterialSkin.Controls.MaterialRaisedButton lab_needJifeng;
         private System.Windows.Forms.Panel panel3;
         private System.Windows.Forms.Label lab_needJf;

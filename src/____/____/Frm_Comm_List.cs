@@ -570,7 +570,7 @@ namespace 会员管理系统.营销管理.积分兑换
                 }
 
                 @global.sqlhelp.openTrans(sqllist, "积分兑换礼物");
-                var url = string.Format("您好:{" + "**" + "}，您会员卡积分兑换成功,消耗积分{" + "**" + "},剩余积分{" + "**" + "}" + ".{" + "**" + "}祝您生活愉快!【华思会员管理系统】", lab_xm.Text, lab_needJf.Text,jifeng.ToString(),global.Static_DianPu);
+                var url = string.Format("您好:{0}，您会员卡积分兑换成功,消耗积分{1},剩余积分{2}.{3}祝您生活愉快!【华思会员管理系统】", lab_xm.Text, lab_needJf.Text,jifeng.ToString(),global.Static_DianPu);
                 await HttpRequestHelper.HttpGetRequestAsync(url, this.lab_dh.Text, bool.Parse(global.static_message_jifen));
                 MetroMessageBox.Show(this, "礼品兑换成功！", "提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 Item_Clear_Click(sender, e);
