@@ -1,19 +1,29 @@
 using System;
+using System.Drawing;
 using System.Windows.Forms;
 using MetroFramework.Forms;
 
 namespace 会员管理系统.会员管理
 {
+    /// <summary>Asks for one text: a card number or phone, or what the caller names.</summary>
     public partial class Frm_Edit_From_Ka : MetroForm
     {
-        public Frm_Edit_From_Ka()
+        internal TextBox txt_ka = new TextBox();
+
+        public Frm_Edit_From_Ka() : this("输入会员卡", "卡号/手机号")
         {
         }
 
         public Frm_Edit_From_Ka(string title, string prompt)
         {
+            Text = title;
+            Resizable = false;
+            ClientSize = new Size(300, 100);
+            Hy.Row(this, 0, 0, prompt, txt_ka).UseSystemPasswordChar = prompt.Contains("密码");
+            AcceptButton = Hy.Btn(this, "确定", 95, 55, (s, e) => DialogResult = DialogResult.OK);
+            CancelButton = Hy.Btn(this, "取消", 195, 55, (s, e) => Close());
         }
 
-        public string GetKa() { return ""; }
+        public string GetKa() { return DialogResult == DialogResult.OK ? txt_ka.Text.Trim() : ""; }
     }
 }

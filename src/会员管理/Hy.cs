@@ -1,0 +1,129 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using System.Linq;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+using MetroFramework;
+using MetroFramework.Controls;
+using 会员管理系统.Class;
+
+namespace 会员管理系统.会员管理
+{
+    /// <summary>What the member dialogs share: layout, parameterized SQL, the money row, points and SMS.</summary>
+    static class Hy
+    {
+        public static readonly string[] Pays = { "现金", "会员卡", "银行卡", "微信", "支付宝", "其他" };
+
+        public static T Row<T>(Control f, int col, int row, string label, T c) where T : Control
+        {
+            int x = 15 + col * 290, y = 15 + row * 34;
+            f.Controls.Add(new Label { Text = label, Left = x, Top = y + 4, Width = 85 });
+            c.SetBounds(x + 85, y, 180, 24);
+            f.Controls.Add(c);
+            return c;
+        }
+
+        public static MetroButton Btn(Control f, string text, int x, int y, EventHandler click)
+        {
+            var b = new MetroButton { Text = text, Left = x, Top = y, Width = 90, Height = 30 };
+            b.Click += click;
+            f.Controls.Add(b);
+            return b;
+        }
+
+        public static ComboBox Combo(params string[] items)
+        {
+            var c = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList };
+            c.Items.AddRange(items);
+            if (items.Length > 0) c.SelectedIndex = 0;
+            return c;
+        }
+
+        public static Label Info(Control f, int y)
+        {
+            var l = new Label { Left = 15, Top = y, AutoSize = true };
+            f.Controls.Add(l);
+            return l;
+        }
+
+        public static string Text(DataRow r, params string[] cols)
+        {
+            return string.Join("\r\n", cols.Select(c => c + "：" + r[c]));
+        }
+
+        public static ListView List(Control f, int y, int w, int h, params string[] cols)
+        {
+            var lv = new ListView { View = View.Details, FullRowSelect = true, HideSelection = false, MultiSelect = false, Left = 15, Top = y, Width = w, Height = h };
+            foreach (var c in cols) new ListView_Cs(c, c == "id" ? 50 : 95, HorizontalAlignment.Center, lv);
+            f.Controls.Add(lv);
+            return lv;
+        }
+
+        public static void Fill(ListView lv, DataTable t)
+        {
+            lv.Items.Clear();
+            foreach (DataRow r in t.Rows)
+                ListView_Cs.ListViewAddItems(lv, lv.Columns.Cast<ColumnHeader>().Select(c => r[c.Text].ToString()).ToArray());
+        }
+
+        public static DialogResult Msg(IWin32Window f, string text, MessageBoxButtons b = MessageBoxButtons.OK)
+        {
+            return MetroMessageBox.Show(f, text, "提示", b);
+        }
+
+        public static bool Try(IWin32Window f, Action a)
+        {
+            try { a(); return true; }
+            catch (Exception ex) { Msg(f, ex.Message); return false; }
+        }
+
+        public static KeyValuePair<string, SqlParameter[]> P(string sql, params object[] v)
+        {
+            return new KeyValuePair<string, SqlParameter[]>(sql, v.Select((x, i) => new SqlParameter("@p" + i, x ?? DBNull.Value)).ToArray());
+        }
+
+        public static DataSet Ds(string sql, params object[] v)
+        {
+            var p = P(sql, v);
+            return global.sqlhelp.queryWithPar(p.Key, p.Value);
+        }
+
+        public static DataTable Q(string sql, params object[] v)
+        {
+            return Ds(sql, v).Tables[0];
+        }
+
+        public static void Run(string log, params KeyValuePair<string, SqlParameter[]>[] s)
+        {
+            global.sqlhelp.openTransWithPar(s.ToList(), log);
+        }
+
+        /// <summary>A t_pos_outin row for the member with card ka: money paid by pay (a Pays entry, null for none).</summary>
+        public static KeyValuePair<string, SqlParameter[]> Pos(string ka, string type, string pay, double money, double jifeng, string beizhu)
+        {
+            var v = new List<object> { global.Static_DianPu, global.Static_UserName, type, beizhu };
+            v.AddRange(Pays.Select(p => (object)(p == pay ? money : 0)));
+            v.AddRange(new object[] { money, type.Substring(0, 2) + DateTime.Now.ToString("yyyyMMddHHmmssffff"), jifeng, ka });
+            return P("insert into t_pos_outin (userid,shopname,usertype,cardNo,c_name,c_ka_type,c_change_type,c_beizhu,n_pay_cash,n_pay_card,n_pay_bank,n_pay_wx,n_pay_zfb,n_pay_qt,n_pay_should,n_pay_shiji,n_sale_bill,jifeng) " +
+                "select id,@p0,@p1,卡号,姓名,会员类型,@p2,@p3,@p4,@p5,@p6,@p7,@p8,@p9,@p10,@p10,@p11,@p12 from t_set_kaika where 卡号=@p13", v.ToArray());
+        }
+
+        /// <summary>Points for money paid in on opening or recharge (jifeng/jifeng_kaihu, jifengbili).</summary>
+        public static double Points(double money)
+        {
+            return SetIni.ReadString("jifeng", "jifeng_kaihu", "false").ToLower() == "false" ? 0 : money * double.Parse(SetIni.ReadString("jifeng", "jifengbili", "1"));
+        }
+
+        public static string Refuse(DataRow r)
+        {
+            return r["状态"].ToString() == "0" ? "此会员已被冻结" : DateTime.Parse(r["有效期至"].ToString()) < DateTime.Now ? "此会员已到期" : null;
+        }
+
+        public static Task Sms(string text, object phone, string on)
+        {
+            return HttpRequestHelper.HttpGetRequestAsync(text + "【华思会员管理系统】", phone.ToString(), on.ToLower() == "true");
+        }
+    }
+}
