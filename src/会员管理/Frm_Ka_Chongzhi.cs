@@ -25,7 +25,7 @@ namespace 会员管理系统.会员管理
             Hy.Row(this, 0, 5, "支付方式", cmb_pay);
             AcceptButton = btn_ok = Hy.Btn(this, "充值", 100, 225, Save);
             Hy.Btn(this, "取消", 200, 225, (s, e) => Close());
-            Shown += (s, e) =>
+            Load += (s, e) =>
             {
                 string why = Hy.Refuse(r);
                 if (why == null) return;

@@ -496,7 +496,7 @@ namespace 会员管理系统.营销管理.积分兑换
         }
 
         private System.Windows.Forms.Label label1;
-        internal MaterialSkin.Controls.MaterialListView listView1;
+        private MaterialSkin.Controls.MaterialListView listView1;
         private System.Windows.Forms.TextBox textBox1;
         private MetroFramework.Controls.MetroButton Item_delete;
         private MetroFramework.Controls.MetroButton Item_Clear;

@@ -11,6 +11,7 @@ namespace 会员管理系统.会员管理.会员列表
     {
         internal TextBox txt_key = new TextBox();
         internal ListView lv;
+        internal Button btn_edit, btn_del;
         readonly bool birthday;
 
         public Frm_huiyuan_manage() : this("会员列表")
@@ -27,8 +28,8 @@ namespace 会员管理系统.会员管理.会员列表
             {
                 Hy.Row(this, 0, 0, "卡号/姓名/手机", txt_key);
                 AcceptButton = Hy.Btn(this, "查询", 290, 12, (s, e) => Fill());
-                Hy.Btn(this, "修改资料", 390, 12, Edit);
-                Hy.Btn(this, "删除", 490, 12, Delete);
+                btn_edit = Hy.Btn(this, "修改资料", 390, 12, Edit);
+                btn_del = Hy.Btn(this, "删除", 490, 12, Delete);
             }
             Load += (s, e) => Fill();
         }

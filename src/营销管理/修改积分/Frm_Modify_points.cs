@@ -32,7 +32,7 @@ namespace 会员管理系统.营销管理.修改积分
             Hy.Row(this, 0, 4, "备注", txt_beizhu);
             AcceptButton = btn_ok = Hy.Btn(this, "保存", 100, 185, Save);
             Hy.Btn(this, "取消", 200, 185, (s, e) => Close());
-            Shown += (s, e) =>
+            Load += (s, e) =>
             {
                 string why = null;
                 if (!Hy.Try(this, () => Class.SetPerMission.GetPerMission(global.static_userid)) || !global.static_perMisson.editjf) why = "您没有权限操作此模块，请向管理员申请！";
