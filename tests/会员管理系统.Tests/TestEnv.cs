@@ -32,6 +32,8 @@ namespace 会员管理系统.Tests
             File.WriteAllText(Path.Combine(Dir, "config.ini"), "[server]\nserverip=" + ip + "\n[message]\nmessage_url=http://" + ip + ":8831/\n");
             Environment.CurrentDirectory = Dir;
             global.static_serverPath = Dir + "\\";
+            // Mono may run global's initializer before this one (when it compiles a method using it): read config.ini again.
+            global.sqlhelp = new SqlHelp();
         }
 
         static void CopyDir(string from, string to)
