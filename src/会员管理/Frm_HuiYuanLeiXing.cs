@@ -42,7 +42,7 @@ namespace 会员管理系统.会员管理
 
         void Fill()
         {
-            Hy.Try(this, () => Hy.Fill(lv, Hy.Q("select id,会员卡类型,有效期长度,case 有效期单位 when '1' then '天' when '2' then '月' else '年' end as 有效期单位,打折比例,积分比例 from t_set_HuiYuanLeixing_Setting order by id")));
+            Hy.Try(this, () => Hy.Fill(lv, Hy.Q("select id,会员卡类型,有效期长度,case 有效期单位 when 1 then '天' when 2 then '月' else '年' end as 有效期单位,打折比例,积分比例 from t_set_HuiYuanLeixing_Setting order by id")));
         }
 
         object Id() { return lv.SelectedItems.Count == 0 ? 0 : int.Parse(lv.SelectedItems[0].Text); }

@@ -106,7 +106,7 @@ namespace 会员管理系统.Tests
             Assert.Equal("0", TestEnv.Scalar("select 状态 from t_set_kaika"));
             Job("jcdj", "K1", click);
             Assert.Equal("1", TestEnv.Scalar("select 状态 from t_set_kaika"));
-            Assert.Equal(2.0, Num("select count(*) from sqllog where 操作记录 like '%冻结会员卡:K1' and 操作结果='操作成功'"));
+            Assert.Equal(2.0, Num("select count(*) from sqllog where 操作记录 in ('冻结会员卡:K1','解冻会员卡:K1') and 操作结果='操作成功'"));
         }
 
         [Fact]

@@ -69,10 +69,10 @@ namespace 会员管理系统.会员管理.会员续次
             if (why != null) { Hy.Msg(this, why); return; }
             DataRow s = svc.Rows[cmb_service.SelectedIndex];
             string ka = r["卡号"].ToString();
-            object[] v = { n, ka, s["编号"], s["名称"], cmb_pay.Text == "会员卡" ? money : 0 };
+            object[] v = { n, ka, s["编号"], s["名称"], cmb_pay.Text == "会员卡" ? money : 0, global.Static_DianPu };
             if (!Hy.Try(this, () => Hy.Run("会员充次:" + ka + " " + s["名称"] + " " + n + "次",
                 Hy.P(Hy.Q("select 卡号 from t_set_cika where 卡号=@p0 and 编号=@p1", ka, s["编号"]).Rows.Count > 0
-                    ? "update t_set_cika set 剩余次数=剩余次数+@p0 where 卡号=@p1 and 编号=@p2" : "insert into t_set_cika (卡号,编号,名称,剩余次数) values(@p1,@p2,@p3,@p0)", v),
+                    ? "update t_set_cika set 剩余次数=剩余次数+@p0 where 卡号=@p1 and 编号=@p2" : "insert into t_set_cika (userid,卡号,姓名,编号,名称,剩余次数,店名) select id,卡号,姓名,@p2,@p3,@p0,@p5 from t_set_kaika where 卡号=@p1", v),
                 Hy.P("update t_set_kaika set 剩余次数=剩余次数+@p0,剩余金额=剩余金额-@p4 where 卡号=@p1", v),
                 Hy.Pos(ka, "会员充次", cmb_pay.Text, money, 0, s["名称"] + " " + n + "次")))) return;
             Hy.Msg(this, "充次成功");
