@@ -65,7 +65,7 @@ namespace 会员管理系统.会员管理
         {
             lv.Items.Clear();
             foreach (DataRow r in t.Rows)
-                ListView_Cs.ListViewAddItems(lv, lv.Columns.Cast<ColumnHeader>().Select(c => r[c.Text].ToString()).ToArray());
+                ListView_Cs.ListViewAddItems(lv, lv.Columns.Cast<ColumnHeader>().Select(c => r[c.Text] is DateTime d ? d.ToString("yyyy-MM-dd") : r[c.Text].ToString()).ToArray());
         }
 
         public static DialogResult Msg(IWin32Window f, string text, MessageBoxButtons b = MessageBoxButtons.OK)

@@ -14,7 +14,7 @@ namespace 会员管理系统.申办会籍
         internal TextBox txt_ka = new TextBox(), txt_bh = new TextBox(), txt_name = new TextBox(), txt_phone = new TextBox(),
             txt_pass = new TextBox(), txt_money = new TextBox { Text = "0" }, txt_beizhu = new TextBox();
         internal ComboBox cmb_sex = Hy.Combo("男", "女"), cmb_type = Hy.Combo(), cmb_pay = Hy.Combo("现金", "银行卡", "微信", "支付宝", "其他");
-        internal DateTimePicker dtp_birth = new DateTimePicker(), dtp_end = new DateTimePicker();
+        internal DateTimePicker dtp_birth = new DateTimePicker { ShowCheckBox = true, Checked = false }, dtp_end = new DateTimePicker();
         internal Button btn_save;
         readonly bool edit;
 
@@ -61,7 +61,7 @@ namespace 会员管理系统.申办会籍
             txt_pass.Text = r["交易密码"].ToString();
             txt_beizhu.Text = r["备注"].ToString();
             DateTime d;
-            if (DateTime.TryParse(r["生日"].ToString(), out d)) dtp_birth.Value = d;
+            if (dtp_birth.Checked = DateTime.TryParse(r["生日"].ToString(), out d)) dtp_birth.Value = d;
             if (DateTime.TryParse(r["有效期至"].ToString(), out d)) dtp_end.Value = d;
         }
 
@@ -72,7 +72,7 @@ namespace 会员管理系统.申办会籍
             string why = ka == "" || name == "" ? "卡号和姓名不能为空" : global.static_perMisson.needphone && phone == "" ? "请输入手机号"
                 : !double.TryParse(txt_money.Text, out money) || money < 0 ? "开卡金额必须是不小于0的数字" : null;
             if (why != null) { Hy.Msg(this, why); return; }
-            var v = new List<object> { ka, txt_bh.Text.Trim(), name, cmb_type.Text, cmb_sex.Text, phone, dtp_birth.Value.Date, dtp_end.Value.Date, txt_pass.Text, txt_beizhu.Text };
+            var v = new List<object> { ka, txt_bh.Text.Trim(), name, cmb_type.Text, cmb_sex.Text, phone, dtp_birth.Checked ? (object)dtp_birth.Value.Date : null, dtp_end.Value.Date, txt_pass.Text, txt_beizhu.Text };
             if (edit)
             {
                 if (Hy.Try(this, () => Hy.Run("修改会员资料:" + ka, Hy.P("update t_set_kaika set 卡上编号=@p1,姓名=@p2,会员类型=@p3,性别=@p4,手机=@p5,生日=@p6,有效期至=@p7,交易密码=@p8,备注=@p9 where 卡号=@p0", v.ToArray()))))

@@ -11,7 +11,7 @@ os.makedirs(data, exist_ok=True)
 
 class Handler(BaseHTTPRequestHandler):
     def do_GET(self):
-        q = {k: v[0] for k, v in parse_qs(urlparse(self.path).query).items()}
+        q = {k: v[0] for k, v in parse_qs(urlparse(self.path).query, keep_blank_values=True).items()}
         if not q.get("phone") or not q.get("text"):
             return self.answer(400, "ERROR: phone and text are required")
         q["time"] = time.strftime("%Y-%m-%d %H:%M:%S")

@@ -22,7 +22,7 @@ namespace 会员管理系统.会员管理.会员续次
             Resizable = false;
             ClientSize = new Size(400, 390);
             Hy.Row(this, 0, 0, "卡号/手机", txt_ka);
-            btn_find = Hy.Btn(this, "查询", 295, 12, Find);
+            AcceptButton = btn_find = Hy.Btn(this, "查询", 295, 12, Find);
             info = Hy.Info(this, 55);
             Hy.Row(this, 0, 5, "服务项目", cmb_service);
             Hy.Row(this, 0, 6, "次数", txt_num);
