@@ -1,0 +1,79 @@
+using System;
+using System.Data;
+using System.Data.SqlClient;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using MetroFramework;
+using 会员管理系统.Class;
+
+namespace 会员管理系统
+{
+    /// <summary>What the settings dialogs share: rights, parameters, lists and messages.</summary>
+    static class DlgHelp
+    {
+        /// <summary>Runs a button's job; the message it returns, or the error's, is shown.</summary>
+        public static void Run(Form f, Func<string> job)
+        {
+            string m;
+            try { m = job(); }
+            catch (Exception ex) { m = ex.Message; }
+            if (!string.IsNullOrEmpty(m)) MetroMessageBox.Show(f, m, "提示");
+        }
+
+        public static void Need(Func<SetPerMission.perMission, bool> right)
+        {
+            SetPerMission.GetPerMission(global.static_userid);
+            if (!right(global.static_perMisson)) throw new Exception("您没有权限操作此模块，请向管理员申请！");
+        }
+
+        /// <summary>Name and value pairs: "@a", 1, "@b", "x".</summary>
+        public static SqlParameter[] Ps(params object[] nv)
+        {
+            return Enumerable.Range(0, nv.Length / 2).Select(i => new SqlParameter((string)nv[2 * i], nv[2 * i + 1])).ToArray();
+        }
+
+        public static DataRowCollection Rows(string sql, params object[] nv)
+        {
+            return global.sqlhelp.queryWithPar(sql, Ps(nv)).Tables[0].Rows;
+        }
+
+        public static void Exec(string sql, params object[] nv)
+        {
+            global.sqlhelp.updateWithPar(sql, Ps(nv));
+        }
+
+        public static ListView Grid(this Control p, int x, int y, int w, int h, string cols, int colWidth)
+        {
+            var lv = p.Put(new ListView { View = View.Details, FullRowSelect = true, GridLines = true, MultiSelect = false, HideSelection = false, Height = h }, x, y, w);
+            foreach (string n in cols.Split(',')) new ListView_Cs(n, colWidth, HorizontalAlignment.Center, lv);
+            return lv;
+        }
+
+        public static ListViewItem Sel(ListView lv)
+        {
+            if (lv.SelectedItems.Count == 0) throw new Exception("请先在列表中选择一行！");
+            return lv.SelectedItems[0];
+        }
+
+        public static bool Sure(Form f, string m)
+        {
+            return MetroMessageBox.Show(f, m, "提示", MessageBoxButtons.YesNo) == DialogResult.Yes;
+        }
+
+        /// <summary>Places a control on its parent (the dialogs' layout).</summary>
+        public static T Put<T>(this Control p, T c, int x, int y, int w = 0, string text = null) where T : Control
+        {
+            c.Location = new Point(x, y);
+            if (w > 0) c.Width = w;
+            if (text != null) c.Text = text;
+            p.Controls.Add(c);
+            return c;
+        }
+
+        public static void Lbl(this Control p, string text, int x, int y)
+        {
+            p.Put(new Label { AutoSize = true }, x, y + 3, 0, text);
+        }
+    }
+}
