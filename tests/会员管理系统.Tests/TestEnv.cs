@@ -31,6 +31,7 @@ namespace 会员管理系统.Tests
             File.WriteAllText(Path.Combine(Dir, "config.ini"), "[server]\nserverip=" + (Environment.GetEnvironmentVariable("HY_SERVER") ?? "127.0.0.1") + "\n");
             Environment.CurrentDirectory = Dir;
             global.static_serverPath = Dir + "\\";
+            global.sqlhelp = new SqlHelp(); // global may be initialized before the folder changes (beforefieldinit)
         }
 
         static void CopyDir(string from, string to)
