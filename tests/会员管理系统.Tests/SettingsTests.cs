@@ -39,7 +39,7 @@ namespace 会员管理系统.Tests
             ui.On<Frm_xtsz>(f =>
             {
                 f.txtCompany.Text = "华思店"; f.btnCompany.PerformClick();
-                f.txtDp.Text = "二店"; f.btnAddDp.PerformClick();
+                f.tabs.SelectedIndex = 2; f.txtDp.Text = "二店"; f.btnAddDp.PerformClick();
                 f.txtDp.Text = "二店"; f.btnAddDp.PerformClick();
                 Pick(f.lvDp, 0, "二店"); f.btnSetDp.PerformClick();
                 f.Close();
@@ -63,7 +63,7 @@ namespace 会员管理系统.Tests
         {
             ui.On<Frm_xtsz>(f =>
             {
-                f.chkBackup.Checked = true; f.dtpTime.Value = DateTime.Today.AddHours(21.5); f.txtPath.Text = "/tmp/bk";
+                f.tabs.SelectedIndex = 1; f.chkBackup.Checked = true; f.dtpTime.Value = DateTime.Today.AddHours(21.5); f.txtPath.Text = "/tmp/bk";
                 f.chkMail.Checked = true; f.txtMail.Text = "bad"; f.btnBackup.PerformClick();
                 f.txtMail.Text = "a@example.com"; f.txtPass.Text = "pw"; f.txtSendto.Text = "b@example.com"; f.btnBackup.PerformClick();
                 f.Close();
