@@ -45,7 +45,7 @@ class Smtp(socketserver.StreamRequestHandler):
             f.write(data)
         for part in email.message_from_bytes(data, policy=email.policy.default).iter_attachments():
             name = re.split(r"[\\/]", part.get_filename() or "attachment")[-1]
-            with open(os.path.join(folder, "%d-%s" % (n, name)), "wb") as f:
+            with open(os.path.join(folder, "%d-%s" % (n, name)).encode(), "wb") as f:
                 f.write(part.get_payload(decode=True))
 
 

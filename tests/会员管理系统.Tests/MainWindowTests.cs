@@ -35,16 +35,28 @@ namespace 会员管理系统.Tests
             }
         }
 
-        /// <summary>Runs a static method of this class in a new process (for jobs that end the program); its exit code and folder.</summary>
+        /// <summary>Shows the main window and waits for the update check it starts on load (it writes NewUpdList.xml).</summary>
+        static FrmMain Shown(FrmMain main)
+        {
+            main.Show();
+            Ui.WaitFor(() => main.JavascriptLog.Any(s => s.StartsWith("getHaveUpdate")));
+            return main;
+        }
+
+        static bool compiled;
+
+        /// <summary>Runs a static method of this class in a new process, for a job that ends the program: its exit code and folder.</summary>
         static int Child(string method, out string dir)
         {
-            string dll = typeof(MainWindowTests).Assembly.Location, exe = Path.Combine(Path.GetDirectoryName(dll), "child.exe");
-            if (!File.Exists(exe))
+            string bin = AppDomain.CurrentDomain.BaseDirectory, exe = Path.Combine(bin, "child.exe");
+            if (!compiled)
             {
-                File.WriteAllText(exe + ".cs", "class C{[System.STAThread]static void Main(string[] a){System.Reflection.Assembly.LoadFrom(a[0]).GetType(a[1]).GetMethod(a[2],(System.Reflection.BindingFlags)40).Invoke(null,null);System.Environment.Exit(1);}}");
+                File.WriteAllText(exe + ".cs", "class C{[System.STAThread]static void Main(string[] a){System.Reflection.Assembly.LoadFrom(a[0]).GetType(a[1])"
+                    + ".GetMethod(a[2],(System.Reflection.BindingFlags)40).Invoke(null,null);System.Environment.Exit(1);}}");
                 Process.Start("mcs", "-out:\"" + exe + "\" \"" + exe + ".cs\"").WaitForExit();
+                compiled = true;
             }
-            var p = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" \"" + dll + "\" " + typeof(MainWindowTests).FullName + " " + method) { UseShellExecute = false });
+            var p = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" \"" + Path.Combine(bin, "会员管理系统.Tests.dll") + "\" " + typeof(MainWindowTests).FullName + " " + method) { UseShellExecute = false });
             Assert.True(p.WaitForExit(60000));
             dir = Path.Combine(Path.GetTempPath(), "hy-tests-" + p.Id);
             return p.ExitCode;
@@ -69,7 +81,7 @@ namespace 会员管理系统.Tests
                 login.txtPass.Text = "123";
                 ui.Run(login.btnLogin.PerformClick);
             }
-            var main = Application.OpenForms.OfType<FrmMain>().Single(f => f.Visible);
+            var main = Shown(Application.OpenForms.OfType<FrmMain>().Single(f => f.Visible));
             Ui.WaitFor(() => main.JavascriptLog.Contains("ImageHead('AQID')"));
             Assert.False(login.Visible);
             Assert.Equal(new object[] { global.static_userid, "小王", "二店" }, new object[] { Convert.ToInt32(TestEnv.Scalar("select id from t_set_login where 姓名='小王'")), global.Static_UserName, global.Static_DianPu });
@@ -101,8 +113,7 @@ namespace 会员管理系统.Tests
         public void Lock_WrongPasswordCallsPasserror_RightOneBringsBackAUsableMainWindow()
         {
             global.sqlhelp.update("update t_set_login set 密码='9' where 姓名='admin'");
-            var main = new FrmMain(null);
-            main.Show();
+            var main = Shown(new FrmMain(null));
             FrmSuoding lockForm = null;
             bool hidden = false;
             using (var ui = new Ui())
@@ -143,8 +154,7 @@ namespace 会员管理系统.Tests
                 "txt_mail", "shop@example.com", "txt_pass", "x", "txt_sendto", "boss@example.com" };
             for (int i = 0; i < ini.Length; i += 2) TestEnv.Ini("auto_backup", ini[i], ini[i + 1]);
             int mails = Directory.GetFiles(mail, "*.eml").Length;
-            var main = new FrmMain(null);
-            main.Show();
+            var main = Shown(new FrmMain(null));
             try
             {
                 Ui.WaitFor(() => main.JavascriptLog.Contains("sendToastMessage(\"上传数据到邮箱成功\")"), 20);
@@ -183,7 +193,9 @@ namespace 会员管理系统.Tests
         static void DeleteData()
         {
             TestEnv.LogIn("admin");
-            Job(new FrmMain(null), "scsj");
+            var main = new FrmMain(null);
+            AppDomain.CurrentDomain.ProcessExit += (s, e) => main.Dispose(); // else Mono's exit finalizes its message boxes after its fonts, and fails
+            Job(main, "scsj");
         }
 
         [Fact]

@@ -25,7 +25,7 @@ namespace 会员管理系统.Tests
         {
             Dir = Path.Combine(Path.GetTempPath(), "hy-tests-" + Process.GetCurrentProcess().Id);
             Directory.CreateDirectory(Dir);
-            string bin = Path.GetDirectoryName(typeof(TestEnv).Assembly.Location);
+            string bin = AppDomain.CurrentDomain.BaseDirectory; // not the assembly's shadow copy, which holds no xml or html
             foreach (var f in Directory.GetFiles(bin, "*.xml")) File.Copy(f, Path.Combine(Dir, Path.GetFileName(f)), true);
             CopyDir(Path.Combine(bin, "html"), Path.Combine(Dir, "html"));
             string ip = Environment.GetEnvironmentVariable("HY_SERVER") ?? "127.0.0.1";
