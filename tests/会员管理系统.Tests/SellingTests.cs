@@ -21,6 +21,8 @@ namespace 会员管理系统.Tests
             TestEnv.Ini("jifeng", "jifeng_xiaofei", "True");
             TestEnv.Ini("jifeng", "jifengbili", "2");
             TestEnv.Ini("print", "auto_print", "False");
+            TestEnv.Ini("print", "printer_name", "");
+            TestEnv.Ini("print", "print_count", "1");
             Sql("insert into t_set_HuiYuanLeixing_Setting(会员卡类型,有效期长度,有效期单位,打折比例,积分比例) values('金卡','1','3','80','0')");
             Sql("insert into t_set_kaika (卡号,卡上编号,姓名,会员类型,手机,有效期至,剩余金额,积分余额,状态,交易密码,店名) values('K1','B1','张三','金卡','13800000001','2099-01-01',100,0,'1','','您的公司')");
             Sql("insert into t_set_shop_list (编号,名称,兑换需要积分,分类,单位,进价,零售价,允许打折,允许积分,名称缩写) values('A01','可乐',0,'默认商品','瓶',2,10,'是','否','kl')");

@@ -167,6 +167,7 @@ namespace 会员管理系统.Tests
                 f.txtUser.Text = "u1"; f.txtPass.Text = "p1"; f.txtUrl.Text = "http://127.0.0.1:8830/sms";
                 f.chks[0].Checked = true; f.chks[3].Checked = false; f.btnSave.PerformClick();
             });
+            string url = SetIni.ReadString("message", "message_url", "");
             try
             {
                 Open("dxdl");
@@ -177,6 +178,7 @@ namespace 会员管理系统.Tests
             finally
             {
                 TestEnv.Ini("messageinfo", "message_kaika", global.static_message_kaika = "false");
+                TestEnv.Ini("message", "message_url", url);
             }
         }
     }
