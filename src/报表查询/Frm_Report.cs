@@ -22,6 +22,7 @@ namespace 会员管理系统.报表查询
         internal Label lab_total = new Label { Dock = DockStyle.Bottom, Height = 24 };
         FlowLayoutPanel bar = new FlowLayoutPanel { Dock = DockStyle.Top, Height = 34 };
         DateTime from, to;
+        protected int Counted = -1;
 
         protected Frm_Report(string title, params string[] cols)
         {
@@ -73,9 +74,12 @@ namespace 会员管理系统.报表查询
             return o is DBNull ? 0 : Convert.ToDecimal(o);
         }
 
-        static string Str(object o)
+        /// <summary>Numbers show with two decimals, but for the column of a count.</summary>
+        string Str(object o, int i)
         {
-            return o is decimal || o is double || o is float ? Num(o).ToString("0.00") : o is DateTime ? ((DateTime)o).ToString("yyyy-MM-dd HH:mm:ss") : o.ToString();
+            if (o is DateTime) return ((DateTime)o).ToString("yyyy-MM-dd HH:mm:ss");
+            if (o is string || o is DBNull) return o.ToString();
+            return Num(o).ToString(i == Counted ? "0" : "0.00");
         }
 
         protected void Show(DataTable t, params int[] sum)
@@ -87,19 +91,14 @@ namespace 会员管理系统.报表查询
         protected void Show(IEnumerable<object[]> rows, params int[] sum)
         {
             var total = new decimal[lv.Columns.Count];
-            var whole = new bool[total.Length];
             int n = 0;
             foreach (var r in rows)
             {
-                foreach (int i in sum)
-                {
-                    total[i] += Num(r[i]);
-                    whole[i] = r[i] is int || r[i] is long;
-                }
+                foreach (int i in sum) total[i] += Num(r[i]);
                 ListView_Cs.ListViewAddItems(lv, r.Select(Str).ToArray());
                 n++;
             }
-            if (sum.Length > 0) ListView_Cs.ListViewAddItems(lv, total.Select((t, i) => i == 0 ? "合计" : sum.Contains(i) ? t.ToString(whole[i] ? "0" : "0.00") : "").ToArray());
+            if (sum.Length > 0) ListView_Cs.ListViewAddItems(lv, total.Select((t, i) => i == 0 ? "合计" : sum.Contains(i) ? Str(t, i) : "").ToArray());
             lab_total.Text = "共 " + n + " 条";
         }
     }

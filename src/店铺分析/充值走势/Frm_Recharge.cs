@@ -4,6 +4,7 @@ namespace 会员管理系统.店铺分析.充值走势
     {
         public Frm_Recharge() : base("充值走势", "日期", "笔数", "金额")
         {
+            Counted = 1;
         }
 
         protected override void Fill()

@@ -12,6 +12,7 @@ namespace 会员管理系统.店铺分析.开户走势
         public Frm_Open_trend(string mode) : base(mode == "开卡人数" ? "开卡人数" : "开户走势", mode == "开卡人数" ? new[] { "卡号", "姓名", "会员类型", "手机", "店名", "开卡时间" } : new[] { "日期", "开卡人数" })
         {
             members = mode == "开卡人数";
+            Counted = 1;
             if (members) cmb_time.SelectedIndex = 0;
         }
 
