@@ -116,11 +116,13 @@ namespace 会员管理系统.Tests
         public void CommissionAtTheEmployeesRate()
         {
             Sales();
-            global.sqlhelp.update("insert into t_set_staff (员工号,姓名,提成比例) values('1','张三','10'),('2','李四','20')");
+            Sell("商品销售", "2", 1, 10, "王五", In1);
+            global.sqlhelp.update("insert into t_set_staff (员工号,姓名,提成比例) values('1','张三','10'),('2','李四','20'),('3','王五','5')");
             var r = Open<报表查询.提成明细.Frm_Percentage_Mingxi>("tcmx");
-            Assert.Equal(new[] { "张三", "41.00", "10.00", "4.10" }, r[0]);
-            Assert.Equal(new[] { "李四", "5.50", "20.00", "1.10" }, r[1]);
-            Assert.Equal(new[] { "合计", "46.50", "", "5.20" }, r[2]);
+            Assert.Equal(new[] { "41.00", "10.00", "4.10" }, r.Single(x => x[0] == "张三").Skip(1));
+            Assert.Equal(new[] { "5.50", "20.00", "1.10" }, r.Single(x => x[0] == "李四").Skip(1));
+            Assert.Equal(new[] { "10.00", "5.00", "0.50" }, r.Single(x => x[0] == "王五").Skip(1));
+            Assert.Equal(new[] { "合计", "56.50", "", "5.70" }, r[3]);
         }
 
         [Fact]
