@@ -6,9 +6,10 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using MetroFramework;
+using 会员管理系统.Class;
 using 会员管理系统.会员管理;
 
-namespace 会员管理系统.Class
+namespace 会员管理系统
 {
     /// <summary>What the selling dialogs share: statements with @p0.. parameters, the member lookup, money rows, points, layout.</summary>
     static class Trade
@@ -37,9 +38,7 @@ namespace 会员管理系统.Class
         public static DataRow Member(IWin32Window owner, string where, params object[] v)
         {
             var t = Query("select * from t_set_kaika where " + where, v);
-            string msg = t.Rows.Count == 0 ? "信息不存在" : t.Rows.Count > 1 ? "此条信息有多个数据，请在列表里选择具体会员！"
-                : t.Rows[0]["状态"].ToString() == "0" ? "此会员已被冻结"
-                : DateTime.Parse(t.Rows[0]["有效期至"].ToString()) < DateTime.Now ? "此会员已到期" : null;
+            string msg = t.Rows.Count == 0 ? "信息不存在" : t.Rows.Count > 1 ? "此条信息有多个数据，请在列表里选择具体会员！" : Refuse(t.Rows[0]);
             if (msg != null)
             {
                 MetroMessageBox.Show(owner, msg, "提示", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
@@ -54,14 +53,27 @@ namespace 会员管理系统.Class
             return null;
         }
 
-        /// <summary>A t_pos_outin row; pays in the order of PayCols.</summary>
-        public static KeyValuePair<string, SqlParameter[]> PosRow(DataRow m, string type, string note, string bill, decimal jifeng, decimal should, decimal shiji, params decimal[] pays)
+        public static string Refuse(DataRow r)
         {
-            var v = new List<object> { m == null ? 0 : m["id"], global.Static_DianPu, global.Static_UserName, m?["卡号"], m?["姓名"], m?["会员类型"], type, note };
+            return r["状态"].ToString() == "0" ? "此会员已被冻结" : DateTime.Parse(r["有效期至"].ToString()) < DateTime.Now ? "此会员已到期" : null;
+        }
+
+        /// <summary>A t_pos_outin row of the member with card ka (null for none); pays in the order of PayCols.</summary>
+        public static KeyValuePair<string, SqlParameter[]> PosRow(object ka, string type, string note, string bill, decimal jifeng, decimal should, decimal shiji, params decimal[] pays)
+        {
+            var v = new List<object> { global.Static_DianPu, global.Static_UserName, type, note };
             v.AddRange(PayCols.Select((c, i) => (object)(i < pays.Length ? pays[i] : 0m)));
-            v.AddRange(new object[] { should, shiji, bill, jifeng });
-            return Cmd("insert into t_pos_outin (userid,shopname,usertype,cardNo,c_name,c_ka_type,c_change_type,c_beizhu," + string.Join(",", PayCols)
-                + ",n_pay_should,n_pay_shiji,n_sale_bill,jifeng) values(" + string.Join(",", v.Select((x, i) => "@p" + i)) + ")", v.ToArray());
+            v.AddRange(new object[] { should, shiji, bill, jifeng, ka });
+            string p = string.Join(",", Enumerable.Range(2, 12).Select(i => "@p" + i));
+            return Cmd("insert into t_pos_outin (userid,shopname,usertype,cardNo,c_name,c_ka_type,c_change_type,c_beizhu," + string.Join(",", PayCols) + ",n_pay_should,n_pay_shiji,n_sale_bill,jifeng) "
+                + (ka == null ? "values(0,@p0,@p1,'','',''," + p + ")" : "select id,@p0,@p1,卡号,姓名,会员类型," + p + " from t_set_kaika where 卡号=@p14"), v.ToArray());
+        }
+
+        /// <summary>PosRow of money paid by pay (a PayNames entry, null for none), its bill named after the type.</summary>
+        public static KeyValuePair<string, SqlParameter[]> Pos(string ka, string type, string pay, double money, double jifeng, string note)
+        {
+            decimal m = (decimal)money;
+            return PosRow(ka, type, note, Bill(type.Substring(0, 2)), (decimal)jifeng, m, m, PayNames.Select(p => p == pay ? m : 0).ToArray());
         }
 
         /// <summary>Takes card money from a member and adds points; a sale also sets 最后消费时间.</summary>

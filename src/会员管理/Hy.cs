@@ -14,8 +14,6 @@ namespace 会员管理系统.会员管理
     /// <summary>What the member dialogs share: layout, parameterized SQL, the money row, points and SMS.</summary>
     static class Hy
     {
-        public static readonly string[] Pays = { "现金", "会员卡", "银行卡", "微信", "支付宝", "其他" };
-
         public static T Row<T>(Control f, int col, int row, string label, T c) where T : Control
         {
             int x = 15 + col * 290, y = 15 + row * 34;
@@ -100,25 +98,10 @@ namespace 会员管理系统.会员管理
             global.sqlhelp.openTransWithPar(s.ToList(), log);
         }
 
-        /// <summary>A t_pos_outin row for the member with card ka: money paid by pay (a Pays entry, null for none).</summary>
-        public static KeyValuePair<string, SqlParameter[]> Pos(string ka, string type, string pay, double money, double jifeng, string beizhu)
-        {
-            var v = new List<object> { global.Static_DianPu, global.Static_UserName, type, beizhu };
-            v.AddRange(Pays.Select(p => (object)(p == pay ? money : 0)));
-            v.AddRange(new object[] { money, type.Substring(0, 2) + DateTime.Now.ToString("yyyyMMddHHmmssffff"), jifeng, ka });
-            return P("insert into t_pos_outin (userid,shopname,usertype,cardNo,c_name,c_ka_type,c_change_type,c_beizhu,n_pay_cash,n_pay_card,n_pay_bank,n_pay_wx,n_pay_zfb,n_pay_qt,n_pay_should,n_pay_shiji,n_sale_bill,jifeng) " +
-                "select id,@p0,@p1,卡号,姓名,会员类型,@p2,@p3,@p4,@p5,@p6,@p7,@p8,@p9,@p10,@p10,@p11,@p12 from t_set_kaika where 卡号=@p13", v.ToArray());
-        }
-
         /// <summary>Points for money paid in on opening or recharge (jifeng/jifeng_kaihu, jifengbili).</summary>
         public static double Points(double money)
         {
             return SetIni.ReadString("jifeng", "jifeng_kaihu", "false").ToLower() == "false" ? 0 : money * double.Parse(SetIni.ReadString("jifeng", "jifengbili", "1"));
-        }
-
-        public static string Refuse(DataRow r)
-        {
-            return r["状态"].ToString() == "0" ? "此会员已被冻结" : DateTime.Parse(r["有效期至"].ToString()) < DateTime.Now ? "此会员已到期" : null;
         }
 
         public static Task Sms(string text, object phone, string on)

@@ -89,7 +89,7 @@ namespace 会员管理系统.申办会籍
                 if (Hy.Q("select id from t_set_kaika where 卡号=@p0", ka).Rows.Count > 0) throw new Exception("此卡号已存在");
                 Hy.Run("会员开卡:" + ka,
                     Hy.P("insert into t_set_kaika (卡号,卡上编号,姓名,会员类型,性别,手机,生日,有效期至,交易密码,备注,剩余金额,积分余额,店名,剩余次数,状态,开卡时间) values(@p0,@p1,@p2,@p3,@p4,@p5,@p6,@p7,@p8,@p9,@p10,@p11,@p12,0,'1',getdate())", v.ToArray()),
-                    Hy.Pos(ka, "开户收费", cmb_pay.Text, money, jf, "会员开卡"));
+                    Trade.Pos(ka, "开户收费", cmb_pay.Text, money, jf, "会员开卡"));
             })) return;
             await Hy.Sms(string.Format("尊敬的{0}，您已成功开通会员卡{1}，卡内余额{2}元，积分{3}。", name, ka, money, jf), phone, global.static_message_kaika);
             Hy.Msg(this, "开卡成功");

@@ -10,7 +10,7 @@ namespace 会员管理系统.会员管理.会员续次
     public partial class Frm_Count : MetroForm
     {
         internal TextBox txt_ka = new TextBox(), txt_num = new TextBox { Text = "1" }, txt_money = new TextBox();
-        internal ComboBox cmb_service = Hy.Combo(), cmb_pay = Hy.Combo(Hy.Pays);
+        internal ComboBox cmb_service = Hy.Combo(), cmb_pay = Hy.Combo(Trade.PayNames);
         internal Button btn_find, btn_ok;
         readonly Label info;
         DataTable svc;
@@ -53,7 +53,7 @@ namespace 会员管理系统.会员管理.会员续次
             {
                 var t = Hy.Q("select * from t_set_kaika where 卡号=@p0 or 手机=@p0", txt_ka.Text.Trim());
                 if (t.Rows.Count != 1) throw new Exception(t.Rows.Count == 0 ? "信息不存在" : "此条信息有多个数据，请按卡号查询！");
-                string why = Hy.Refuse(t.Rows[0]);
+                string why = Trade.Refuse(t.Rows[0]);
                 if (why != null) throw new Exception(why);
                 r = t.Rows[0];
                 info.Text = Hy.Text(r, "卡号", "姓名", "剩余金额", "剩余次数");
@@ -74,7 +74,7 @@ namespace 会员管理系统.会员管理.会员续次
                 Hy.P(Hy.Q("select 卡号 from t_set_cika where 卡号=@p0 and 编号=@p1", ka, s["编号"]).Rows.Count > 0
                     ? "update t_set_cika set 剩余次数=剩余次数+@p0 where 卡号=@p1 and 编号=@p2" : "insert into t_set_cika (userid,卡号,姓名,编号,名称,剩余次数,店名) select id,卡号,姓名,@p2,@p3,@p0,@p5 from t_set_kaika where 卡号=@p1", v),
                 Hy.P("update t_set_kaika set 剩余次数=剩余次数+@p0,剩余金额=剩余金额-@p4 where 卡号=@p1", v),
-                Hy.Pos(ka, "会员充次", cmb_pay.Text, money, 0, s["名称"] + " " + n + "次")))) return;
+                Trade.Pos(ka, "会员充次", cmb_pay.Text, money, 0, s["名称"] + " " + n + "次")))) return;
             Hy.Msg(this, "充次成功");
             Find(null, null);
         }

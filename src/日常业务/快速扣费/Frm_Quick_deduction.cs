@@ -73,7 +73,7 @@ namespace 会员管理系统.日常业务.快速扣费
             try
             {
                 global.sqlhelp.openTransWithPar(new List<KeyValuePair<string, System.Data.SqlClient.SqlParameter[]>> {
-                    Trade.PosRow(member, "快速消费", txt_note.Text, bill, jf, money, money, 0, money), Trade.Charge(member["id"], money, jf, true) }, "快速扣费,单号:" + bill);
+                    Trade.PosRow(member["卡号"], "快速消费", txt_note.Text, bill, jf, money, money, 0, money), Trade.Charge(member["id"], money, jf, true) }, "快速扣费,单号:" + bill);
             }
             catch (Exception ex) { Msg(ex.Message); return; }
             await Trade.Sms(member, money, money, jf);
