@@ -17,9 +17,11 @@ namespace 会员管理系统
         public static readonly string[] PayNames = { "现金", "会员卡", "银行卡", "微信", "支付宝", "其他" };
         public static readonly string[] PayCols = { "n_pay_cash", "n_pay_card", "n_pay_bank", "n_pay_wx", "n_pay_zfb", "n_pay_qt" };
 
+        public static SqlParameter P(string name, object value) => new SqlParameter(name, value ?? DBNull.Value);
+
         public static KeyValuePair<string, SqlParameter[]> Cmd(string sql, params object[] v)
         {
-            return new KeyValuePair<string, SqlParameter[]>(sql, v.Select((x, i) => new SqlParameter("@p" + i, x ?? "")).ToArray());
+            return new KeyValuePair<string, SqlParameter[]>(sql, v.Select((x, i) => P("@p" + i, x)).ToArray());
         }
 
         public static DataTable Query(string sql, params object[] v)

@@ -42,7 +42,7 @@ namespace 会员管理系统.会员管理
 
         void Fill()
         {
-            Hy.Try(this, () => Hy.Fill(lv, Hy.Q("select id,会员卡类型,有效期长度,case 有效期单位 when 1 then '天' when 2 then '月' else '年' end as 有效期单位,打折比例,积分比例 from t_set_HuiYuanLeixing_Setting order by id")));
+            Hy.Try(this, () => Hy.Fill(lv, Trade.Query("select id,会员卡类型,有效期长度,case 有效期单位 when 1 then '天' when 2 then '月' else '年' end as 有效期单位,打折比例,积分比例 from t_set_HuiYuanLeixing_Setting order by id")));
         }
 
         object Id() { return lv.SelectedItems.Count == 0 ? 0 : int.Parse(lv.SelectedItems[0].Text); }
@@ -54,8 +54,8 @@ namespace 会员管理系统.会员管理
             if (edit && lv.SelectedItems.Count == 0) { Hy.Msg(this, "请先选择要修改的类型"); return; }
             Hy.Try(this, () =>
             {
-                if (Hy.Q("select id from t_set_HuiYuanLeixing_Setting where 会员卡类型=@p0 and id<>@p1", name, Id()).Rows.Count > 0) throw new Exception("此会员类型已存在");
-                Hy.Run((edit ? "修改" : "添加") + "会员类型:" + name, Hy.P(edit
+                if (Trade.Query("select id from t_set_HuiYuanLeixing_Setting where 会员卡类型=@p0 and id<>@p1", name, Id()).Rows.Count > 0) throw new Exception("此会员类型已存在");
+                Hy.Run((edit ? "修改" : "添加") + "会员类型:" + name, Trade.Cmd(edit
                     ? "update t_set_HuiYuanLeixing_Setting set 会员卡类型=@p0,有效期长度=@p1,有效期单位=@p2,打折比例=@p3,积分比例=@p4 where id=@p5"
                     : "insert into t_set_HuiYuanLeixing_Setting (会员卡类型,有效期长度,有效期单位,打折比例,积分比例) values(@p0,@p1,@p2,@p3,@p4)",
                     name, txt_len.Text.Trim(), (cmb_unit.SelectedIndex + 1).ToString(), txt_zk.Text.Trim(), txt_jf.Text.Trim(), Id()));
@@ -66,7 +66,7 @@ namespace 会员管理系统.会员管理
         private void Delete(object sender, EventArgs e)
         {
             if (lv.SelectedItems.Count == 0 || Hy.Msg(this, "确定删除会员类型" + lv.SelectedItems[0].SubItems[1].Text + "？", MessageBoxButtons.YesNo) != DialogResult.Yes) return;
-            Hy.Try(this, () => Hy.Run("删除会员类型:" + lv.SelectedItems[0].SubItems[1].Text, Hy.P("delete from t_set_HuiYuanLeixing_Setting where id=@p0", Id())));
+            Hy.Try(this, () => Hy.Run("删除会员类型:" + lv.SelectedItems[0].SubItems[1].Text, Trade.Cmd("delete from t_set_HuiYuanLeixing_Setting where id=@p0", Id())));
             Fill();
         }
     }

@@ -38,8 +38,8 @@ namespace 会员管理系统.会员管理
             var rows = new List<KeyValuePair<string, SqlParameter[]>>();
             if (!Hy.Try(this, () =>
             {
-                var cols = Hy.Q("select * from t_set_kaika where 1=0").Columns;
-                var seen = new HashSet<string>(Hy.Q("select 卡号 from t_set_kaika").Rows.Cast<DataRow>().Select(r => r[0].ToString()));
+                var cols = Trade.Query("select * from t_set_kaika where 1=0").Columns;
+                var seen = new HashSet<string>(Trade.Query("select 卡号 from t_set_kaika").Rows.Cast<DataRow>().Select(r => r[0].ToString()));
                 using (var p = new TextFieldParser(txt_file.Text, Encoding.UTF8))
                 {
                     p.SetDelimiters(",");
@@ -54,7 +54,7 @@ namespace 会员管理系统.会员管理
                         for (int i = 0; i < head.Length && i < f.Length; i++)
                             if (f[i].Trim() != "") v[head[i]] = Convert.ChangeType(f[i].Trim(), cols[head[i]].DataType);
                         if (!seen.Add(v["卡号"].ToString())) { skip++; continue; }
-                        rows.Add(Hy.P("insert into t_set_kaika (" + string.Join(",", v.Keys) + ") values(" + string.Join(",", v.Keys.Select((k, i) => "@p" + i)) + ")", v.Values.ToArray()));
+                        rows.Add(Trade.Cmd("insert into t_set_kaika (" + string.Join(",", v.Keys) + ") values(" + string.Join(",", v.Keys.Select((k, i) => "@p" + i)) + ")", v.Values.ToArray()));
                     }
                 }
                 Hy.Run("导入会员" + rows.Count + "条", rows.ToArray());

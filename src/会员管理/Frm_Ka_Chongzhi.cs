@@ -41,7 +41,7 @@ namespace 会员管理系统.会员管理
             string ka = r["卡号"].ToString();
             double jf = Hy.Points(money);
             if (!Hy.Try(this, () => Hy.Run("会员充值:" + ka,
-                Hy.P("update t_set_kaika set 剩余金额=剩余金额+@p0,积分余额=积分余额+@p1 where 卡号=@p2", money, jf, ka),
+                Trade.Cmd("update t_set_kaika set 剩余金额=剩余金额+@p0,积分余额=积分余额+@p1 where 卡号=@p2", money, jf, ka),
                 Trade.Pos(ka, "充值收费", cmb_pay.Text, money, jf, "会员充值")))) return;
             await Hy.Sms(string.Format("尊敬的{0}，您的会员卡{1}充值{2}元成功，积分增加{3}。", r["姓名"], ka, money, jf), r["手机"], global.static_message_chongzhi);
             Hy.Msg(this, "充值成功");

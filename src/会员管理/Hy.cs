@@ -77,22 +77,6 @@ namespace 会员管理系统.会员管理
             catch (Exception ex) { Msg(f, ex.Message); return false; }
         }
 
-        public static KeyValuePair<string, SqlParameter[]> P(string sql, params object[] v)
-        {
-            return new KeyValuePair<string, SqlParameter[]>(sql, v.Select((x, i) => new SqlParameter("@p" + i, x ?? DBNull.Value)).ToArray());
-        }
-
-        public static DataSet Ds(string sql, params object[] v)
-        {
-            var p = P(sql, v);
-            return global.sqlhelp.queryWithPar(p.Key, p.Value);
-        }
-
-        public static DataTable Q(string sql, params object[] v)
-        {
-            return Ds(sql, v).Tables[0];
-        }
-
         public static void Run(string log, params KeyValuePair<string, SqlParameter[]>[] s)
         {
             global.sqlhelp.openTransWithPar(s.ToList(), log);

@@ -49,7 +49,7 @@ namespace 会员管理系统
             {
                 GoodsStock.Fill(lv, global.sqlhelp.queryWithPar("select 操作时间,操作类型,编号,名称,单位,入库数量,出库数量,入库价格,出库价格,店名,操作人,备注 from t_set_product_outin"
                     + " where 操作时间>=@a and 操作时间<@b and (@t='全部' or 操作类型=@t) order by 操作时间 desc",
-                    GoodsStock.P("@a", from), GoodsStock.P("@b", to), GoodsStock.P("@t", cmb_type.Text)).Tables[0]);
+                    Trade.P("@a", from), Trade.P("@b", to), Trade.P("@t", cmb_type.Text)).Tables[0]);
             }
             catch (Exception ex)
             {

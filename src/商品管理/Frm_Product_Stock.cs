@@ -30,7 +30,7 @@ namespace 会员管理系统
         {
             try
             {
-                GoodsStock.Fill(lv, GoodsStock.Query("(s.编号 like @k or s.名称 like @k or s.名称缩写 like @k)", low, GoodsStock.P("@k", "%" + txt_key.Text.Trim() + "%")));
+                GoodsStock.Fill(lv, GoodsStock.Query("(s.编号 like @k or s.名称 like @k or s.名称缩写 like @k)", low, Trade.P("@k", "%" + txt_key.Text.Trim() + "%")));
             }
             catch (Exception ex)
             {

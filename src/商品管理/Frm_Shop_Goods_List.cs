@@ -60,7 +60,7 @@ namespace 会员管理系统
         void Fill()
         {
             GoodsStock.Fill(lv, global.sqlhelp.queryWithPar("select id,名称缩写," + string.Join(",", cols) + " from t_set_shop_list where 编号 like @k or 名称 like @k or 名称缩写 like @k order by id",
-                GoodsStock.P("@k", "%" + txt_key.Text.Trim() + "%")).Tables[0]);
+                Trade.P("@k", "%" + txt_key.Text.Trim() + "%")).Tables[0]);
         }
 
         void Pick()
@@ -87,8 +87,8 @@ namespace 会员管理系统
             }
             try
             {
-                Func<SqlParameter[]> par = () => cols.Select(c => GoodsStock.P("@" + c, f[c].Text.Trim())).Concat(new[] {
-                    GoodsStock.P("@名称缩写", GetPy.GetPYString(f["名称"].Text.Trim())), GoodsStock.P("@id", edit ? lv.SelectedItems[0].Text : "0") }).ToArray();
+                Func<SqlParameter[]> par = () => cols.Select(c => Trade.P("@" + c, f[c].Text.Trim())).Concat(new[] {
+                    Trade.P("@名称缩写", GetPy.GetPYString(f["名称"].Text.Trim())), Trade.P("@id", edit ? lv.SelectedItems[0].Text : "0") }).ToArray();
                 if (global.sqlhelp.queryWithPar("select id from t_set_shop_list where 编号=@编号 and id<>@id", par()).Tables[0].Rows.Count > 0)
                 {
                     MetroMessageBox.Show(this, "编号已存在！");
@@ -118,7 +118,7 @@ namespace 会员管理系统
             if (MetroMessageBox.Show(this, "确定删除商品" + lv.SelectedItems[0].SubItems[3].Text + "？", "询问", MessageBoxButtons.YesNo) != DialogResult.Yes) return;
             try
             {
-                global.sqlhelp.updateWithPar("delete from t_set_shop_list where id=@id", new[] { GoodsStock.P("@id", lv.SelectedItems[0].Text) });
+                global.sqlhelp.updateWithPar("delete from t_set_shop_list where id=@id", new[] { Trade.P("@id", lv.SelectedItems[0].Text) });
                 Fill();
             }
             catch (Exception ex)

@@ -42,7 +42,7 @@ namespace 会员管理系统
             {
                 goods = global.sqlhelp.queryWithPar("select 编号,名称,分类,单位,进价,零售价 from t_set_shop_list where 单位!='次' order by 编号").Tables[0];
                 foreach (DataRow r in goods.Rows) cmb_goods.Items.Add(r["编号"] + " " + r["名称"]);
-                foreach (DataRow r in global.sqlhelp.queryWithPar("select 店名 from t_set_dianpuSetting where 店名!=@d", GoodsStock.P("@d", global.Static_DianPu)).Tables[0].Rows)
+                foreach (DataRow r in global.sqlhelp.queryWithPar("select 店名 from t_set_dianpuSetting where 店名!=@d", Trade.P("@d", global.Static_DianPu)).Tables[0].Rows)
                     cmb_store.Items.Add(r[0].ToString());
                 if (cmb_store.Items.Count > 0) cmb_store.SelectedIndex = 0;
             }

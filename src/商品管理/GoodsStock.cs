@@ -4,6 +4,7 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Drawing;
 using System.Windows.Forms;
+using static 会员管理系统.Trade;
 
 namespace 会员管理系统
 {
@@ -13,8 +14,6 @@ namespace 会员管理系统
     /// </summary>
     static class GoodsStock
     {
-        public static SqlParameter P(string name, object value) => new SqlParameter(name, value ?? DBNull.Value);
-
         /// <summary>Stock per good and store; low keeps only the goods below their 库存下限.</summary>
         public static DataTable Query(string where, bool low, params SqlParameter[] par)
         {

@@ -45,7 +45,7 @@ namespace 会员管理系统.申办会籍
             if (!edit)
                 cmb_type.SelectedIndexChanged += (s, e) => Hy.Try(this, () =>
                 {
-                    var t = Hy.Q("select * from t_set_HuiYuanLeixing_Setting where 会员卡类型=@p0", cmb_type.Text).Rows[0];
+                    var t = Trade.Query("select * from t_set_HuiYuanLeixing_Setting where 会员卡类型=@p0", cmb_type.Text).Rows[0];
                     int n = Convert.ToInt32(t["有效期长度"]), unit = Convert.ToInt32(t["有效期单位"]);
                     dtp_end.Value = unit == 1 ? DateTime.Today.AddDays(n) : unit == 2 ? DateTime.Today.AddMonths(n) : DateTime.Today.AddYears(n);
                 });
@@ -75,7 +75,7 @@ namespace 会员管理系统.申办会籍
             var v = new List<object> { ka, txt_bh.Text.Trim(), name, cmb_type.Text, cmb_sex.Text, phone, dtp_birth.Checked ? (object)dtp_birth.Value.Date : null, dtp_end.Value.Date, txt_pass.Text, txt_beizhu.Text };
             if (edit)
             {
-                if (Hy.Try(this, () => Hy.Run("修改会员资料:" + ka, Hy.P("update t_set_kaika set 卡上编号=@p1,姓名=@p2,会员类型=@p3,性别=@p4,手机=@p5,生日=@p6,有效期至=@p7,交易密码=@p8,备注=@p9 where 卡号=@p0", v.ToArray()))))
+                if (Hy.Try(this, () => Hy.Run("修改会员资料:" + ka, Trade.Cmd("update t_set_kaika set 卡上编号=@p1,姓名=@p2,会员类型=@p3,性别=@p4,手机=@p5,生日=@p6,有效期至=@p7,交易密码=@p8,备注=@p9 where 卡号=@p0", v.ToArray()))))
                 {
                     Hy.Msg(this, "修改成功");
                     Close();
@@ -86,9 +86,9 @@ namespace 会员管理系统.申办会籍
             v.AddRange(new object[] { money, jf, global.Static_DianPu });
             if (!Hy.Try(this, () =>
             {
-                if (Hy.Q("select id from t_set_kaika where 卡号=@p0", ka).Rows.Count > 0) throw new Exception("此卡号已存在");
+                if (Trade.Query("select id from t_set_kaika where 卡号=@p0", ka).Rows.Count > 0) throw new Exception("此卡号已存在");
                 Hy.Run("会员开卡:" + ka,
-                    Hy.P("insert into t_set_kaika (卡号,卡上编号,姓名,会员类型,性别,手机,生日,有效期至,交易密码,备注,剩余金额,积分余额,店名,剩余次数,状态,开卡时间) values(@p0,@p1,@p2,@p3,@p4,@p5,@p6,@p7,@p8,@p9,@p10,@p11,@p12,0,'1',getdate())", v.ToArray()),
+                    Trade.Cmd("insert into t_set_kaika (卡号,卡上编号,姓名,会员类型,性别,手机,生日,有效期至,交易密码,备注,剩余金额,积分余额,店名,剩余次数,状态,开卡时间) values(@p0,@p1,@p2,@p3,@p4,@p5,@p6,@p7,@p8,@p9,@p10,@p11,@p12,0,'1',getdate())", v.ToArray()),
                     Trade.Pos(ka, "开户收费", cmb_pay.Text, money, jf, "会员开卡"));
             })) return;
             await Hy.Sms(string.Format("尊敬的{0}，您已成功开通会员卡{1}，卡内余额{2}元，积分{3}。", name, ka, money, jf), phone, global.static_message_kaika);

@@ -27,20 +27,10 @@ namespace 会员管理系统
             if (!right(global.static_perMisson)) throw new Exception("您没有权限操作此模块，请向管理员申请！");
         }
 
-        /// <summary>Name and value pairs: "@a", 1, "@b", "x".</summary>
-        public static SqlParameter[] Ps(params object[] nv)
+        public static void Exec(string sql, params object[] v)
         {
-            return Enumerable.Range(0, nv.Length / 2).Select(i => new SqlParameter((string)nv[2 * i], nv[2 * i + 1])).ToArray();
-        }
-
-        public static DataRowCollection Rows(string sql, params object[] nv)
-        {
-            return global.sqlhelp.queryWithPar(sql, Ps(nv)).Tables[0].Rows;
-        }
-
-        public static void Exec(string sql, params object[] nv)
-        {
-            global.sqlhelp.updateWithPar(sql, Ps(nv));
+            var c = Trade.Cmd(sql, v);
+            global.sqlhelp.updateWithPar(c.Key, c.Value);
         }
 
         public static ListView Grid(this Control p, int x, int y, int w, int h, string cols, int colWidth)

@@ -29,10 +29,10 @@ namespace 会员管理系统
         {
             DlgHelp.Run(this, () =>
             {
-                if (DlgHelp.Rows("select id from t_set_login where id=@id and (密码=@p or (密码 is null and @p=''))", "@id", global.static_userid, "@p", txtOld.Text).Count == 0)
+                if (Trade.Query("select id from t_set_login where id=@p0 and (密码=@p1 or (密码 is null and @p1=''))", global.static_userid, txtOld.Text).Rows.Count == 0)
                     return "原密码错误！";
                 if (txtNew.Text != txtNew2.Text) return "两次输入的新密码不一致！";
-                DlgHelp.Exec("update t_set_login set 密码=@p where id=@id", "@p", txtNew.Text, "@id", global.static_userid);
+                DlgHelp.Exec("update t_set_login set 密码=@p0 where id=@p1", txtNew.Text, global.static_userid);
                 DialogResult = DialogResult.OK;
                 return "密码修改成功！";
             });

@@ -11,7 +11,7 @@ namespace 会员管理系统
         public Frm_xtsz()
         {
             InitializeComponent();
-            foreach (DataRow r in DlgHelp.Rows("select company from t_set_ComSetting")) txtCompany.Text = r[0].ToString();
+            foreach (DataRow r in Trade.Query("select company from t_set_ComSetting").Rows) txtCompany.Text = r[0].ToString();
             DateTime t;
             chkBackup.Checked = Ini("isbackup", "False").ToLower() == "true";
             dtpTime.Value = DateTime.TryParse(Ini("backup_time", "15:00:00"), out t) ? t : DateTime.Today.AddHours(15);
@@ -36,7 +36,7 @@ namespace 会员管理系统
         void LoadDp()
         {
             lvDp.Items.Clear();
-            foreach (DataRow r in DlgHelp.Rows("select 店名 from t_set_dianpuSetting")) ListView_Cs.ListViewAddItems(lvDp, r[0].ToString());
+            foreach (DataRow r in Trade.Query("select 店名 from t_set_dianpuSetting").Rows) ListView_Cs.ListViewAddItems(lvDp, r[0].ToString());
             lblDp.Text = "当前店铺：" + global.Static_DianPu;
         }
 
@@ -46,7 +46,7 @@ namespace 会员管理系统
             {
                 string c = txtCompany.Text.Trim();
                 if (c == "") return "公司名称不能为空！";
-                DlgHelp.Exec("update t_set_ComSetting set company=@c", "@c", c);
+                DlgHelp.Exec("update t_set_ComSetting set company=@p0", c);
                 global.Static_ComPany = c;
                 return "保存成功！";
             });
@@ -80,8 +80,8 @@ namespace 会员管理系统
             {
                 string d = txtDp.Text.Trim();
                 if (d == "") return "店名不能为空！";
-                if (DlgHelp.Rows("select 店名 from t_set_dianpuSetting where 店名=@d", "@d", d).Count > 0) return "店铺已存在！";
-                DlgHelp.Exec("insert into t_set_dianpuSetting (店名) values (@d)", "@d", d);
+                if (Trade.Query("select 店名 from t_set_dianpuSetting where 店名=@p0", d).Rows.Count > 0) return "店铺已存在！";
+                DlgHelp.Exec("insert into t_set_dianpuSetting (店名) values (@p0)", d);
                 txtDp.Text = "";
                 LoadDp();
                 return "添加成功！";
@@ -93,7 +93,7 @@ namespace 会员管理系统
             DlgHelp.Run(this, () =>
             {
                 string d = DlgHelp.Sel(lvDp).Text;
-                DlgHelp.Exec("update t_set_login set 归属店=@d where id=@id", "@d", d, "@id", global.static_userid);
+                DlgHelp.Exec("update t_set_login set 归属店=@p0 where id=@p1", d, global.static_userid);
                 global.Static_DianPu = d;
                 LoadDp();
                 return "已切换到店铺：" + d;

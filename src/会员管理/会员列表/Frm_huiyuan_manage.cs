@@ -37,14 +37,14 @@ namespace 会员管理系统.会员管理.会员列表
         internal void Fill()
         {
             Hy.Try(this, () => Hy.Fill(lv, birthday
-                ? Hy.Q("select * from t_set_kaika where dateadd(year,year(getdate())-year(生日),生日) between getdate() and dateadd(day,5,getdate()) OR dateadd(year,year(getdate())-year(生日)+1,生日) between getdate() and dateadd(day,5,getdate())")
-                : Hy.Q("select * from t_set_kaika where 卡号 like @p0 or 姓名 like @p0 or 手机 like @p0 order by id", "%" + txt_key.Text.Trim() + "%")));
+                ? Trade.Query("select * from t_set_kaika where dateadd(year,year(getdate())-year(生日),生日) between getdate() and dateadd(day,5,getdate()) OR dateadd(year,year(getdate())-year(生日)+1,生日) between getdate() and dateadd(day,5,getdate())")
+                : Trade.Query("select * from t_set_kaika where 卡号 like @p0 or 姓名 like @p0 or 手机 like @p0 order by id", "%" + txt_key.Text.Trim() + "%")));
         }
 
         private void Edit(object sender, EventArgs e)
         {
             if (lv.SelectedItems.Count == 0) return;
-            Hy.Try(this, () => new Frm_ka_kaitong("修改资料", Hy.Ds("select * from t_set_kaika where id=@p0", int.Parse(lv.SelectedItems[0].Text))).ShowDialog());
+            Hy.Try(this, () => new Frm_ka_kaitong("修改资料", Trade.Query("select * from t_set_kaika where id=@p0", int.Parse(lv.SelectedItems[0].Text)).DataSet).ShowDialog());
             Fill();
         }
 
@@ -55,7 +55,7 @@ namespace 会员管理系统.会员管理.会员列表
             string ka = lv.SelectedItems[0].SubItems[1].Text;
             if (!global.static_perMisson.delhy) Hy.Msg(this, "您没有权限操作此模块，请向管理员申请！");
             else if (Hy.Msg(this, "确定删除会员" + ka + "？", MessageBoxButtons.YesNo) == DialogResult.Yes)
-                Hy.Try(this, () => Hy.Run("删除会员:" + ka, Hy.P("delete from t_set_kaika where id=@p0", int.Parse(lv.SelectedItems[0].Text))));
+                Hy.Try(this, () => Hy.Run("删除会员:" + ka, Trade.Cmd("delete from t_set_kaika where id=@p0", int.Parse(lv.SelectedItems[0].Text))));
             Fill();
         }
     }

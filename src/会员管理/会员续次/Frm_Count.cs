@@ -39,7 +39,7 @@ namespace 会员管理系统.会员管理.会员续次
             txt_num.TextChanged += price;
             Load += (s, e) => Hy.Try(this, () =>
             {
-                svc = Hy.Q("select 编号,名称,零售价 from t_set_shop_list where 单位='次' order by id");
+                svc = Trade.Query("select 编号,名称,零售价 from t_set_shop_list where 单位='次' order by id");
                 foreach (DataRow x in svc.Rows) cmb_service.Items.Add(x["名称"].ToString());
                 if (svc.Rows.Count > 0) cmb_service.SelectedIndex = 0;
             });
@@ -51,7 +51,7 @@ namespace 会员管理系统.会员管理.会员续次
             info.Text = "";
             Hy.Try(this, () =>
             {
-                var t = Hy.Q("select * from t_set_kaika where 卡号=@p0 or 手机=@p0", txt_ka.Text.Trim());
+                var t = Trade.Query("select * from t_set_kaika where 卡号=@p0 or 手机=@p0", txt_ka.Text.Trim());
                 if (t.Rows.Count != 1) throw new Exception(t.Rows.Count == 0 ? "信息不存在" : "此条信息有多个数据，请按卡号查询！");
                 string why = Trade.Refuse(t.Rows[0]);
                 if (why != null) throw new Exception(why);
@@ -71,9 +71,9 @@ namespace 会员管理系统.会员管理.会员续次
             string ka = r["卡号"].ToString();
             object[] v = { n, ka, s["编号"], s["名称"], cmb_pay.Text == "会员卡" ? money : 0, global.Static_DianPu };
             if (!Hy.Try(this, () => Hy.Run("会员充次:" + ka + " " + s["名称"] + " " + n + "次",
-                Hy.P(Hy.Q("select 卡号 from t_set_cika where 卡号=@p0 and 编号=@p1", ka, s["编号"]).Rows.Count > 0
+                Trade.Cmd(Trade.Query("select 卡号 from t_set_cika where 卡号=@p0 and 编号=@p1", ka, s["编号"]).Rows.Count > 0
                     ? "update t_set_cika set 剩余次数=剩余次数+@p0 where 卡号=@p1 and 编号=@p2" : "insert into t_set_cika (userid,卡号,姓名,编号,名称,剩余次数,店名) select id,卡号,姓名,@p2,@p3,@p0,@p5 from t_set_kaika where 卡号=@p1", v),
-                Hy.P("update t_set_kaika set 剩余次数=剩余次数+@p0,剩余金额=剩余金额-@p4 where 卡号=@p1", v),
+                Trade.Cmd("update t_set_kaika set 剩余次数=剩余次数+@p0,剩余金额=剩余金额-@p4 where 卡号=@p1", v),
                 Trade.Pos(ka, "会员充次", cmb_pay.Text, money, 0, s["名称"] + " " + n + "次")))) return;
             Hy.Msg(this, "充次成功");
             Find(null, null);

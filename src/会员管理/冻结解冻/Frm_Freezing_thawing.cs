@@ -29,7 +29,7 @@ namespace 会员管理系统.会员管理.冻结解冻
             string ka = r["卡号"].ToString();
             bool freeze = mode == "冻结";
             if (Hy.Msg(this, "确定" + mode + "会员卡" + ka + "？", System.Windows.Forms.MessageBoxButtons.YesNo) != System.Windows.Forms.DialogResult.Yes) return;
-            if (!Hy.Try(this, () => Hy.Run(mode + "会员卡:" + ka, Hy.P("update t_set_kaika set 状态=@p0 where 卡号=@p1", freeze ? "0" : "1", ka)))) return;
+            if (!Hy.Try(this, () => Hy.Run(mode + "会员卡:" + ka, Trade.Cmd("update t_set_kaika set 状态=@p0 where 卡号=@p1", freeze ? "0" : "1", ka)))) return;
             await Hy.Sms(string.Format("尊敬的{0}，您的会员卡{1}已{2}。", r["姓名"], ka, mode), r["手机"], freeze ? global.static_message_dongjie : global.static_message_jiedong);
             Hy.Msg(this, mode + "成功");
             Close();

@@ -55,8 +55,8 @@ namespace 会员管理系统.商品管理.导入商品
                 {
                     string[] v = line.Split(',').Select(x => x.Trim().Trim('"')).ToArray();
                     if (v.Length <= Math.Max(code, name) || v[code] == "" || !have.Add(v[code])) continue;
-                    lst.Add(new KeyValuePair<string, SqlParameter[]>(sql, known.Select(i => GoodsStock.P("@p" + i, i < v.Length && v[i] != "" ? v[i] : null))
-                        .Concat(new[] { GoodsStock.P("@py", GetPy.GetPYString(v[name])) }).ToArray()));
+                    lst.Add(new KeyValuePair<string, SqlParameter[]>(sql, known.Select(i => Trade.P("@p" + i, i < v.Length && v[i] != "" ? v[i] : null))
+                        .Concat(new[] { Trade.P("@py", GetPy.GetPYString(v[name])) }).ToArray()));
                 }
                 if (lst.Count > 0) global.sqlhelp.openTransWithPar(lst, "导入商品");
                 MetroMessageBox.Show(this, "导入" + lst.Count + "个商品，跳过" + (lines.Length - 1 - lst.Count) + "行（编号已存在或为空）。");

@@ -141,7 +141,7 @@ namespace 会员管理系统.日常业务
             {
                 var g = (DataRow)it.Tag;
                 l.Add(Trade.Cmd("insert into t_set_product_outin (编号,名称,出库数量,出库价格,店名,分类,单位,操作人,备注,操作类型,会员卡号,销售单号,员工) values(@p0,@p1,@p2,@p3,@p4,@p5,@p6,@p7,@p8,@p8,@p9,@p10,@p11)",
-                    g["编号"], g["名称"], Trade.Dec(it.SubItems[4].Text), Trade.Dec(it.SubItems[3].Text), global.Static_DianPu, g["分类"], g["单位"], global.Static_UserName, "商品销售", member?["卡号"], bill, cmb_staff.Text));
+                    g["编号"], g["名称"], Trade.Dec(it.SubItems[4].Text), Trade.Dec(it.SubItems[3].Text), global.Static_DianPu, g["分类"], g["单位"], global.Static_UserName, "商品销售", member?["卡号"] ?? "", bill, cmb_staff.Text));
             }
             l.Add(Trade.PosRow(member?["卡号"], "购物消费", "单号:" + bill, bill, jf, should, total, v));
             if (member != null) l.Add(Trade.Charge(member["id"], card, jf, true));

@@ -44,7 +44,7 @@ namespace 会员管理系统.系统设置.员工管理
         void LoadList()
         {
             lv.Items.Clear();
-            foreach (DataRow r in DlgHelp.Rows("select id,员工号,姓名,手机,提成比例,店名 from t_set_staff order by id"))
+            foreach (DataRow r in Trade.Query("select id,员工号,姓名,手机,提成比例,店名 from t_set_staff order by id").Rows)
                 ListView_Cs.ListViewAddItems(lv, Array.ConvertAll(r.ItemArray, v => v + ""));
         }
 
@@ -68,10 +68,10 @@ namespace 会员管理系统.系统设置.员工管理
                 double rate;
                 if (no == "" || name == "") return "员工号和姓名不能为空！";
                 if (!double.TryParse(txtRate.Text, out rate) || rate < 0 || rate > 100) return "提成比例必须是0到100之间的数字！";
-                if (DlgHelp.Rows("select id from t_set_staff where 员工号=@no and id<>@id", "@no", no, "@id", int.Parse(id)).Count > 0) return "员工号已存在！";
-                DlgHelp.Exec(add ? "insert into t_set_staff (员工号,姓名,手机,提成比例,店名) values (@no,@n,@m,@r,@d)"
-                    : "update t_set_staff set 员工号=@no,姓名=@n,手机=@m,提成比例=@r,店名=@d where id=@id",
-                    "@no", no, "@n", name, "@m", txtPhone.Text.Trim(), "@r", rate, "@d", cboDp.Text, "@id", int.Parse(id));
+                if (Trade.Query("select id from t_set_staff where 员工号=@p0 and id<>@p1", no, int.Parse(id)).Rows.Count > 0) return "员工号已存在！";
+                DlgHelp.Exec(add ? "insert into t_set_staff (员工号,姓名,手机,提成比例,店名) values (@p0,@p1,@p2,@p3,@p4)"
+                    : "update t_set_staff set 员工号=@p0,姓名=@p1,手机=@p2,提成比例=@p3,店名=@p4 where id=@p5",
+                    no, name, txtPhone.Text.Trim(), rate, cboDp.Text, int.Parse(id));
                 LoadList();
                 return add ? "添加成功！" : "修改成功！";
             });
@@ -84,7 +84,7 @@ namespace 会员管理系统.系统设置.员工管理
                 DlgHelp.Need(p => p.delyg);
                 var it = DlgHelp.Sel(lv);
                 if (!DlgHelp.Sure(this, "确定删除员工" + it.SubItems[2].Text + "？")) return "";
-                DlgHelp.Exec("delete from t_set_staff where id=@id", "@id", int.Parse(it.Text));
+                DlgHelp.Exec("delete from t_set_staff where id=@p0", int.Parse(it.Text));
                 LoadList();
                 return "删除成功！";
             });

@@ -45,7 +45,7 @@ namespace 会员管理系统
         void LoadList()
         {
             lv.Items.Clear();
-            foreach (DataRow r in DlgHelp.Rows("select * from t_set_login order by id"))
+            foreach (DataRow r in Trade.Query("select * from t_set_login order by id").Rows)
                 ListView_Cs.ListViewAddItems(lv, r["id"] + "", r["员工号"] + "", r["姓名"] + "", r["归属店"] + "", r["密码"] + "" == "" ? "未设置" : "已设置",
                     r["头像"] is DBNull ? "无" : "有", SetPerMission.string_permisson.Count(p => r[p] + "" != "0") + "项", r["上次登录时间"] + "");
         }
@@ -75,11 +75,11 @@ namespace 会员管理系统
                 string no = txtNo.Text.Trim(), name = txtName.Text.Trim(), id = add ? "0" : DlgHelp.Sel(lv).Text;
                 if (no == "" || name == "") return "员工号和姓名不能为空！";
                 if (!add && lv.SelectedItems[0].SubItems[2].Text == "admin" && name != "admin") return "admin不能改名！";
-                if (DlgHelp.Rows("select id from t_set_login where (员工号=@no or 姓名=@n) and id<>@id", "@no", no, "@n", name, "@id", int.Parse(id)).Count > 0)
+                if (Trade.Query("select id from t_set_login where (员工号=@p0 or 姓名=@p1) and id<>@p2", no, name, int.Parse(id)).Rows.Count > 0)
                     return "员工号或姓名已存在！";
-                object[] ps = { "@no", no, "@n", name, "@d", cboDp.Text, "@p", txtPass.Text, "@id", int.Parse(id) };
-                DlgHelp.Exec(add ? "insert into t_set_login (员工号,姓名,归属店,密码) values (@no,@n,@d,@p)"
-                    : "update t_set_login set 员工号=@no,姓名=@n,归属店=@d" + (txtPass.Text == "" ? "" : ",密码=@p") + " where id=@id", ps);
+                object[] ps = { no, name, cboDp.Text, txtPass.Text, int.Parse(id) };
+                DlgHelp.Exec(add ? "insert into t_set_login (员工号,姓名,归属店,密码) values (@p0,@p1,@p2,@p3)"
+                    : "update t_set_login set 员工号=@p0,姓名=@p1,归属店=@p2" + (txtPass.Text == "" ? "" : ",密码=@p3") + " where id=@p4", ps);
                 if (id == global.static_userid + "")
                 {
                     global.Static_UserName = name;
@@ -98,7 +98,7 @@ namespace 会员管理系统
                 var it = DlgHelp.Sel(lv);
                 if (it.SubItems[2].Text == "admin" || it.Text == global.static_userid + "") return "不能删除admin或当前登录的操作员！";
                 if (!DlgHelp.Sure(this, "确定删除操作员" + it.SubItems[2].Text + "？")) return "";
-                DlgHelp.Exec("delete from t_set_login where id=@id", "@id", int.Parse(it.Text));
+                DlgHelp.Exec("delete from t_set_login where id=@p0", int.Parse(it.Text));
                 LoadList();
                 return "删除成功！";
             });

@@ -55,7 +55,7 @@ namespace 会员管理系统.营销管理.修改积分
             double now = cmb_mode.SelectedIndex == 0 ? jifen + x : x, d = now - jifen;
             if (now < 0) { Hy.Msg(this, "积分余额不能小于0"); return; }
             if (!Hy.Try(this, () => Hy.Run("修改积分:" + ka,
-                Hy.P("update t_set_kaika set 积分余额=@p0 where 卡号=@p1", now, ka),
+                Trade.Cmd("update t_set_kaika set 积分余额=@p0 where 卡号=@p1", now, ka),
                 Trade.Pos(ka, "修改积分", null, 0, d, txt_beizhu.Text)))) return;
             await Hy.Sms(string.Format("尊敬的{0}，您的会员卡{1}积分变动{2}，剩余积分{3}。", row["姓名"], ka, d, now), row["手机"], global.static_message_jifen);
             Hy.Msg(this, "积分修改成功");
