@@ -2,10 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
+using System.Drawing;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using MetroFramework;
+using MetroFramework.Controls;
 using 会员管理系统.Class;
 using 会员管理系统.会员管理;
 
@@ -100,20 +102,25 @@ namespace 会员管理系统
             return prefix + DateTime.Now.ToString("yyyyMMddHHmmssffff");
         }
 
-        public static T Put<T>(Control p, T c, int x, int y, int w, int h = 24, string text = null) where T : Control
+        /// <summary>Places c on p; a width, height or text of 0 or null is left as it is.</summary>
+        public static T Put<T>(this Control p, T c, int x, int y, int w = 0, int h = 0, string text = null) where T : Control
         {
-            c.SetBounds(x, y, w, h);
+            c.Location = new Point(x, y);
+            if (w > 0) c.Width = w;
+            if (h > 0) c.Height = h;
             if (text != null) c.Text = text;
             p.Controls.Add(c);
             return c;
         }
 
-        public static Button Btn(Control p, int x, int y, string text, Action click)
+        public static MetroButton Btn(Control p, int x, int y, string text, EventHandler click)
         {
-            var b = Put(p, new Button(), x, y, 90, 30, text);
-            b.Click += (s, e) => click();
+            var b = Put(p, new MetroButton(), x, y, 90, 30, text);
+            b.Click += click;
             return b;
         }
+
+        public static MetroButton Btn(Control p, int x, int y, string text, Action click) => Btn(p, x, y, text, (s, e) => click());
 
         public static ListView Grid(Control p, int x, int y, int w, int h, params string[] cols)
         {

@@ -20,8 +20,8 @@ namespace 会员管理系统.会员管理
             Resizable = false;
             ClientSize = new Size(300, 100);
             Hy.Row(this, 0, 0, prompt, txt_ka).UseSystemPasswordChar = prompt.Contains("密码");
-            AcceptButton = Hy.Btn(this, "确定", 95, 55, (s, e) => DialogResult = DialogResult.OK);
-            CancelButton = Hy.Btn(this, "取消", 195, 55, (s, e) => Close());
+            AcceptButton = Trade.Btn(this, 95, 55, "确定", (s, e) => DialogResult = DialogResult.OK);
+            CancelButton = Trade.Btn(this, 195, 55, "取消", (s, e) => Close());
         }
 
         public string GetKa() { return DialogResult == DialogResult.OK ? txt_ka.Text.Trim() : ""; }

@@ -24,9 +24,9 @@ namespace 会员管理系统.会员管理
             Hy.Row(this, 0, 9, "有效期单位", cmb_unit);
             Hy.Row(this, 1, 7, "打折比例(%)", txt_zk);
             Hy.Row(this, 1, 8, "积分比例", txt_jf);
-            btn_add = Hy.Btn(this, "添加", 305, 370, (s, e) => Save(false));
-            btn_edit = Hy.Btn(this, "修改", 405, 370, (s, e) => Save(true));
-            btn_del = Hy.Btn(this, "删除", 505, 370, Delete);
+            btn_add = Trade.Btn(this, 305, 370, "添加", (s, e) => Save(false));
+            btn_edit = Trade.Btn(this, 405, 370, "修改", (s, e) => Save(true));
+            btn_del = Trade.Btn(this, 505, 370, "删除", Delete);
             lv.SelectedIndexChanged += (s, e) =>
             {
                 if (lv.SelectedItems.Count == 0) return;

@@ -23,13 +23,13 @@ namespace 会员管理系统.会员管理
             Resizable = false;
             ClientSize = new Size(400, 110);
             Hy.Row(this, 0, 0, "CSV文件", txt_file);
-            Hy.Btn(this, "选择文件", 295, 12, (s, e) =>
+            Trade.Btn(this, 295, 12, "选择文件", (s, e) =>
             {
                 var d = new OpenFileDialog { Filter = "CSV文件|*.csv" };
                 if (d.ShowDialog(this) == DialogResult.OK) txt_file.Text = d.FileName;
             });
-            btn_import = Hy.Btn(this, "导入", 195, 65, Import);
-            Hy.Btn(this, "关闭", 295, 65, (s, e) => Close());
+            btn_import = Trade.Btn(this, 195, 65, "导入", Import);
+            Trade.Btn(this, 295, 65, "关闭", (s, e) => Close());
         }
 
         private void Import(object sender, EventArgs e)

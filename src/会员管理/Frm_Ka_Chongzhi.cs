@@ -23,8 +23,8 @@ namespace 会员管理系统.会员管理
             Hy.Info(this, 15).Text = Hy.Text(r, "卡号", "姓名", "会员类型", "剩余金额", "积分余额", "有效期至");
             Hy.Row(this, 0, 4, "充值金额", txt_money);
             Hy.Row(this, 0, 5, "支付方式", cmb_pay);
-            AcceptButton = btn_ok = Hy.Btn(this, "充值", 100, 225, Save);
-            Hy.Btn(this, "取消", 200, 225, (s, e) => Close());
+            AcceptButton = btn_ok = Trade.Btn(this, 100, 225, "充值", Save);
+            Trade.Btn(this, 200, 225, "取消", (s, e) => Close());
             Load += (s, e) =>
             {
                 string why = Trade.Refuse(r);

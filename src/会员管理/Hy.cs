@@ -17,18 +17,8 @@ namespace 会员管理系统.会员管理
         public static T Row<T>(Control f, int col, int row, string label, T c) where T : Control
         {
             int x = 15 + col * 290, y = 15 + row * 34;
-            f.Controls.Add(new Label { Text = label, Left = x, Top = y + 4, Width = 85 });
-            c.SetBounds(x + 85, y, 180, 24);
-            f.Controls.Add(c);
-            return c;
-        }
-
-        public static MetroButton Btn(Control f, string text, int x, int y, EventHandler click)
-        {
-            var b = new MetroButton { Text = text, Left = x, Top = y, Width = 90, Height = 30 };
-            b.Click += click;
-            f.Controls.Add(b);
-            return b;
+            f.Put(new Label(), x, y + 4, 85, 0, label);
+            return f.Put(c, x + 85, y, 180, 24);
         }
 
         public static ComboBox Combo(params string[] items)
@@ -41,9 +31,7 @@ namespace 会员管理系统.会员管理
 
         public static Label Info(Control f, int y)
         {
-            var l = new Label { Left = 15, Top = y, AutoSize = true };
-            f.Controls.Add(l);
-            return l;
+            return f.Put(new Label { AutoSize = true }, 15, y);
         }
 
         public static string Text(DataRow r, params string[] cols)

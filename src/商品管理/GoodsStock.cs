@@ -43,12 +43,9 @@ namespace 会员管理系统
             if (label != null)
             {
                 var l = new Label { Text = label, AutoSize = true };
-                l.Location = new Point(x - l.PreferredWidth - 4, y + 4);
-                parent.Controls.Add(l);
+                parent.Put(l, x - l.PreferredWidth - 4, y + 4);
             }
-            c.Bounds = new Rectangle(x, y, w, c.Height);
-            parent.Controls.Add(c);
-            return c;
+            return parent.Put(c, x, y, w);
         }
 
         public static ListView List(Control parent, int x, int y, int w, int h)

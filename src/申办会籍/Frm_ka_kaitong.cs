@@ -40,8 +40,8 @@ namespace 会员管理系统.申办会籍
             Hy.Row(this, 1, 3, "开卡金额", txt_money).Enabled = !edit;
             Hy.Row(this, 1, 4, "支付方式", cmb_pay).Enabled = !edit;
             Hy.Row(this, 1, 5, "备注", txt_beizhu);
-            btn_save = Hy.Btn(this, "保存", 385, 225, Save);
-            Hy.Btn(this, "取消", 485, 225, (s, e) => Close());
+            btn_save = Trade.Btn(this, 385, 225, "保存", Save);
+            Trade.Btn(this, 485, 225, "取消", (s, e) => Close());
             if (!edit)
                 cmb_type.SelectedIndexChanged += (s, e) => Hy.Try(this, () =>
                 {

@@ -35,7 +35,7 @@ namespace 会员管理系统
 
         public static ListView Grid(this Control p, int x, int y, int w, int h, string cols, int colWidth)
         {
-            var lv = p.Put(new ListView { View = View.Details, FullRowSelect = true, GridLines = true, MultiSelect = false, HideSelection = false, Height = h }, x, y, w);
+            var lv = p.Put(new ListView { View = View.Details, FullRowSelect = true, GridLines = true, MultiSelect = false, HideSelection = false }, x, y, w, h);
             foreach (string n in cols.Split(',')) new ListView_Cs(n, colWidth, HorizontalAlignment.Center, lv);
             return lv;
         }
@@ -51,19 +51,9 @@ namespace 会员管理系统
             return MetroMessageBox.Show(f, m, "提示", MessageBoxButtons.YesNo) == DialogResult.Yes;
         }
 
-        /// <summary>Places a control on its parent (the dialogs' layout).</summary>
-        public static T Put<T>(this Control p, T c, int x, int y, int w = 0, string text = null) where T : Control
-        {
-            c.Location = new Point(x, y);
-            if (w > 0) c.Width = w;
-            if (text != null) c.Text = text;
-            p.Controls.Add(c);
-            return c;
-        }
-
         public static void Lbl(this Control p, string text, int x, int y)
         {
-            p.Put(new Label { AutoSize = true }, x, y + 3, 0, text);
+            p.Put(new Label { AutoSize = true }, x, y + 3, 0, 0, text);
         }
     }
 }

@@ -21,7 +21,7 @@ namespace 会员管理系统
             txtNew = this.Put(new TextBox { PasswordChar = '*' }, 120, 105, 200);
             this.Lbl("确认新密码", 30, 140);
             txtNew2 = this.Put(new TextBox { PasswordChar = '*' }, 120, 140, 200);
-            btnOk = this.Put(new MetroButton(), 120, 185, 90, "确定");
+            btnOk = this.Put(new MetroButton(), 120, 185, 90, 0, "确定");
             btnOk.Click += btnOk_Click;
         }
 

@@ -27,9 +27,9 @@ namespace 会员管理系统.会员管理.会员列表
             if (!birthday)
             {
                 Hy.Row(this, 0, 0, "卡号/姓名/手机", txt_key);
-                AcceptButton = Hy.Btn(this, "查询", 290, 12, (s, e) => Fill());
-                btn_edit = Hy.Btn(this, "修改资料", 390, 12, Edit);
-                btn_del = Hy.Btn(this, "删除", 490, 12, Delete);
+                AcceptButton = Trade.Btn(this, 290, 12, "查询", (s, e) => Fill());
+                btn_edit = Trade.Btn(this, 390, 12, "修改资料", Edit);
+                btn_del = Trade.Btn(this, 490, 12, "删除", Delete);
             }
             Load += (s, e) => Fill();
         }

@@ -22,14 +22,14 @@ namespace 会员管理系统.会员管理.会员续次
             Resizable = false;
             ClientSize = new Size(400, 390);
             Hy.Row(this, 0, 0, "卡号/手机", txt_ka);
-            AcceptButton = btn_find = Hy.Btn(this, "查询", 295, 12, Find);
+            AcceptButton = btn_find = Trade.Btn(this, 295, 12, "查询", Find);
             info = Hy.Info(this, 55);
             Hy.Row(this, 0, 5, "服务项目", cmb_service);
             Hy.Row(this, 0, 6, "次数", txt_num);
             Hy.Row(this, 0, 7, "金额", txt_money);
             Hy.Row(this, 0, 8, "支付方式", cmb_pay);
-            btn_ok = Hy.Btn(this, "充次", 195, 345, Save);
-            Hy.Btn(this, "关闭", 295, 345, (s, e) => Close());
+            btn_ok = Trade.Btn(this, 195, 345, "充次", Save);
+            Trade.Btn(this, 295, 345, "关闭", (s, e) => Close());
             EventHandler price = (s, e) =>
             {
                 double n;

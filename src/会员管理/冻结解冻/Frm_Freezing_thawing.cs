@@ -20,8 +20,8 @@ namespace 会员管理系统.会员管理.冻结解冻
             Resizable = false;
             ClientSize = new Size(300, 200);
             Hy.Info(this, 15).Text = Hy.Text(r, "卡号", "姓名", "手机", "会员类型", "剩余金额") + "\r\n状态：" + (r["状态"].ToString() == "0" ? "已冻结" : "正常");
-            btn_ok = Hy.Btn(this, mode, 100, 155, Save);
-            Hy.Btn(this, "取消", 200, 155, (s, e) => Close());
+            btn_ok = Trade.Btn(this, 100, 155, mode, Save);
+            Trade.Btn(this, 200, 155, "取消", (s, e) => Close());
         }
 
         private async void Save(object sender, EventArgs e)

@@ -27,14 +27,14 @@ namespace 会员管理系统.系统设置.员工管理
             this.Lbl("手机", 420, 380);
             txtPhone = this.Put(new TextBox(), 480, 380, 140);
             this.Lbl("提成比例(%)", 20, 415);
-            txtRate = this.Put(new TextBox(), 110, 415, 90, "0");
+            txtRate = this.Put(new TextBox(), 110, 415, 90, 0, "0");
             this.Lbl("店名", 220, 415);
             cboDp = this.Put(new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList }, 280, 415, 150);
-            btnAdd = this.Put(new MetroButton(), 80, 455, 90, "添加");
+            btnAdd = this.Put(new MetroButton(), 80, 455, 90, 0, "添加");
             btnAdd.Click += (s, e) => Save(true);
-            btnEdit = this.Put(new MetroButton(), 190, 455, 90, "修改");
+            btnEdit = this.Put(new MetroButton(), 190, 455, 90, 0, "修改");
             btnEdit.Click += (s, e) => Save(false);
-            btnDel = this.Put(new MetroButton(), 300, 455, 90, "删除");
+            btnDel = this.Put(new MetroButton(), 300, 455, 90, 0, "删除");
             btnDel.Click += btnDel_Click;
             global.sqlhelp.queryAddCombox("select 店名 from t_set_dianpuSetting", cboDp, 0);
             cboDp.SelectedIndex = global.get_combo_index(cboDp, global.Static_DianPu);

@@ -20,10 +20,10 @@ namespace 会员管理系统.系统设置.打印设置
             ClientSize = new Size(420, 260);
             this.Lbl("小票打印机", 20, 70);
             cboPrinter = this.Put(new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList }, 120, 70, 270);
-            chkAuto = this.Put(new CheckBox { AutoSize = true }, 120, 110, 0, "销售后自动打印小票");
+            chkAuto = this.Put(new CheckBox { AutoSize = true }, 120, 110, 0, 0, "销售后自动打印小票");
             this.Lbl("打印份数", 20, 145);
             numCount = this.Put(new NumericUpDown { Minimum = 1, Maximum = 9 }, 120, 145, 60);
-            btnSave = this.Put(new MetroButton(), 120, 190, 90, "保存");
+            btnSave = this.Put(new MetroButton(), 120, 190, 90, 0, "保存");
             btnSave.Click += btnSave_Click;
 
             cboPrinter.Items.Add("默认打印机");

@@ -32,11 +32,11 @@ namespace 会员管理系统
             cboDp = this.Put(new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList }, 450, 400, 150);
             this.Lbl("密码", 615, 400);
             txtPass = this.Put(new TextBox { PasswordChar = '*' }, 660, 400, 120);
-            btnAdd = this.Put(new MetroButton(), 80, 445, 90, "添加");
+            btnAdd = this.Put(new MetroButton(), 80, 445, 90, 0, "添加");
             btnAdd.Click += (s, e) => Save(true);
-            btnEdit = this.Put(new MetroButton(), 190, 445, 90, "修改");
+            btnEdit = this.Put(new MetroButton(), 190, 445, 90, 0, "修改");
             btnEdit.Click += (s, e) => Save(false);
-            btnDel = this.Put(new MetroButton(), 300, 445, 90, "删除");
+            btnDel = this.Put(new MetroButton(), 300, 445, 90, 0, "删除");
             btnDel.Click += btnDel_Click;
             global.sqlhelp.queryAddCombox("select 店名 from t_set_dianpuSetting", cboDp, 0);
             LoadList();

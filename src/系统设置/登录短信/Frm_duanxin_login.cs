@@ -19,17 +19,17 @@ namespace 会员管理系统.系统设置.登录短信
             Text = "短信设置";
             ClientSize = new Size(460, 380);
             this.Lbl("短信账号", 20, 70);
-            txtUser = this.Put(new TextBox(), 120, 70, 300, global.static_message_user);
+            txtUser = this.Put(new TextBox(), 120, 70, 300, 0, global.static_message_user);
             this.Lbl("短信密码", 20, 105);
-            txtPass = this.Put(new TextBox { PasswordChar = '*' }, 120, 105, 300, global.static_message_pass);
+            txtPass = this.Put(new TextBox { PasswordChar = '*' }, 120, 105, 300, 0, global.static_message_pass);
             this.Lbl("短信网关地址", 20, 140);
-            txtUrl = this.Put(new TextBox(), 120, 140, 300, SetIni.ReadString("message", "message_url", ""));
+            txtUrl = this.Put(new TextBox(), 120, 140, 300, 0, SetIni.ReadString("message", "message_url", ""));
             for (int i = 0; i < 6; i++)
             {
-                chks[i] = this.Put(new CheckBox { AutoSize = true }, 20 + i % 2 * 200, 185 + i / 2 * 35, 0, "会员" + names[i] + "后发短信提醒");
+                chks[i] = this.Put(new CheckBox { AutoSize = true }, 20 + i % 2 * 200, 185 + i / 2 * 35, 0, 0, "会员" + names[i] + "后发短信提醒");
                 chks[i].Checked = (Field(i).GetValue(null) + "").ToLower() == "true";
             }
-            btnSave = this.Put(new MetroButton(), 120, 300, 90, "保存");
+            btnSave = this.Put(new MetroButton(), 120, 300, 90, 0, "保存");
             btnSave.Click += btnSave_Click;
         }
 

@@ -30,8 +30,8 @@ namespace 会员管理系统.营销管理.修改积分
             Hy.Row(this, 0, 2, "方式", cmb_mode);
             Hy.Row(this, 0, 3, "积分", txt_jf);
             Hy.Row(this, 0, 4, "备注", txt_beizhu);
-            AcceptButton = btn_ok = Hy.Btn(this, "保存", 100, 185, Save);
-            Hy.Btn(this, "取消", 200, 185, (s, e) => Close());
+            AcceptButton = btn_ok = Trade.Btn(this, 100, 185, "保存", Save);
+            Trade.Btn(this, 200, 185, "取消", (s, e) => Close());
             Load += (s, e) =>
             {
                 string why = null;
