@@ -122,20 +122,26 @@ namespace 会员管理系统
 
         public static MetroButton Btn(Control p, int x, int y, string text, Action click) => Btn(p, x, y, text, (s, e) => click());
 
-        public static ListView Grid(Control p, int x, int y, int w, int h, params string[] cols)
+        /// <summary>A list at (x, y) with the comma-separated columns cols, each cw wide or an equal share of w.</summary>
+        public static ListView Grid(this Control p, int x, int y, int w, int h, string cols = "", int cw = 0)
         {
-            var lv = Put(p, new ListView { View = View.Details, FullRowSelect = true, HideSelection = false, MultiSelect = false }, x, y, w, h);
-            foreach (var c in cols) new ListView_Cs(c, (w - 24) / cols.Length, HorizontalAlignment.Center, lv);
+            var lv = Put(p, new ListView { View = View.Details, FullRowSelect = true, GridLines = true, HideSelection = false, MultiSelect = false }, x, y, w, h);
+            var n = cols.Split(',');
+            if (cols != "") foreach (var c in n) new ListView_Cs(c, cw > 0 ? cw : (w - 24) / n.Length, HorizontalAlignment.Center, lv);
             return lv;
         }
 
-        /// <summary>One list row per table row, holding the row in its Tag.</summary>
+        /// <summary>One list row per table row, holding the row in its Tag: the columns cols, else the list's, else (a list without any) all,
+        /// shown as its headers. Times at midnight show as dates, decimals with two places.</summary>
         public static void Fill(ListView lv, DataTable t, params string[] cols)
         {
+            if (lv.Columns.Count == 0)
+                foreach (DataColumn c in t.Columns) new ListView_Cs(c.ColumnName, (lv.Width - 24) / t.Columns.Count, HorizontalAlignment.Center, lv);
+            if (cols.Length == 0) cols = lv.Columns.Cast<ColumnHeader>().Select(c => c.Text).ToArray();
             lv.Items.Clear();
             foreach (DataRow r in t.Rows)
             {
-                ListView_Cs.ListViewAddItems(lv, cols.Select(c => r[c] is decimal ? ((decimal)r[c]).ToString("0.00") : r[c].ToString()).ToArray());
+                ListView_Cs.ListViewAddItems(lv, cols.Select(c => r[c] is decimal m ? m.ToString("0.00") : r[c] is DateTime d && d.TimeOfDay.Ticks == 0 ? d.ToString("yyyy-MM-dd") : r[c].ToString()).ToArray());
                 lv.Items[lv.Items.Count - 1].Tag = r;
             }
         }

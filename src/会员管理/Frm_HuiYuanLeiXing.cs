@@ -18,7 +18,7 @@ namespace 会员管理系统.会员管理
             Text = "会员类型";
             Resizable = false;
             ClientSize = new Size(620, 420);
-            lv = Hy.List(this, 15, 590, 215, "id", "会员卡类型", "有效期长度", "有效期单位", "打折比例", "积分比例");
+            lv = Trade.Grid(this, 15, 15, 590, 215, "id,会员卡类型,有效期长度,有效期单位,打折比例,积分比例", 95);
             Hy.Row(this, 0, 7, "会员卡类型", txt_name);
             Hy.Row(this, 0, 8, "有效期长度", txt_len);
             Hy.Row(this, 0, 9, "有效期单位", cmb_unit);
@@ -42,7 +42,7 @@ namespace 会员管理系统.会员管理
 
         void Fill()
         {
-            Hy.Try(this, () => Hy.Fill(lv, Trade.Query("select id,会员卡类型,有效期长度,case 有效期单位 when 1 then '天' when 2 then '月' else '年' end as 有效期单位,打折比例,积分比例 from t_set_HuiYuanLeixing_Setting order by id")));
+            Hy.Try(this, () => Trade.Fill(lv, Trade.Query("select id,会员卡类型,有效期长度,case 有效期单位 when 1 then '天' when 2 then '月' else '年' end as 有效期单位,打折比例,积分比例 from t_set_HuiYuanLeixing_Setting order by id")));
         }
 
         object Id() { return lv.SelectedItems.Count == 0 ? 0 : int.Parse(lv.SelectedItems[0].Text); }

@@ -39,21 +39,6 @@ namespace 会员管理系统.会员管理
             return string.Join("\r\n", cols.Select(c => c + "：" + r[c]));
         }
 
-        public static ListView List(Control f, int y, int w, int h, params string[] cols)
-        {
-            var lv = new ListView { View = View.Details, FullRowSelect = true, HideSelection = false, MultiSelect = false, Left = 15, Top = y, Width = w, Height = h };
-            foreach (var c in cols) new ListView_Cs(c, c == "id" ? 50 : 95, HorizontalAlignment.Center, lv);
-            f.Controls.Add(lv);
-            return lv;
-        }
-
-        public static void Fill(ListView lv, DataTable t)
-        {
-            lv.Items.Clear();
-            foreach (DataRow r in t.Rows)
-                ListView_Cs.ListViewAddItems(lv, lv.Columns.Cast<ColumnHeader>().Select(c => r[c.Text] is DateTime d ? d.ToString("yyyy-MM-dd") : r[c.Text].ToString()).ToArray());
-        }
-
         public static DialogResult Msg(IWin32Window f, string text, MessageBoxButtons b = MessageBoxButtons.OK)
         {
             return MetroMessageBox.Show(f, text, "提示", b);

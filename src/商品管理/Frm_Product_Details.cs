@@ -23,7 +23,7 @@ namespace 会员管理系统
             GoodsStock.Put(this, txt_to, "到", 550, 40);
             GoodsStock.Put(this, cmb_type, "类型", 790, 40, 120);
             GoodsStock.Put(this, btn_query, null, 930, 40, 90).Click += (s, e) => Fill();
-            lv = GoodsStock.List(this, 20, 80, 1060, 460);
+            lv = Trade.Grid(this, 20, 80, 1060, 460);
             cmb_range.SelectedIndexChanged += (s, e) => new SetTimeFromComboxSelindex(cmb_range, txt_from, txt_to);
             try
             {
@@ -47,7 +47,7 @@ namespace 会员管理系统
             }
             try
             {
-                GoodsStock.Fill(lv, global.sqlhelp.queryWithPar("select 操作时间,操作类型,编号,名称,单位,入库数量,出库数量,入库价格,出库价格,店名,操作人,备注 from t_set_product_outin"
+                Trade.Fill(lv, global.sqlhelp.queryWithPar("select 操作时间,操作类型,编号,名称,单位,入库数量,出库数量,入库价格,出库价格,店名,操作人,备注 from t_set_product_outin"
                     + " where 操作时间>=@a and 操作时间<@b and (@t='全部' or 操作类型=@t) order by 操作时间 desc",
                     Trade.P("@a", from), Trade.P("@b", to), Trade.P("@t", cmb_type.Text)).Tables[0]);
             }

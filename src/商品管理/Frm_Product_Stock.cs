@@ -22,7 +22,7 @@ namespace 会员管理系统
             Text = mode;
             ClientSize = new System.Drawing.Size(800, 520);
             GoodsStock.Put(this, txt_key, "编号/名称/缩写", 110, 40, 200).TextChanged += (s, e) => Fill();
-            lv = GoodsStock.List(this, 20, 75, 760, 425);
+            lv = Trade.Grid(this, 20, 75, 760, 425);
             Fill();
         }
 
@@ -30,7 +30,7 @@ namespace 会员管理系统
         {
             try
             {
-                GoodsStock.Fill(lv, GoodsStock.Query("(s.编号 like @k or s.名称 like @k or s.名称缩写 like @k)", low, Trade.P("@k", "%" + txt_key.Text.Trim() + "%")));
+                Trade.Fill(lv, GoodsStock.Query("(s.编号 like @k or s.名称 like @k or s.名称缩写 like @k)", low, Trade.P("@k", "%" + txt_key.Text.Trim() + "%")));
             }
             catch (Exception ex)
             {

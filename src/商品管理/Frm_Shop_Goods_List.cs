@@ -30,7 +30,7 @@ namespace 会员管理系统
             Text = mode;
             ClientSize = new System.Drawing.Size(1000, 600);
             GoodsStock.Put(this, txt_key, "编号/名称/缩写", 110, 40, 200).TextChanged += (s, e) => Fill();
-            lv = GoodsStock.List(this, 20, 75, 960, 330);
+            lv = Trade.Grid(this, 20, 75, 960, 330);
             lv.SelectedIndexChanged += (s, e) => Pick();
             for (int i = 0; i < cols.Length; i++)
             {
@@ -59,7 +59,7 @@ namespace 会员管理系统
 
         void Fill()
         {
-            GoodsStock.Fill(lv, global.sqlhelp.queryWithPar("select id,名称缩写," + string.Join(",", cols) + " from t_set_shop_list where 编号 like @k or 名称 like @k or 名称缩写 like @k order by id",
+            Trade.Fill(lv, global.sqlhelp.queryWithPar("select id,名称缩写," + string.Join(",", cols) + " from t_set_shop_list where 编号 like @k or 名称 like @k or 名称缩写 like @k order by id",
                 Trade.P("@k", "%" + txt_key.Text.Trim() + "%")).Tables[0]);
         }
 

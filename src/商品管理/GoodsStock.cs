@@ -47,19 +47,5 @@ namespace 会员管理系统
             }
             return parent.Put(c, x, y, w);
         }
-
-        public static ListView List(Control parent, int x, int y, int w, int h)
-        {
-            return Put(parent, new ListView { View = View.Details, FullRowSelect = true, GridLines = true, HideSelection = false, MultiSelect = false, Height = h }, null, x, y, w);
-        }
-
-        /// <summary>Shows the rows of t in lv, with the column names as headers the first time.</summary>
-        public static void Fill(ListView lv, DataTable t)
-        {
-            if (lv.Columns.Count == 0)
-                foreach (DataColumn c in t.Columns) new ListView_Cs(c.ColumnName, (lv.Width - 24) / t.Columns.Count, HorizontalAlignment.Center, lv);
-            lv.Items.Clear();
-            foreach (DataRow r in t.Rows) ListView_Cs.ListViewAddItems(lv, Array.ConvertAll(r.ItemArray, v => v.ToString()));
-        }
     }
 }

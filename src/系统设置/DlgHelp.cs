@@ -33,13 +33,6 @@ namespace 会员管理系统
             global.sqlhelp.updateWithPar(c.Key, c.Value);
         }
 
-        public static ListView Grid(this Control p, int x, int y, int w, int h, string cols, int colWidth)
-        {
-            var lv = p.Put(new ListView { View = View.Details, FullRowSelect = true, GridLines = true, MultiSelect = false, HideSelection = false }, x, y, w, h);
-            foreach (string n in cols.Split(',')) new ListView_Cs(n, colWidth, HorizontalAlignment.Center, lv);
-            return lv;
-        }
-
         public static ListViewItem Sel(ListView lv)
         {
             if (lv.SelectedItems.Count == 0) throw new Exception("请先在列表中选择一行！");

@@ -23,7 +23,7 @@ namespace 会员管理系统.会员管理.会员列表
             Text = mode;
             birthday = mode == "生日提醒";
             ClientSize = new Size(1000, 560);
-            lv = Hy.List(this, 55, 970, 490, "id", "卡号", "卡上编号", "姓名", "会员类型", "性别", "手机", "生日", "有效期至", "剩余金额", "积分余额", "剩余次数", "状态", "店名");
+            lv = Trade.Grid(this, 15, 55, 970, 490, "id,卡号,卡上编号,姓名,会员类型,性别,手机,生日,有效期至,剩余金额,积分余额,剩余次数,状态,店名", 95);
             if (!birthday)
             {
                 Hy.Row(this, 0, 0, "卡号/姓名/手机", txt_key);
@@ -36,7 +36,7 @@ namespace 会员管理系统.会员管理.会员列表
 
         internal void Fill()
         {
-            Hy.Try(this, () => Hy.Fill(lv, birthday
+            Hy.Try(this, () => Trade.Fill(lv, birthday
                 ? Trade.Query("select * from t_set_kaika where dateadd(year,year(getdate())-year(生日),生日) between getdate() and dateadd(day,5,getdate()) OR dateadd(year,year(getdate())-year(生日)+1,生日) between getdate() and dateadd(day,5,getdate())")
                 : Trade.Query("select * from t_set_kaika where 卡号 like @p0 or 姓名 like @p0 or 手机 like @p0 order by id", "%" + txt_key.Text.Trim() + "%")));
         }

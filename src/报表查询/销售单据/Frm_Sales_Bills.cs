@@ -27,10 +27,10 @@ namespace 会员管理系统.报表查询.销售单据
             Trade.Put(this, new Label(), 440, 18, 45, 24, "单号");
             txt_bill = Trade.Put(this, new TextBox(), 485, 15, 190, 24, bill);
             Trade.Btn(this, 690, 12, "查询", Query);
-            lv_bills = Trade.Grid(this, 15, 50, 870, 260, "销售单号", "时间", "会员卡号", "姓名", "应付", "实付", "会员卡支付", "收银员");
+            lv_bills = Trade.Grid(this, 15, 50, 870, 260, "销售单号,时间,会员卡号,姓名,应付,实付,会员卡支付,收银员");
             lv_bills.SelectedIndexChanged += (s, e) => Trade.Fill(lv_goods, Trade.Query("select * from t_set_product_outin where 销售单号=@p0 and 操作类型='商品销售'", Bill() ?? ""),
                 "编号", "名称", "出库数量", "出库价格", "员工", "操作时间");
-            lv_goods = Trade.Grid(this, 15, 320, 870, 185, "编号", "名称", "数量", "单价", "员工", "时间");
+            lv_goods = Trade.Grid(this, 15, 320, 870, 185, "编号,名称,数量,单价,员工,时间");
             btn_act = Trade.Btn(this, 795, 518, mode == "顾客退货" ? "退货" : "打印小票", Act);
             btn_act.Visible = mode != "销售单据";
             if (bill != "") cmb_time.SelectedIndex = 13;

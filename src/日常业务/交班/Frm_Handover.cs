@@ -20,8 +20,8 @@ namespace 会员管理系统.日常业务
             ClientSize = new Size(620, 430);
             Resizable = false;
             Trade.Put(this, new Label(), 15, 15, 590, 24, "收银员:" + global.Static_UserName + "  日期:" + DateTime.Today.ToString("yyyy-MM-dd"));
-            lv_type = Trade.Grid(this, 15, 45, 330, 320, "类型", "笔数", "收入");
-            lv_pay = Trade.Grid(this, 355, 45, 250, 320, "支付方式", "金额");
+            lv_type = Trade.Grid(this, 15, 45, 330, 320, "类型,笔数,收入");
+            lv_pay = Trade.Grid(this, 355, 45, 250, 320, "支付方式,金额");
             lab_total = Trade.Put(this, new Label { Font = new Font(Font.FontFamily, 12, FontStyle.Bold) }, 15, 380, 400, 30);
             Trade.Btn(this, 515, 380, "交班", Handover);
             var rows = Trade.Query("select * from t_pos_outin where usertype=@p0 and DateDiff(dd,t_time,getdate())=0", global.Static_UserName).Rows.Cast<DataRow>().ToList();

@@ -37,9 +37,9 @@ namespace 会员管理系统.日常业务
             txt_find = Trade.Put(this, new TextBox(), 125, 52, 160);
             txt_find.TextChanged += (s, e) => FindGoods();
             txt_find.KeyDown += (s, e) => { if (e.KeyCode == Keys.Enter && lv_goods.Items.Count > 0) Add((DataRow)lv_goods.Items[0].Tag); };
-            lv_goods = Trade.Grid(this, 15, 85, 380, 420, "编号", "名称", "单位", "零售价", "允许打折");
+            lv_goods = Trade.Grid(this, 15, 85, 380, 420, "编号,名称,单位,零售价,允许打折");
             lv_goods.ItemActivate += (s, e) => Add((DataRow)lv_goods.FocusedItem.Tag);
-            lv_cart = Trade.Grid(this, 410, 52, 535, 300, "编号", "名称", "单价", "折后价", "数量", "小计");
+            lv_cart = Trade.Grid(this, 410, 52, 535, 300, "编号,名称,单价,折后价,数量,小计");
             lv_cart.SelectedIndexChanged += (s, e) => { if (lv_cart.SelectedItems.Count > 0) num.Value = Trade.Dec(lv_cart.SelectedItems[0].SubItems[4].Text); };
             Trade.Put(this, new Label(), 410, 365, 50, 24, "数量");
             num = Trade.Put(this, new NumericUpDown { DecimalPlaces = 2, Minimum = 0.01m, Maximum = 99999, Value = 1 }, 460, 362, 90);

@@ -27,7 +27,7 @@ namespace 会员管理系统.日常业务.快速扣次
             txt_ka.KeyDown += (s, e) => { if (e.KeyCode == Keys.Enter) Find(); };
             Trade.Btn(this, 315, 12, "查询", Find);
             lab_member = Trade.Put(this, new Label(), 15, 50, 530, 24, "");
-            lv = Trade.Grid(this, 15, 80, 530, 245, "编号", "服务名称", "剩余次数");
+            lv = Trade.Grid(this, 15, 80, 530, 245, "编号,服务名称,剩余次数");
             lv.ItemActivate += (s, e) => Use();
             Trade.Btn(this, 455, 337, "扣次", Use);
         }

@@ -26,7 +26,7 @@ namespace 会员管理系统.日常业务.快速扣费
             txt_ka = Trade.Put(this, new TextBox(), 95, 15, 200);
             txt_ka.KeyDown += (s, e) => { if (e.KeyCode == Keys.Enter) Find(); };
             Trade.Btn(this, 305, 12, "查询", Find);
-            lv = Trade.Grid(this, 15, 50, 530, 170, "卡号", "卡上编号", "姓名", "手机", "剩余金额");
+            lv = Trade.Grid(this, 15, 50, 530, 170, "卡号,卡上编号,姓名,手机,剩余金额");
             lv.ItemActivate += (s, e) => Pick("id=@p0", ((DataRow)lv.FocusedItem.Tag)["id"]);
             lab_member = Trade.Put(this, new Label(), 15, 230, 530, 24, "");
             Trade.Put(this, new Label(), 15, 268, 80, 24, "扣费金额");

@@ -28,7 +28,7 @@ namespace 会员管理系统.日常业务.非营业收支
             Trade.Btn(this, 535, 12, "保存", Save);
             Trade.Range(this, 15, 60, out cmb_time, out txt_from, out txt_to);
             Trade.Btn(this, 535, 57, "查询", Query);
-            lv = Trade.Grid(this, 15, 100, 610, 385, "时间", "收支", "金额", "备注", "操作人");
+            lv = Trade.Grid(this, 15, 100, 610, 385, "时间,收支,金额,备注,操作人");
             Query();
         }
 
