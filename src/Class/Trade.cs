@@ -149,12 +149,19 @@ namespace 会员管理系统
         /// <summary>The 14 date presets and the two boxes they fill.</summary>
         public static void Range(Control p, int x, int y, out ComboBox cmb, out TextBox from, out TextBox to)
         {
-            var c = cmb = Put(p, new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList }, x, y, 100);
-            TextBox f = from = Put(p, new TextBox(), x + 110, y, 140), t = to = Put(p, new TextBox(), x + 270, y, 140);
+            cmb = Put(p, new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList }, x, y, 100);
+            from = Put(p, new TextBox(), x + 110, y, 140);
+            to = Put(p, new TextBox(), x + 270, y, 140);
             Put(p, new Label(), x + 252, y + 3, 18, 20, "至");
+            Presets(cmb, from, to);
+        }
+
+        /// <summary>Puts the 14 date presets in c, which then fills from and to; preset i is chosen.</summary>
+        public static void Presets(ComboBox c, TextBox from, TextBox to, int i = 0)
+        {
             c.Items.AddRange("今天,昨天,前天,本周,上周,这个月,上个月,这季度,上季度,今年,去年,最近7天,最近30天,最近365天".Split(','));
-            c.SelectedIndexChanged += (s, e) => new SetTimeFromComboxSelindex(c, f, t);
-            c.SelectedIndex = 0;
+            c.SelectedIndexChanged += (s, e) => new SetTimeFromComboxSelindex(c, from, to);
+            c.SelectedIndex = i;
         }
     }
 }

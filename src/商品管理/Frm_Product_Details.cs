@@ -18,17 +18,16 @@ namespace 会员管理系统
         {
             Text = "查看明细";
             ClientSize = new System.Drawing.Size(1100, 560);
-            GoodsStock.Put(this, cmb_range, "时间", 110, 40, 100).Items.AddRange("今天,昨天,前天,本周,上周,这个月,上个月,这季度,上季度,今年,去年,最近7天,最近30天,最近365天".Split(','));
+            GoodsStock.Put(this, cmb_range, "时间", 110, 40, 100);
             GoodsStock.Put(this, txt_from, "从", 310, 40);
             GoodsStock.Put(this, txt_to, "到", 550, 40);
             GoodsStock.Put(this, cmb_type, "类型", 790, 40, 120);
             GoodsStock.Put(this, btn_query, null, 930, 40, 90).Click += (s, e) => Fill();
             lv = Trade.Grid(this, 20, 80, 1060, 460);
-            cmb_range.SelectedIndexChanged += (s, e) => new SetTimeFromComboxSelindex(cmb_range, txt_from, txt_to);
+            Trade.Presets(cmb_range, txt_from, txt_to);
             try
             {
                 global.sqlhelp.queryAddCombox("select distinct 操作类型 from t_set_product_outin", cmb_type, 0, "全部");
-                cmb_range.SelectedIndex = 0;
                 Fill();
             }
             catch (Exception ex)

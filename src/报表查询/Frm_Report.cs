@@ -28,9 +28,7 @@ namespace 会员管理系统.报表查询
         {
             Text = title;
             Size = new Size(960, 600);
-            cmb_time.Items.AddRange("今天,昨天,前天,本周,上周,这个月,上个月,这季度,上季度,今年,去年,最近7天,最近30天,最近365天".Split(','));
-            cmb_time.SelectedIndexChanged += (s, e) => new SetTimeFromComboxSelindex(cmb_time, txt_from, txt_to);
-            cmb_time.SelectedIndex = 5;
+            Trade.Presets(cmb_time, txt_from, txt_to, 5);
             bar.Controls.AddRange(new Control[] { cmb_time, txt_from, new Label { Text = "至", AutoSize = true, Margin = new Padding(3, 7, 3, 0) }, txt_to, btn_query });
             btn_query.Click += (s, e) => Query();
             foreach (var c in cols) new ListView_Cs(c, 110, HorizontalAlignment.Center, lv);
