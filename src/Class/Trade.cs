@@ -13,7 +13,7 @@ using 会员管理系统.会员管理;
 
 namespace 会员管理系统
 {
-    /// <summary>What the selling dialogs share: statements with @p0.. parameters, the member lookup, money rows, points, layout.</summary>
+    /// <summary>What the dialogs share: statements with @p0.. parameters, the member lookup, money rows, points, layout, lists and date presets.</summary>
     static class Trade
     {
         public static readonly string[] PayNames = { "现金", "会员卡", "银行卡", "微信", "支付宝", "其他" };

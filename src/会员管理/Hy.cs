@@ -6,12 +6,11 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using MetroFramework;
-using MetroFramework.Controls;
 using 会员管理系统.Class;
 
 namespace 会员管理系统.会员管理
 {
-    /// <summary>What the member dialogs share: layout, parameterized SQL, the money row, points and SMS.</summary>
+    /// <summary>What the member dialogs share: layout, messages, transactions, points and SMS.</summary>
     static class Hy
     {
         public static T Row<T>(Control f, int col, int row, string label, T c) where T : Control

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
-using System.Drawing;
 using System.Windows.Forms;
 using static 会员管理系统.Trade;
 
@@ -10,7 +9,7 @@ namespace 会员管理系统
 {
     /// <summary>
     /// Stock of a good in a store: SUM(入库数量) - SUM(出库数量) of its t_set_product_outin rows, services (单位 次)
-    /// aside, as FrmMain.GetinventoryNumber counts it; and the few controls the goods dialogs share.
+    /// aside, as FrmMain.GetinventoryNumber counts it; and the goods dialogs' labelled placing.
     /// </summary>
     static class GoodsStock
     {

@@ -1,15 +1,11 @@
 using System;
-using System.Data;
-using System.Data.SqlClient;
-using System.Drawing;
-using System.Linq;
 using System.Windows.Forms;
 using MetroFramework;
 using 会员管理系统.Class;
 
 namespace 会员管理系统
 {
-    /// <summary>What the settings dialogs share: rights, parameters, lists and messages.</summary>
+    /// <summary>What the settings dialogs share: rights, writes, selection, messages and labels.</summary>
     static class DlgHelp
     {
         /// <summary>Runs a button's job; the message it returns, or the error's, is shown.</summary>
