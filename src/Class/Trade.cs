@@ -2,23 +2,28 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
+using System.Drawing;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using MetroFramework;
+using MetroFramework.Controls;
+using 会员管理系统.Class;
 using 会员管理系统.会员管理;
 
-namespace 会员管理系统.Class
+namespace 会员管理系统
 {
-    /// <summary>What the selling dialogs share: statements with @p0.. parameters, the member lookup, money rows, points, layout.</summary>
+    /// <summary>What the dialogs share: statements with @p0.. parameters, the member lookup, money rows, points, layout, lists and date presets.</summary>
     static class Trade
     {
         public static readonly string[] PayNames = { "现金", "会员卡", "银行卡", "微信", "支付宝", "其他" };
         public static readonly string[] PayCols = { "n_pay_cash", "n_pay_card", "n_pay_bank", "n_pay_wx", "n_pay_zfb", "n_pay_qt" };
 
+        public static SqlParameter P(string name, object value) => new SqlParameter(name, value ?? DBNull.Value);
+
         public static KeyValuePair<string, SqlParameter[]> Cmd(string sql, params object[] v)
         {
-            return new KeyValuePair<string, SqlParameter[]>(sql, v.Select((x, i) => new SqlParameter("@p" + i, x ?? "")).ToArray());
+            return new KeyValuePair<string, SqlParameter[]>(sql, v.Select((x, i) => P("@p" + i, x)).ToArray());
         }
 
         public static DataTable Query(string sql, params object[] v)
@@ -37,9 +42,7 @@ namespace 会员管理系统.Class
         public static DataRow Member(IWin32Window owner, string where, params object[] v)
         {
             var t = Query("select * from t_set_kaika where " + where, v);
-            string msg = t.Rows.Count == 0 ? "信息不存在" : t.Rows.Count > 1 ? "此条信息有多个数据，请在列表里选择具体会员！"
-                : t.Rows[0]["状态"].ToString() == "0" ? "此会员已被冻结"
-                : DateTime.Parse(t.Rows[0]["有效期至"].ToString()) < DateTime.Now ? "此会员已到期" : null;
+            string msg = t.Rows.Count == 0 ? "信息不存在" : t.Rows.Count > 1 ? "此条信息有多个数据，请在列表里选择具体会员！" : Refuse(t.Rows[0]);
             if (msg != null)
             {
                 MetroMessageBox.Show(owner, msg, "提示", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
@@ -54,14 +57,27 @@ namespace 会员管理系统.Class
             return null;
         }
 
-        /// <summary>A t_pos_outin row; pays in the order of PayCols.</summary>
-        public static KeyValuePair<string, SqlParameter[]> PosRow(DataRow m, string type, string note, string bill, decimal jifeng, decimal should, decimal shiji, params decimal[] pays)
+        public static string Refuse(DataRow r)
         {
-            var v = new List<object> { m == null ? 0 : m["id"], global.Static_DianPu, global.Static_UserName, m?["卡号"], m?["姓名"], m?["会员类型"], type, note };
+            return r["状态"].ToString() == "0" ? "此会员已被冻结" : DateTime.Parse(r["有效期至"].ToString()) < DateTime.Now ? "此会员已到期" : null;
+        }
+
+        /// <summary>A t_pos_outin row of the member with card ka (null for none); pays in the order of PayCols.</summary>
+        public static KeyValuePair<string, SqlParameter[]> PosRow(object ka, string type, string note, string bill, decimal jifeng, decimal should, decimal shiji, params decimal[] pays)
+        {
+            var v = new List<object> { global.Static_DianPu, global.Static_UserName, type, note };
             v.AddRange(PayCols.Select((c, i) => (object)(i < pays.Length ? pays[i] : 0m)));
-            v.AddRange(new object[] { should, shiji, bill, jifeng });
-            return Cmd("insert into t_pos_outin (userid,shopname,usertype,cardNo,c_name,c_ka_type,c_change_type,c_beizhu," + string.Join(",", PayCols)
-                + ",n_pay_should,n_pay_shiji,n_sale_bill,jifeng) values(" + string.Join(",", v.Select((x, i) => "@p" + i)) + ")", v.ToArray());
+            v.AddRange(new object[] { should, shiji, bill, jifeng, ka });
+            string p = string.Join(",", Enumerable.Range(2, 12).Select(i => "@p" + i));
+            return Cmd("insert into t_pos_outin (userid,shopname,usertype,cardNo,c_name,c_ka_type,c_change_type,c_beizhu," + string.Join(",", PayCols) + ",n_pay_should,n_pay_shiji,n_sale_bill,jifeng) "
+                + (ka == null ? "values(0,@p0,@p1,'','',''," + p + ")" : "select id,@p0,@p1,卡号,姓名,会员类型," + p + " from t_set_kaika where 卡号=@p14"), v.ToArray());
+        }
+
+        /// <summary>PosRow of money paid by pay (a PayNames entry, null for none), its bill named after the type.</summary>
+        public static KeyValuePair<string, SqlParameter[]> Pos(string ka, string type, string pay, double money, double jifeng, string note)
+        {
+            decimal m = (decimal)money;
+            return PosRow(ka, type, note, Bill(type.Substring(0, 2)), (decimal)jifeng, m, m, PayNames.Select(p => p == pay ? m : 0).ToArray());
         }
 
         /// <summary>Takes card money from a member and adds points; a sale also sets 最后消费时间.</summary>
@@ -86,35 +102,46 @@ namespace 会员管理系统.Class
             return prefix + DateTime.Now.ToString("yyyyMMddHHmmssffff");
         }
 
-        public static T Put<T>(Control p, T c, int x, int y, int w, int h = 24, string text = null) where T : Control
+        /// <summary>Places c on p; a width, height or text of 0 or null is left as it is.</summary>
+        public static T Put<T>(this Control p, T c, int x, int y, int w = 0, int h = 0, string text = null) where T : Control
         {
-            c.SetBounds(x, y, w, h);
+            c.Location = new Point(x, y);
+            if (w > 0) c.Width = w;
+            if (h > 0) c.Height = h;
             if (text != null) c.Text = text;
             p.Controls.Add(c);
             return c;
         }
 
-        public static Button Btn(Control p, int x, int y, string text, Action click)
+        public static MetroButton Btn(Control p, int x, int y, string text, EventHandler click)
         {
-            var b = Put(p, new Button(), x, y, 90, 30, text);
-            b.Click += (s, e) => click();
+            var b = Put(p, new MetroButton(), x, y, 90, 30, text);
+            b.Click += click;
             return b;
         }
 
-        public static ListView Grid(Control p, int x, int y, int w, int h, params string[] cols)
+        public static MetroButton Btn(Control p, int x, int y, string text, Action click) => Btn(p, x, y, text, (s, e) => click());
+
+        /// <summary>A list at (x, y) with the comma-separated columns cols, each cw wide or an equal share of w.</summary>
+        public static ListView Grid(this Control p, int x, int y, int w, int h, string cols = "", int cw = 0)
         {
-            var lv = Put(p, new ListView { View = View.Details, FullRowSelect = true, HideSelection = false, MultiSelect = false }, x, y, w, h);
-            foreach (var c in cols) new ListView_Cs(c, (w - 24) / cols.Length, HorizontalAlignment.Center, lv);
+            var lv = Put(p, new ListView { View = View.Details, FullRowSelect = true, GridLines = true, HideSelection = false, MultiSelect = false }, x, y, w, h);
+            var n = cols.Split(',');
+            if (cols != "") foreach (var c in n) new ListView_Cs(c, cw > 0 ? cw : (w - 24) / n.Length, HorizontalAlignment.Center, lv);
             return lv;
         }
 
-        /// <summary>One list row per table row, holding the row in its Tag.</summary>
+        /// <summary>One list row per table row, holding the row in its Tag: the columns cols, else the list's, else (a list without any) all,
+        /// shown as its headers. Times at midnight show as dates, decimals with two places.</summary>
         public static void Fill(ListView lv, DataTable t, params string[] cols)
         {
+            if (lv.Columns.Count == 0)
+                foreach (DataColumn c in t.Columns) new ListView_Cs(c.ColumnName, (lv.Width - 24) / t.Columns.Count, HorizontalAlignment.Center, lv);
+            if (cols.Length == 0) cols = lv.Columns.Cast<ColumnHeader>().Select(c => c.Text).ToArray();
             lv.Items.Clear();
             foreach (DataRow r in t.Rows)
             {
-                ListView_Cs.ListViewAddItems(lv, cols.Select(c => r[c] is decimal ? ((decimal)r[c]).ToString("0.00") : r[c].ToString()).ToArray());
+                ListView_Cs.ListViewAddItems(lv, cols.Select(c => r[c] is decimal m ? m.ToString("0.00") : r[c] is DateTime d && d.TimeOfDay.Ticks == 0 ? d.ToString("yyyy-MM-dd") : r[c].ToString()).ToArray());
                 lv.Items[lv.Items.Count - 1].Tag = r;
             }
         }
@@ -122,12 +149,19 @@ namespace 会员管理系统.Class
         /// <summary>The 14 date presets and the two boxes they fill.</summary>
         public static void Range(Control p, int x, int y, out ComboBox cmb, out TextBox from, out TextBox to)
         {
-            var c = cmb = Put(p, new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList }, x, y, 100);
-            TextBox f = from = Put(p, new TextBox(), x + 110, y, 140), t = to = Put(p, new TextBox(), x + 270, y, 140);
+            cmb = Put(p, new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList }, x, y, 100);
+            from = Put(p, new TextBox(), x + 110, y, 140);
+            to = Put(p, new TextBox(), x + 270, y, 140);
             Put(p, new Label(), x + 252, y + 3, 18, 20, "至");
+            Presets(cmb, from, to);
+        }
+
+        /// <summary>Puts the 14 date presets in c, which then fills from and to; preset i is chosen.</summary>
+        public static void Presets(ComboBox c, TextBox from, TextBox to, int i = 0)
+        {
             c.Items.AddRange("今天,昨天,前天,本周,上周,这个月,上个月,这季度,上季度,今年,去年,最近7天,最近30天,最近365天".Split(','));
-            c.SelectedIndexChanged += (s, e) => new SetTimeFromComboxSelindex(c, f, t);
-            c.SelectedIndex = 0;
+            c.SelectedIndexChanged += (s, e) => new SetTimeFromComboxSelindex(c, from, to);
+            c.SelectedIndex = i;
         }
     }
 }

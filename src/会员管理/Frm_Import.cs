@@ -23,13 +23,13 @@ namespace 会员管理系统.会员管理
             Resizable = false;
             ClientSize = new Size(400, 110);
             Hy.Row(this, 0, 0, "CSV文件", txt_file);
-            Hy.Btn(this, "选择文件", 295, 12, (s, e) =>
+            Trade.Btn(this, 295, 12, "选择文件", (s, e) =>
             {
                 var d = new OpenFileDialog { Filter = "CSV文件|*.csv" };
                 if (d.ShowDialog(this) == DialogResult.OK) txt_file.Text = d.FileName;
             });
-            btn_import = Hy.Btn(this, "导入", 195, 65, Import);
-            Hy.Btn(this, "关闭", 295, 65, (s, e) => Close());
+            btn_import = Trade.Btn(this, 195, 65, "导入", Import);
+            Trade.Btn(this, 295, 65, "关闭", (s, e) => Close());
         }
 
         private void Import(object sender, EventArgs e)
@@ -38,8 +38,8 @@ namespace 会员管理系统.会员管理
             var rows = new List<KeyValuePair<string, SqlParameter[]>>();
             if (!Hy.Try(this, () =>
             {
-                var cols = Hy.Q("select * from t_set_kaika where 1=0").Columns;
-                var seen = new HashSet<string>(Hy.Q("select 卡号 from t_set_kaika").Rows.Cast<DataRow>().Select(r => r[0].ToString()));
+                var cols = Trade.Query("select * from t_set_kaika where 1=0").Columns;
+                var seen = new HashSet<string>(Trade.Query("select 卡号 from t_set_kaika").Rows.Cast<DataRow>().Select(r => r[0].ToString()));
                 using (var p = new TextFieldParser(txt_file.Text, Encoding.UTF8))
                 {
                     p.SetDelimiters(",");
@@ -54,7 +54,7 @@ namespace 会员管理系统.会员管理
                         for (int i = 0; i < head.Length && i < f.Length; i++)
                             if (f[i].Trim() != "") v[head[i]] = Convert.ChangeType(f[i].Trim(), cols[head[i]].DataType);
                         if (!seen.Add(v["卡号"].ToString())) { skip++; continue; }
-                        rows.Add(Hy.P("insert into t_set_kaika (" + string.Join(",", v.Keys) + ") values(" + string.Join(",", v.Keys.Select((k, i) => "@p" + i)) + ")", v.Values.ToArray()));
+                        rows.Add(Trade.Cmd("insert into t_set_kaika (" + string.Join(",", v.Keys) + ") values(" + string.Join(",", v.Keys.Select((k, i) => "@p" + i)) + ")", v.Values.ToArray()));
                     }
                 }
                 Hy.Run("导入会员" + rows.Count + "条", rows.ToArray());

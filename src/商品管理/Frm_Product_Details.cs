@@ -18,17 +18,16 @@ namespace 会员管理系统
         {
             Text = "查看明细";
             ClientSize = new System.Drawing.Size(1100, 560);
-            GoodsStock.Put(this, cmb_range, "时间", 110, 40, 100).Items.AddRange("今天,昨天,前天,本周,上周,这个月,上个月,这季度,上季度,今年,去年,最近7天,最近30天,最近365天".Split(','));
+            GoodsStock.Put(this, cmb_range, "时间", 110, 40, 100);
             GoodsStock.Put(this, txt_from, "从", 310, 40);
             GoodsStock.Put(this, txt_to, "到", 550, 40);
             GoodsStock.Put(this, cmb_type, "类型", 790, 40, 120);
             GoodsStock.Put(this, btn_query, null, 930, 40, 90).Click += (s, e) => Fill();
-            lv = GoodsStock.List(this, 20, 80, 1060, 460);
-            cmb_range.SelectedIndexChanged += (s, e) => new SetTimeFromComboxSelindex(cmb_range, txt_from, txt_to);
+            lv = Trade.Grid(this, 20, 80, 1060, 460);
+            Trade.Presets(cmb_range, txt_from, txt_to);
             try
             {
                 global.sqlhelp.queryAddCombox("select distinct 操作类型 from t_set_product_outin", cmb_type, 0, "全部");
-                cmb_range.SelectedIndex = 0;
                 Fill();
             }
             catch (Exception ex)
@@ -47,9 +46,9 @@ namespace 会员管理系统
             }
             try
             {
-                GoodsStock.Fill(lv, global.sqlhelp.queryWithPar("select 操作时间,操作类型,编号,名称,单位,入库数量,出库数量,入库价格,出库价格,店名,操作人,备注 from t_set_product_outin"
+                Trade.Fill(lv, global.sqlhelp.queryWithPar("select 操作时间,操作类型,编号,名称,单位,入库数量,出库数量,入库价格,出库价格,店名,操作人,备注 from t_set_product_outin"
                     + " where 操作时间>=@a and 操作时间<@b and (@t='全部' or 操作类型=@t) order by 操作时间 desc",
-                    GoodsStock.P("@a", from), GoodsStock.P("@b", to), GoodsStock.P("@t", cmb_type.Text)).Tables[0]);
+                    Trade.P("@a", from), Trade.P("@b", to), Trade.P("@t", cmb_type.Text)).Tables[0]);
             }
             catch (Exception ex)
             {

@@ -2,19 +2,17 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
-using System.Drawing;
 using System.Windows.Forms;
+using static 会员管理系统.Trade;
 
 namespace 会员管理系统
 {
     /// <summary>
     /// Stock of a good in a store: SUM(入库数量) - SUM(出库数量) of its t_set_product_outin rows, services (单位 次)
-    /// aside, as FrmMain.GetinventoryNumber counts it; and the few controls the goods dialogs share.
+    /// aside, as FrmMain.GetinventoryNumber counts it; and the goods dialogs' labelled placing.
     /// </summary>
     static class GoodsStock
     {
-        public static SqlParameter P(string name, object value) => new SqlParameter(name, value ?? DBNull.Value);
-
         /// <summary>Stock per good and store; low keeps only the goods below their 库存下限.</summary>
         public static DataTable Query(string where, bool low, params SqlParameter[] par)
         {
@@ -44,26 +42,9 @@ namespace 会员管理系统
             if (label != null)
             {
                 var l = new Label { Text = label, AutoSize = true };
-                l.Location = new Point(x - l.PreferredWidth - 4, y + 4);
-                parent.Controls.Add(l);
+                parent.Put(l, x - l.PreferredWidth - 4, y + 4);
             }
-            c.Bounds = new Rectangle(x, y, w, c.Height);
-            parent.Controls.Add(c);
-            return c;
-        }
-
-        public static ListView List(Control parent, int x, int y, int w, int h)
-        {
-            return Put(parent, new ListView { View = View.Details, FullRowSelect = true, GridLines = true, HideSelection = false, MultiSelect = false, Height = h }, null, x, y, w);
-        }
-
-        /// <summary>Shows the rows of t in lv, with the column names as headers the first time.</summary>
-        public static void Fill(ListView lv, DataTable t)
-        {
-            if (lv.Columns.Count == 0)
-                foreach (DataColumn c in t.Columns) new ListView_Cs(c.ColumnName, (lv.Width - 24) / t.Columns.Count, HorizontalAlignment.Center, lv);
-            lv.Items.Clear();
-            foreach (DataRow r in t.Rows) ListView_Cs.ListViewAddItems(lv, Array.ConvertAll(r.ItemArray, v => v.ToString()));
+            return parent.Put(c, x, y, w);
         }
     }
 }

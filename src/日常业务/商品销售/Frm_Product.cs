@@ -37,9 +37,9 @@ namespace 会员管理系统.日常业务
             txt_find = Trade.Put(this, new TextBox(), 125, 52, 160);
             txt_find.TextChanged += (s, e) => FindGoods();
             txt_find.KeyDown += (s, e) => { if (e.KeyCode == Keys.Enter && lv_goods.Items.Count > 0) Add((DataRow)lv_goods.Items[0].Tag); };
-            lv_goods = Trade.Grid(this, 15, 85, 380, 420, "编号", "名称", "单位", "零售价", "允许打折");
+            lv_goods = Trade.Grid(this, 15, 85, 380, 420, "编号,名称,单位,零售价,允许打折");
             lv_goods.ItemActivate += (s, e) => Add((DataRow)lv_goods.FocusedItem.Tag);
-            lv_cart = Trade.Grid(this, 410, 52, 535, 300, "编号", "名称", "单价", "折后价", "数量", "小计");
+            lv_cart = Trade.Grid(this, 410, 52, 535, 300, "编号,名称,单价,折后价,数量,小计");
             lv_cart.SelectedIndexChanged += (s, e) => { if (lv_cart.SelectedItems.Count > 0) num.Value = Trade.Dec(lv_cart.SelectedItems[0].SubItems[4].Text); };
             Trade.Put(this, new Label(), 410, 365, 50, 24, "数量");
             num = Trade.Put(this, new NumericUpDown { DecimalPlaces = 2, Minimum = 0.01m, Maximum = 99999, Value = 1 }, 460, 362, 90);
@@ -141,9 +141,9 @@ namespace 会员管理系统.日常业务
             {
                 var g = (DataRow)it.Tag;
                 l.Add(Trade.Cmd("insert into t_set_product_outin (编号,名称,出库数量,出库价格,店名,分类,单位,操作人,备注,操作类型,会员卡号,销售单号,员工) values(@p0,@p1,@p2,@p3,@p4,@p5,@p6,@p7,@p8,@p8,@p9,@p10,@p11)",
-                    g["编号"], g["名称"], Trade.Dec(it.SubItems[4].Text), Trade.Dec(it.SubItems[3].Text), global.Static_DianPu, g["分类"], g["单位"], global.Static_UserName, "商品销售", member?["卡号"], bill, cmb_staff.Text));
+                    g["编号"], g["名称"], Trade.Dec(it.SubItems[4].Text), Trade.Dec(it.SubItems[3].Text), global.Static_DianPu, g["分类"], g["单位"], global.Static_UserName, "商品销售", member?["卡号"] ?? "", bill, cmb_staff.Text));
             }
-            l.Add(Trade.PosRow(member, "购物消费", "单号:" + bill, bill, jf, should, total, v));
+            l.Add(Trade.PosRow(member?["卡号"], "购物消费", "单号:" + bill, bill, jf, should, total, v));
             if (member != null) l.Add(Trade.Charge(member["id"], card, jf, true));
             try { global.sqlhelp.openTransWithPar(l, "商品销售,单号:" + bill); }
             catch (Exception ex) { Msg(ex.Message); return; }
