@@ -1,12 +1,8 @@
-using System;
-using System.Windows.Forms;
-using MetroFramework.Forms;
-
 namespace 会员管理系统.关于帮助.开店加盟
 {
-    public partial class Frm_Imfo_Join : MetroForm
+    public class Frm_Imfo_Join : 联系客服.Frm_Info_service
     {
-        public Frm_Imfo_Join()
+        public Frm_Imfo_Join() : base("开店加盟", "欢迎开店加盟，加盟详情请打开官网查看。")
         {
         }
     }
