@@ -11,7 +11,7 @@ folder=$(mkdir -p "${1:-$root/run}" && cd "${1:-$root/run}" && pwd)
 out="$root/src/bin/Debug/net48"
 cp -r "$out"/. "$root/stubs/bin/update.exe" "$folder"/
 h=$HY_SERVER
-[ -f "$folder/config.ini" ] || printf '[server]\nserverip=%s\n[message]\nmessage_url=http://%s:8831/\n[update]\nurl=http://%s:8830/update/updlist.xml\n[mail]\nsmtp_host=%s\nsmtp_port=2525\n' $h $h $h $h > "$folder/config.ini"
+[ -f "$folder/config.ini" ] || printf '[server]\nserverip=%s\n[message]\nmessage_url=http://%s:8831/\n[update]\nurl=http://%s:8830/update/updlist.xml\n[mail]\nsmtp_host=%s\nsmtp_port=2525\n[remote]\nremote_path=%s\n[feedback]\nfeedback_mail=feedback@localhost\n' $h $h $h $h "$root/stubs/bin/remote-assist" > "$folder/config.ini"
 trap 'bash "$root/scripts/standins.sh" stop "$folder/standins"' EXIT
 bash scripts/standins.sh start "$folder/standins"
 export LD_LIBRARY_PATH="$folder"
