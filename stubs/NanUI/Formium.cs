@@ -77,6 +77,7 @@ namespace NetDimension.NanUI
         protected override void OnLoad(EventArgs e)
         {
             base.OnLoad(e);
+            if (WindowState == FormWindowState.Maximized) Bounds = Screen.PrimaryScreen.WorkingArea; // also without a window manager
             var labels = new Dictionary<string, string>();
             if (File.Exists(pagePath))
                 foreach (Match m in Regex.Matches(File.ReadAllText(pagePath), "<(\\w+)[^>]*onclick=\"[^\"]*?(\\w+)\\.(\\w+)\\([^>]*>([^<]*)<"))
