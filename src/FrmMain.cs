@@ -91,8 +91,7 @@ namespace 会员管理系统
             {
                 this.RequireUIThread(() =>
                 {
-                    try { Process.Start(@"http://www.member-portal.example/"); }
-                    catch (Win32Exception) { Process.Start("xdg-open", "http://www.member-portal.example/"); } // Mono 6 on Linux no longer hands addresses to xdg-open
+                    关于帮助.联系客服.Frm_Info_service.OpenSite();
                 });
             };
             Chromium.WebBrowser.JSFunction suoding = main.AddFunction("suoding");//系统锁定

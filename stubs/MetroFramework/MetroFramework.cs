@@ -33,15 +33,16 @@ namespace MetroFramework
 
 namespace MetroFramework.Forms
 {
-    /// <summary>A form whose size and place can be fixed, as the Metro forms allow.</summary>
+    /// <summary>
+    /// A borderless form with its own close box, as the Metro forms have, so that it can be closed
+    /// and moved (by its top edge) without a window manager too.
+    /// </summary>
     public class MetroForm : Form
     {
-        bool resizable = true;
-        public bool Resizable
-        {
-            get { return resizable; }
-            set { resizable = value; FormBorderStyle = value ? FormBorderStyle.Sizable : FormBorderStyle.FixedSingle; }
-        }
+        readonly Button closeBox = new Button { Text = "×", FlatStyle = FlatStyle.Flat, Size = new Size(30, 30), TabStop = false, Anchor = AnchorStyles.Top | AnchorStyles.Right };
+        Point? dragFrom;
+
+        public bool Resizable { get; set; } = true;
         public bool Movable { get; set; } = true;
         public bool IsMovable { get; set; } = true;
         public bool IsMovable1 { get; set; } = true;
@@ -49,8 +50,37 @@ namespace MetroFramework.Forms
 
         public MetroForm()
         {
+            FormBorderStyle = FormBorderStyle.None;
             StartPosition = FormStartPosition.CenterScreen;
             BackColor = Color.White;
+            closeBox.FlatAppearance.BorderSize = 0;
+            closeBox.Click += (s, e) => Close();
+            Controls.Add(closeBox);
+        }
+
+        protected override void OnLoad(System.EventArgs e)
+        {
+            base.OnLoad(e);
+            closeBox.Location = new Point(ClientSize.Width - 35, 5);
+            closeBox.BringToFront();
+        }
+
+        protected override void OnMouseDown(MouseEventArgs e)
+        {
+            base.OnMouseDown(e);
+            if (Movable && e.Y < 60) dragFrom = e.Location;
+        }
+
+        protected override void OnMouseMove(MouseEventArgs e)
+        {
+            base.OnMouseMove(e);
+            if (dragFrom != null) Location += (Size)e.Location - (Size)dragFrom.Value;
+        }
+
+        protected override void OnMouseUp(MouseEventArgs e)
+        {
+            base.OnMouseUp(e);
+            dragFrom = null;
         }
     }
 }

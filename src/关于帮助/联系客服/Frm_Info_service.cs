@@ -8,7 +8,6 @@ namespace 会员管理系统.关于帮助.联系客服
 {
     public class Frm_Info_service : MetroForm
     {
-        /// <summary>The site that the page's 官网 button opens too (FrmMain openweburl).</summary>
         public const string SiteUrl = "http://www.member-portal.example/";
         internal MetroButton btn_open = new MetroButton { Text = "打开官网", Location = new Point(20, 150), Size = new Size(360, 37) };
 
@@ -24,7 +23,14 @@ namespace 会员管理系统.关于帮助.联系客服
             Resizable = false;
             Controls.Add(new Label { Text = text, Location = new Point(20, 70), Size = new Size(360, 70), Font = new Font("Microsoft Sans Serif", 12F) });
             Controls.Add(btn_open);
-            btn_open.Click += (s, e) => Process.Start(SiteUrl);
+            btn_open.Click += (s, e) => OpenSite();
+        }
+
+        /// <summary>Opens the site in the browser, as the page's 官网 button does (FrmMain openweburl).</summary>
+        public static void OpenSite()
+        {
+            try { Process.Start(SiteUrl); }
+            catch (System.ComponentModel.Win32Exception) { Process.Start("xdg-open", SiteUrl); } // Mono 6 on Linux no longer hands addresses to xdg-open
         }
     }
 }
