@@ -39,7 +39,7 @@ namespace MetroFramework.Forms
     /// </summary>
     public class MetroForm : Form
     {
-        readonly Button closeBox = new Button { Text = "×", FlatStyle = FlatStyle.Flat, Size = new Size(30, 30), TabStop = false, Anchor = AnchorStyles.Top | AnchorStyles.Right };
+        readonly Button closeBox = new Button { Text = "×", FlatStyle = FlatStyle.Flat, Size = new Size(18, 18), TabStop = false, Anchor = AnchorStyles.Top | AnchorStyles.Right };
         Point? dragFrom;
 
         public bool Resizable { get; set; } = true;
@@ -61,7 +61,7 @@ namespace MetroFramework.Forms
         protected override void OnLoad(System.EventArgs e)
         {
             base.OnLoad(e);
-            closeBox.Location = new Point(ClientSize.Width - 35, 5);
+            closeBox.Location = new Point(ClientSize.Width - 20, 0);
             closeBox.BringToFront();
         }
 
