@@ -62,7 +62,7 @@ namespace 会员管理系统.会员管理
 
         public static Task Sms(string text, object phone, string on)
         {
-            return HttpRequestHelper.HttpGetRequestAsync(text + "【华思会员管理系统】", phone.ToString(), on.ToLower() == "true");
+            return HttpRequestHelper.HttpGetRequestAsync(text, phone.ToString(), on.ToLower() == "true");
         }
     }
 }

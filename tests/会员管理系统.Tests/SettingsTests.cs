@@ -38,7 +38,7 @@ namespace 会员管理系统.Tests
             global.Static_ComPany = "";
             ui.On<Frm_xtsz>(f =>
             {
-                f.txtCompany.Text = "华思店"; f.btnCompany.PerformClick();
+                f.txtCompany.Text = "东方店"; f.btnCompany.PerformClick();
                 f.tabs.SelectedIndex = 2; f.txtDp.Text = "二店"; f.btnAddDp.PerformClick();
                 f.txtDp.Text = "二店"; f.btnAddDp.PerformClick();
                 Pick(f.lvDp, 0, "二店"); f.btnSetDp.PerformClick();
@@ -46,8 +46,8 @@ namespace 会员管理系统.Tests
             });
             Open("xtsz");
             Assert.Equal(new[] { "保存成功！", "添加成功！", "店铺已存在！", "已切换到店铺：二店" }, ui.Messages);
-            Assert.Equal("华思店", global.Static_ComPany);
-            Assert.Equal("华思店", TestEnv.Scalar("select company from t_set_ComSetting"));
+            Assert.Equal("东方店", global.Static_ComPany);
+            Assert.Equal("东方店", TestEnv.Scalar("select company from t_set_ComSetting"));
             Assert.Equal("二店", global.Static_DianPu);
             Assert.Equal("二店", TestEnv.Scalar("select 归属店 from t_set_login where 姓名='admin'"));
             Assert.Contains("sendCompany(\"二店\")", main.JavascriptLog);
