@@ -50,8 +50,12 @@ namespace 会员管理系统.日常业务.非营业收支
 
         void Query()
         {
-            Trade.Fill(lv, Trade.Query("select t_time,case when n_pay_shiji<0 then '支出' else '收入' end as 收支,n_pay_shiji,c_beizhu,usertype from t_pos_outin where c_change_type='日常收支' and t_time>=@p0 and t_time<@p1 order by t_time desc",
-                DateTime.Parse(txt_from.Text), DateTime.Parse(txt_to.Text)), "t_time", "收支", "n_pay_shiji", "c_beizhu", "usertype");
+            try
+            {
+                Trade.Fill(lv, Trade.Query("select t_time,case when n_pay_shiji<0 then '支出' else '收入' end as 收支,n_pay_shiji,c_beizhu,usertype from t_pos_outin where c_change_type='日常收支' and t_time>=@p0 and t_time<@p1 order by t_time desc",
+                    DateTime.Parse(txt_from.Text), DateTime.Parse(txt_to.Text)), "t_time", "收支", "n_pay_shiji", "c_beizhu", "usertype");
+            }
+            catch (Exception ex) { MetroMessageBox.Show(this, ex.Message); }
         }
     }
 }
