@@ -59,7 +59,7 @@ namespace 会员管理系统
 
         public static string Refuse(DataRow r)
         {
-            return r["状态"].ToString() == "0" ? "此会员已被冻结" : DateTime.Parse(r["有效期至"].ToString()) < DateTime.Now ? "此会员已到期" : null;
+            return r["状态"].ToString() == "0" ? "此会员已被冻结" : r["有效期至"] is DateTime d && d < DateTime.Now ? "此会员已到期" : null;
         }
 
         /// <summary>A t_pos_outin row of the member with card ka (null for none); pays in the order of PayCols.</summary>
