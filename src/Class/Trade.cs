@@ -42,7 +42,7 @@ namespace 会员管理系统
         public static DataRow Member(IWin32Window owner, string where, params object[] v)
         {
             var t = Query("select * from t_set_kaika where " + where, v);
-            string msg = t.Rows.Count == 0 ? "信息不存在" : t.Rows.Count > 1 ? "此条信息有多个数据，请在列表里选择具体会员！" : Refuse(t.Rows[0]);
+            string msg = t.Rows.Count == 0 ? "信息不存在" : t.Rows.Count > 1 ? "此条信息有多个数据，请按卡号查询！" : Refuse(t.Rows[0]);
             if (msg != null)
             {
                 MetroMessageBox.Show(owner, msg, "提示", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
