@@ -114,6 +114,7 @@ namespace 会员管理系统.Tests
         {
             Member("K1", birthday: "1992-" + DateTime.Today.AddDays(3).ToString("MM-dd"));
             Member("K2", birthday: "1992-" + DateTime.Today.AddDays(-30).ToString("MM-dd"));
+            global.sqlhelp.update("insert into t_set_cika (卡号,编号,剩余次数) values('K2','S1',3)");
             var seen = new List<int>();
             Job("hylb", null, ui => ui.On<Frm_huiyuan_manage>(f =>
             {
@@ -124,6 +125,7 @@ namespace 会员管理系统.Tests
             }));
             Assert.Equal(new[] { 2, 1, 0 }, seen);
             Assert.Equal(1.0, Num("select count(*) from t_set_kaika"));
+            Assert.Equal(0.0, Num("select count(*) from t_set_cika"));
 
             Member("K2", birthday: "1992-" + DateTime.Today.AddDays(-30).ToString("MM-dd"));
             string shown = null;

@@ -55,7 +55,7 @@ namespace 会员管理系统.会员管理.会员列表
             string ka = lv.SelectedItems[0].SubItems[1].Text;
             if (!global.static_perMisson.delhy) Hy.Msg(this, "您没有权限操作此模块，请向管理员申请！");
             else if (Hy.Msg(this, "确定删除会员" + ka + "？", MessageBoxButtons.YesNo) == DialogResult.Yes)
-                Hy.Try(this, () => Hy.Run("删除会员:" + ka, Trade.Cmd("delete from t_set_kaika where id=@p0", int.Parse(lv.SelectedItems[0].Text))));
+                Hy.Try(this, () => Hy.Run("删除会员:" + ka, Trade.Cmd("delete from t_set_kaika where id=@p0", int.Parse(lv.SelectedItems[0].Text)), Trade.Cmd("delete from t_set_cika where 卡号=@p0", ka)));
             Fill();
         }
     }
