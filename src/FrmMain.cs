@@ -103,7 +103,7 @@ namespace 会员管理系统
                     FormMain.FrmSuoding qy = new FormMain.FrmSuoding(this);
                     qy.ShowDialog();
                     qy.Close();
-                    this.Enabled = true; // Mono leaves a form that was hidden during a modal dialog disabled
+                    this.Enabled = true; // a form hidden during a modal dialog may come back disabled
 
                 });
             };

@@ -7,7 +7,7 @@ namespace 会员管理系统
 {
     public partial class FrmRl : MetroForm
     {
-        // Mono draws no day grid at the default 8.25pt font, so the calendar gets a larger one.
+        // No day grid is drawn at the default 8.25pt font, so the calendar gets a larger one.
         internal readonly MonthCalendar calendar = new MonthCalendar { Location = new Point(10, 10), Font = new Font(FontFamily.GenericSansSerif, 12f), MaxSelectionCount = 1 };
 
         public FrmRl()

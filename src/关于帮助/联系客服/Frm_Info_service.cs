@@ -30,7 +30,7 @@ namespace 会员管理系统.关于帮助.联系客服
         public static void OpenSite()
         {
             try { Process.Start(SiteUrl); }
-            catch (System.ComponentModel.Win32Exception) { Process.Start("xdg-open", SiteUrl); } // Mono 6 on Linux no longer hands addresses to xdg-open
+            catch (System.ComponentModel.Win32Exception) { Process.Start("xdg-open", SiteUrl); } // where the runtime does not hand addresses to the browser
         }
     }
 }
