@@ -38,6 +38,11 @@ namespace 会员管理系统
             return decimal.TryParse(Convert.ToString(o), out d) ? d : 0;
         }
 
+        public static void Msg(IWin32Window owner, string text, MessageBoxIcon icon = MessageBoxIcon.Exclamation)
+        {
+            MetroMessageBox.Show(owner, text, "提示", MessageBoxButtons.OK, icon);
+        }
+
         /// <summary>The one member the condition finds, refused when missing, frozen or expired; the trade password asked when set.</summary>
         public static DataRow Member(IWin32Window owner, string where, params object[] v)
         {
@@ -45,7 +50,7 @@ namespace 会员管理系统
             string msg = t.Rows.Count == 0 ? "信息不存在" : t.Rows.Count > 1 ? "此条信息有多个数据，请按卡号查询！" : Refuse(t.Rows[0]);
             if (msg != null)
             {
-                MetroMessageBox.Show(owner, msg, "提示", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                Msg(owner, msg);
                 return null;
             }
             string pass = t.Rows[0]["交易密码"].ToString();
@@ -53,7 +58,7 @@ namespace 会员管理系统
             var f = new Frm_Edit_From_Ka("输入此会员交易密码", "请输入交易密码");
             if (f.ShowDialog(owner) != DialogResult.OK) return null;
             if (f.GetKa() == pass) return t.Rows[0];
-            MetroMessageBox.Show(owner, "交易密码错误", "提示", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+            Msg(owner, "交易密码错误");
             return null;
         }
 

@@ -37,14 +37,9 @@ namespace 会员管理系统.报表查询.销售单据
             Query();
         }
 
-        void Msg(string text)
-        {
-            MetroMessageBox.Show(this, text, "提示", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
-        }
-
         internal void Act()
         {
-            if (Bill() == null) Msg("请选择单据");
+            if (Bill() == null) Trade.Msg(this, "请选择单据");
             else if (Text == "顾客退货") Return();
             else PrintReceipt.Print(this, Bill());
         }
@@ -62,7 +57,7 @@ namespace 会员管理系统.报表查询.销售单据
                     DateTime.Parse(txt_from.Text), DateTime.Parse(txt_to.Text), txt_bill.Text.Trim()), "n_sale_bill", "t_time", "cardNo", "c_name", "n_pay_should", "n_pay_shiji", "n_pay_card", "usertype");
                 if (lv_bills.Items.Count > 0) lv_bills.Items[0].Selected = true;
             }
-            catch (Exception ex) { Msg(ex.Message); }
+            catch (Exception ex) { Trade.Msg(this, ex.Message); }
         }
 
         /// <summary>The whole bill back: its goods into stock, a 退款退货 row of negative amounts, the card part back to the balance and the points off.</summary>
@@ -70,7 +65,7 @@ namespace 会员管理系统.报表查询.销售单据
         {
             string bill = Bill();
             var pos = (DataRow)lv_bills.SelectedItems[0].Tag;
-            if (Trade.Query("select id from t_pos_outin where n_sale_bill=@p0 and c_change_type='退款退货'", bill).Rows.Count > 0) { Msg("此单据已退货"); return; }
+            if (Trade.Query("select id from t_pos_outin where n_sale_bill=@p0 and c_change_type='退款退货'", bill).Rows.Count > 0) { Trade.Msg(this, "此单据已退货"); return; }
             if (MetroMessageBox.Show(this, "确定此单据全部退货？单号:" + bill, "询问", MessageBoxButtons.YesNo) != DialogResult.Yes) return;
             var l = new List<KeyValuePair<string, SqlParameter[]>> {
                 Trade.Cmd("insert into t_set_product_outin (编号,名称,入库数量,入库价格,店名,分类,单位,操作人,备注,操作类型,会员卡号,销售单号,员工) select 编号,名称,出库数量,出库价格,店名,分类,单位,@p0,@p1,@p1,会员卡号,销售单号,员工 from t_set_product_outin where 销售单号=@p2 and 操作类型='商品销售'",
@@ -79,8 +74,8 @@ namespace 会员管理系统.报表查询.销售单据
                     global.Static_UserName, "退款退货", "退货单号:" + bill, pos["id"]) };
             if (pos["cardNo"].ToString() != "") l.Add(Trade.Charge(pos["userid"], -Trade.Dec(pos["n_pay_card"]), -Trade.Dec(pos["jifeng"]), false));
             try { global.sqlhelp.openTransWithPar(l, "顾客退货,单号:" + bill); }
-            catch (Exception ex) { Msg(ex.Message); return; }
-            Msg("退货成功");
+            catch (Exception ex) { Trade.Msg(this, ex.Message); return; }
+            Trade.Msg(this, "退货成功");
         }
     }
 }

@@ -5,7 +5,6 @@ using System.Data.SqlClient;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using MetroFramework;
 using MetroFramework.Forms;
 using 会员管理系统.Class;
 
@@ -62,11 +61,6 @@ namespace 会员管理系统.日常业务
             txt_cash.ReadOnly = true;
             btn_pay = Trade.Btn(this, 855, 540, "结算", Pay);
             FindGoods();
-        }
-
-        void Msg(string text, MessageBoxIcon icon = MessageBoxIcon.Exclamation)
-        {
-            MetroMessageBox.Show(this, text, "提示", MessageBoxButtons.OK, icon);
         }
 
         internal void FindMember()
@@ -130,10 +124,10 @@ namespace 会员管理系统.日常业务
         {
             decimal total = Trade.Dec(lab_total.Text), card = Trade.Dec(pays[1].Text);
             decimal[] v = pays.Select(p => Trade.Dec(p.Text)).ToArray();
-            if (lv_cart.Items.Count == 0) { Msg("暂无商品信息"); return; }
-            if (card > 0 && member == null) { Msg("先输入会员卡信息"); return; }
-            if (member != null && card > Trade.Dec(member["剩余金额"])) { Msg("会员卡余额不足"); return; }
-            if (v.Any(x => x < 0)) { Msg("支付金额超出应付金额"); return; }
+            if (lv_cart.Items.Count == 0) { Trade.Msg(this, "暂无商品信息"); return; }
+            if (card > 0 && member == null) { Trade.Msg(this, "先输入会员卡信息"); return; }
+            if (member != null && card > Trade.Dec(member["剩余金额"])) { Trade.Msg(this, "会员卡余额不足"); return; }
+            if (v.Any(x => x < 0)) { Trade.Msg(this, "支付金额超出应付金额"); return; }
             string bill = Trade.Bill("xs");
             decimal jf = member == null ? 0 : Trade.Points(total);
             var l = new List<KeyValuePair<string, SqlParameter[]>>();
@@ -146,10 +140,10 @@ namespace 会员管理系统.日常业务
             l.Add(Trade.PosRow(member?["卡号"], "购物消费", "单号:" + bill, bill, jf, should, total, v));
             if (member != null) l.Add(Trade.Charge(member["id"], card, jf, true));
             try { global.sqlhelp.openTransWithPar(l, "商品销售,单号:" + bill); }
-            catch (Exception ex) { Msg(ex.Message); return; }
+            catch (Exception ex) { Trade.Msg(this, ex.Message); return; }
             if (SetIni.ReadString("print", "auto_print", "False") == "True") PrintReceipt.Print(this, bill);
             if (member != null) await Trade.Sms(member, total, card, jf);
-            Msg("结算成功，单号:" + bill, MessageBoxIcon.Asterisk);
+            Trade.Msg(this, "结算成功，单号:" + bill, MessageBoxIcon.Asterisk);
             lv_cart.Items.Clear();
             foreach (var p in pays) p.Text = "0.00";
             txt_ka.Text = "";

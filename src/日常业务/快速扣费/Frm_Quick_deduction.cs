@@ -4,7 +4,6 @@ using System.Data;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using MetroFramework;
 using MetroFramework.Forms;
 using 会员管理系统.Class;
 
@@ -36,11 +35,6 @@ namespace 会员管理系统.日常业务.快速扣费
             Trade.Btn(this, 455, 370, "确定扣费", Deduct);
         }
 
-        void Msg(string text, MessageBoxIcon icon = MessageBoxIcon.Exclamation)
-        {
-            MetroMessageBox.Show(this, text, "提示", MessageBoxButtons.OK, icon);
-        }
-
         /// <summary>By 卡号, by 手机 and 卡上编号 as the operator's rights allow; koufeihave lists every member containing the input.</summary>
         internal void Find()
         {
@@ -65,9 +59,9 @@ namespace 会员管理系统.日常业务.快速扣费
         internal async void Deduct()
         {
             decimal money = Trade.Dec(txt_money.Text);
-            if (member == null) { Msg("先输入会员卡信息"); return; }
-            if (money <= 0) { Msg("请输入扣费金额"); return; }
-            if (money > Trade.Dec(member["剩余金额"])) { Msg("会员卡余额不足"); return; }
+            if (member == null) { Trade.Msg(this, "先输入会员卡信息"); return; }
+            if (money <= 0) { Trade.Msg(this, "请输入扣费金额"); return; }
+            if (money > Trade.Dec(member["剩余金额"])) { Trade.Msg(this, "会员卡余额不足"); return; }
             decimal jf = Trade.Points(money);
             string bill = Trade.Bill("kf");
             try
@@ -75,9 +69,9 @@ namespace 会员管理系统.日常业务.快速扣费
                 global.sqlhelp.openTransWithPar(new List<KeyValuePair<string, System.Data.SqlClient.SqlParameter[]>> {
                     Trade.PosRow(member["卡号"], "快速消费", txt_note.Text, bill, jf, money, money, 0, money), Trade.Charge(member["id"], money, jf, true) }, "快速扣费,单号:" + bill);
             }
-            catch (Exception ex) { Msg(ex.Message); return; }
+            catch (Exception ex) { Trade.Msg(this, ex.Message); return; }
             await Trade.Sms(member, money, money, jf);
-            Msg("扣费成功，余额:" + (Trade.Dec(member["剩余金额"]) - money).ToString("0.00"), MessageBoxIcon.Asterisk);
+            Trade.Msg(this, "扣费成功，余额:" + (Trade.Dec(member["剩余金额"]) - money).ToString("0.00"), MessageBoxIcon.Asterisk);
             Close();
         }
     }
