@@ -65,6 +65,18 @@ namespace MetroFramework.Forms
             closeBox.BringToFront();
         }
 
+        /// <summary>
+        /// A dialog shown with ShowDialog is hidden, not disposed. Mono's finaliser then unlinks it, and the
+        /// message boxes it owned, from their owners, laying out a form whose fonts may be finalised already,
+        /// and the exception ends the program: a closed form lets go of those links now.
+        /// </summary>
+        protected override void OnFormClosed(FormClosedEventArgs e)
+        {
+            base.OnFormClosed(e);
+            foreach (Form owned in OwnedForms) owned.Owner = null;
+            Owner = null;
+        }
+
         protected override void OnMouseDown(MouseEventArgs e)
         {
             base.OnMouseDown(e);

@@ -5,6 +5,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using Xunit;
 using 会员管理系统.FormMain;
@@ -210,6 +211,32 @@ namespace 会员管理系统.Tests
             Assert.Equal(0, Child(nameof(DeleteData), out _));
             Assert.Equal(0, TestEnv.Query("select * from t_set_kaika").Rows.Count);
             Assert.Equal("10000 admin 您的公司", string.Join(" ", TestEnv.Query("select 员工号,姓名,归属店 from t_set_login").Rows.Cast<DataRow>().Single().ItemArray));
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)] // the dialogs are unreachable once it returns
+        static void OpenAndClosePointsDialogs(FrmMain main)
+        {
+            using (var ui = new Ui())
+            {
+                ui.On<营销管理.积分设置.frm_jfsz>(f => ((Button)f.Controls.Find("metroButton1", true)[0]).PerformClick()).On<营销管理.积分兑换.Frm_Comm_List>(f => f.Close());
+                ui.Run(() => main.Call("jfsz"));
+                ui.Run(() => main.Call("jfdh"));
+            }
+        }
+
+        static void PointsDialogsThenFinalisers()
+        {
+            TestEnv.LogIn("admin");
+            var main = new FrmMain(null);
+            for (int i = 0; i < 10; i++) OpenAndClosePointsDialogs(main); // the finalisers' order varies: ten rounds make the fault show
+            for (int i = 0; i < 2; i++) { GC.Collect(); GC.WaitForPendingFinalizers(); }
+            Environment.Exit(0);
+        }
+
+        [Fact]
+        public void PointsDialogs_LeftUndisposed_DoNotEndTheProgramWhenFinalised()
+        {
+            Assert.Equal(0, Child(nameof(PointsDialogsThenFinalisers), out _)); // a finaliser that throws ends the program
         }
 
         [Fact]
