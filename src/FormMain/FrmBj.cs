@@ -18,7 +18,8 @@ namespace 会员管理系统.FormMain
             lvImages.LargeImageList = images;
             foreach (string file in Directory.GetFiles(global.static_serverPath + "html", "*.jpg"))
             {
-                using (Image img = Image.FromFile(file))
+                using (Stream stream = File.OpenRead(file)) // the name holds the program folder's backslash, which GDI+'s loader does not take
+                using (Image img = Image.FromStream(stream))
                     images.Images.Add(new Bitmap(img, images.ImageSize));
                 lvImages.Items.Add(Path.GetFileName(file), images.Images.Count - 1);
             }

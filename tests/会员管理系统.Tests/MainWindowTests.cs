@@ -129,6 +129,21 @@ namespace 会员管理系统.Tests
         }
 
         [Fact]
+        public void Background_ListsThePageImages_TheChosenOneGoesToThePageAndTheSettings()
+        {
+            var main = new FrmMain(null);
+            main.Call("changebj");
+            var bj = Application.OpenForms.OfType<FrmBj>().Single();
+            var items = bj.lvImages.Items.Cast<ListViewItem>();
+            Assert.Equal(new[] { "蓝天.jpg", "默认.jpg" }, items.Select(i => i.Text).OrderBy(t => t));
+            items.First(i => i.Text == "蓝天.jpg").Selected = true;
+            typeof(ListView).GetMethod("OnItemActivate", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(bj.lvImages, new object[] { EventArgs.Empty });
+            Assert.Contains("sendchangeBj(\"蓝天.jpg\")", main.JavascriptLog);
+            Assert.Equal("蓝天.jpg", SetIni.ReadString("background", "image", ""));
+            Assert.True(bj.IsDisposed);
+        }
+
+        [Fact]
         public void Backup_WritesTheDatabaseToTheChosenFolder()
         {
             string dir = Directory.CreateDirectory(Path.Combine(TestEnv.Dir, "manual")).FullName;
