@@ -34,12 +34,14 @@ namespace MetroFramework
 namespace MetroFramework.Forms
 {
     /// <summary>
-    /// A borderless form with its own close box, as the Metro forms have, so that it can be closed
-    /// and moved (by its top edge) without a window manager too.
+    /// A borderless form with its title and close box drawn in a band at its top, as the Metro forms
+    /// have, so that it can be told, closed and moved (by its top edge) without a window manager too.
     /// </summary>
     public class MetroForm : Form
     {
-        readonly Button closeBox = new Button { Text = "×", FlatStyle = FlatStyle.Flat, Size = new Size(18, 18), TabStop = false, Anchor = AnchorStyles.Top | AnchorStyles.Right };
+        const int TitleHeight = 32;
+        static readonly Font TitleFont = new Font(SystemFonts.DefaultFont.FontFamily, 13f);
+        readonly Label closeBox = new Label { Text = "×", Font = TitleFont, TextAlign = ContentAlignment.MiddleCenter, Size = new Size(28, 28), Anchor = AnchorStyles.Top | AnchorStyles.Right }; // a button leaves no room for the text
         Point? dragFrom;
 
         public bool Resizable { get; set; } = true;
@@ -53,16 +55,27 @@ namespace MetroFramework.Forms
             FormBorderStyle = FormBorderStyle.None;
             StartPosition = FormStartPosition.CenterScreen;
             BackColor = Color.White;
-            closeBox.FlatAppearance.BorderSize = 0;
             closeBox.Click += (s, e) => Close();
             Controls.Add(closeBox);
         }
 
+        /// <summary>The form grows by the title band and its content moves below it.</summary>
         protected override void OnLoad(System.EventArgs e)
         {
             base.OnLoad(e);
-            closeBox.Location = new Point(ClientSize.Width - 20, 0);
+            ClientSize += new Size(0, TitleHeight); // controls anchored to the bottom follow it
+            Padding = new Padding(Padding.Left, Padding.Top + TitleHeight, Padding.Right, Padding.Bottom); // docked ones
+            foreach (Control c in Controls)
+                if (c != closeBox && c.Dock == DockStyle.None && (c.Anchor & AnchorStyles.Top) != 0)
+                    c.SetBounds(c.Left, c.Top + TitleHeight, c.Width, c.Height - ((c.Anchor & AnchorStyles.Bottom) != 0 ? TitleHeight : 0));
+            closeBox.Location = new Point(ClientSize.Width - closeBox.Width - 2, 2);
             closeBox.BringToFront();
+        }
+
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            base.OnPaint(e);
+            TextRenderer.DrawText(e.Graphics, Text, TitleFont, new Point(8, 6), Color.Black);
         }
 
         /// <summary>
