@@ -54,7 +54,7 @@ namespace 会员管理系统.会员管理
             if (edit && lv.SelectedItems.Count == 0) { Hy.Msg(this, "请先选择要修改的类型"); return; }
             Hy.Try(this, () =>
             {
-                if (Trade.Query("select id from t_set_HuiYuanLeixing_Setting where 会员卡类型=@p0 and id<>@p1", name, Id()).Rows.Count > 0) throw new Exception("此会员类型已存在");
+                if (Trade.Query("select id from t_set_HuiYuanLeixing_Setting where 会员卡类型=@p0 and id<>@p1", name, edit ? Id() : 0).Rows.Count > 0) throw new Exception("此会员类型已存在");
                 Hy.Run((edit ? "修改" : "添加") + "会员类型:" + name, Trade.Cmd(edit
                     ? "update t_set_HuiYuanLeixing_Setting set 会员卡类型=@p0,有效期长度=@p1,有效期单位=@p2,打折比例=@p3,积分比例=@p4 where id=@p5"
                     : "insert into t_set_HuiYuanLeixing_Setting (会员卡类型,有效期长度,有效期单位,打折比例,积分比例) values(@p0,@p1,@p2,@p3,@p4)",

@@ -158,11 +158,12 @@ namespace 会员管理系统.Tests
                 f.txt_name.Text = "金卡"; f.txt_len.Text = "2"; f.cmb_unit.Text = "年"; f.txt_zk.Text = "90"; f.txt_jf.Text = "1";
                 f.btn_add.PerformClick();
                 f.btn_add.PerformClick();
+                f.lv.Items[1].Selected = true; f.btn_add.PerformClick(); // the selected type's own name
                 f.lv.Items[1].Selected = true; f.txt_zk.Text = "80"; f.btn_edit.PerformClick();
                 f.lv.Items[0].Selected = true; f.btn_del.PerformClick();
                 f.Close();
             }));
-            Assert.Contains("此会员类型已存在", msgs);
+            Assert.Equal(2, msgs.Count(m => m == "此会员类型已存在"));
             var t = Row("select * from t_set_HuiYuanLeixing_Setting");
             Assert.Equal(new object[] { "金卡", "2", "3", 80.0 }, new object[] { t["会员卡类型"], t["有效期长度"].ToString(), t["有效期单位"].ToString(), Convert.ToDouble(t["打折比例"]) });
             Assert.Equal(1.0, Num("select count(*) from t_set_HuiYuanLeixing_Setting"));
