@@ -56,6 +56,7 @@ namespace 会员管理系统.报表查询.销售单据
                 Trade.Fill(lv_bills, Trade.Query("select * from t_pos_outin where c_change_type='购物消费' and t_time>=@p0 and t_time<@p1 and (@p2='' or n_sale_bill=@p2) order by t_time desc",
                     DateTime.Parse(txt_from.Text), DateTime.Parse(txt_to.Text), txt_bill.Text.Trim()), "n_sale_bill", "t_time", "cardNo", "c_name", "n_pay_should", "n_pay_shiji", "n_pay_card", "usertype");
                 if (lv_bills.Items.Count > 0) lv_bills.Items[0].Selected = true;
+                else lv_goods.Items.Clear(); // emptying the bills raises no SelectedIndexChanged
             }
             catch (Exception ex) { Trade.Msg(this, ex.Message); }
         }
