@@ -4,7 +4,7 @@ set -e
 source "$(dirname "${BASH_SOURCE[0]}")/env.sh"
 cmd=$1; data=$(mkdir -p "$2" && cd "$2" && pwd)
 if [ "$cmd" = stop ]; then
-  for f in "$data"/*.pid; do [ -f "$f" ] && kill "$(cat "$f")" 2>/dev/null; rm -f "$f"; done
+  for f in "$data"/*.pid; do [ -f "$f" ] && { kill "$(cat "$f")" 2>/dev/null || true; }; rm -f "$f"; done
   exit 0
 fi
 start() { # name, command...
