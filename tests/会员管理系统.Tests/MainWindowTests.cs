@@ -223,5 +223,26 @@ namespace 会员管理系统.Tests
             Assert.Equal(new[] { "K1:-10", "K2:-20", "K3:-30" }, rows.Select(r => r[0] + ":" + Convert.ToDouble(r[1])));
             Assert.Equal(0.0, Convert.ToDouble(TestEnv.Scalar("select sum(积分余额) from t_set_kaika")));
         }
+
+        [Fact]
+        public void LoginOut_HidesTheMainWindow_AnotherOperatorsLoginOpensOneThatGreetsThem()
+        {
+            global.sqlhelp.update("insert into t_set_login (员工号,姓名,归属店,密码) values('10001','小王','二店','1')");
+            var main = Shown(new FrmMain(null));
+            bool hidden = false;
+            FrmLogin login = null;
+            using (var ui = new Ui())
+            {
+                ui.On<FrmLogin>(f => { hidden = !main.Visible; login = f; f.cmbUser.Text = "小王"; f.txtPass.Text = "1"; f.btnLogin.PerformClick(); });
+                ui.Run(() => main.Call("LoginOut"));
+            }
+            var next = Shown(Application.OpenForms.OfType<FrmMain>().Single(f => f.Visible));
+            Assert.True(hidden && main.IsDisposed && !login.Visible);
+            next.Call("shouye");
+            Ui.WaitFor(() => next.JavascriptLog.Count(s => s.StartsWith("sen")) == 9);
+            Assert.Contains("sendUserName(\"小王\")", next.JavascriptLog);
+            next.Dispose();
+            login.Dispose();
+        }
     }
 }
