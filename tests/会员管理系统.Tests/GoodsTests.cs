@@ -24,10 +24,10 @@ namespace 会员管理系统.Tests
                 + code + "','" + name + "',0,'默认商品','" + unit + "',2,3,'是','否','" + GetPy.GetPYString(name) + "'," + min + ")");
         }
 
-        static void Moved(string code, double qIn, double qOut, string when = "getdate()", string type = "商品入库")
+        static void Moved(string code, double qIn, double qOut, string when = "getdate()", string type = "商品入库", string store = Shop)
         {
             global.sqlhelp.update("insert into t_set_product_outin (编号,名称,入库数量,出库数量,店名,单位,操作类型,操作时间) select 编号,名称," + qIn + "," + qOut
-                + ",'" + Shop + "',单位,'" + type + "'," + when + " from t_set_shop_list where 编号='" + code + "'");
+                + ",'" + store + "',单位,'" + type + "'," + when + " from t_set_shop_list where 编号='" + code + "'");
         }
 
         static double Stock(string code, string store = Shop)
@@ -170,6 +170,20 @@ namespace 会员管理系统.Tests
                 f.btn_query.PerformClick();
                 Assert.Equal(new[] { "5" }, f.lv.Items.Cast<ListViewItem>().Select(i => double.Parse(i.SubItems[5].Text).ToString()));
             });
+        }
+
+        [Fact]
+        public void Stock_PerGoodAndStore_AfterAnInAndAnOut()
+        {
+            Good("J1", "酱");
+            Good("J2", "醋");
+            Move<Frm_Product_InHouse>("sprk", "J1", "5");
+            Move<Frm_Product_OutHouse>("spck", "J1", "2");
+            Moved("J1", 4, 0, store: "二店");
+            Moved("J2", 1, 0);
+            string[] rows = null;
+            Run<Frm_Product_Stock>("spkc", f => rows = f.lv.Items.Cast<ListViewItem>().Select(i => string.Join("|", i.SubItems.Cast<ListViewItem.ListViewSubItem>().Take(5).Select(s => s.Text))).ToArray());
+            Assert.Equal(new[] { "J1|酱|二店|个|4", "J1|酱|您的公司|个|3", "J2|醋|您的公司|个|1" }, rows);
         }
     }
 }
