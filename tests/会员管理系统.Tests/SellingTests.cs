@@ -2,6 +2,8 @@ using System;
 using System.Data;
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
+using 会员管理系统.营销管理.积分设置;
 using 会员管理系统.报表查询.销售单据;
 using 会员管理系统.日常业务;
 using 会员管理系统.日常业务.快速扣次;
@@ -183,6 +185,34 @@ namespace 会员管理系统.Tests
             Assert.StartsWith("结算成功", Sell("K1", "可乐", "0").Messages.Single());
             Assert.Empty(Run("dyxp", ui => ui.On<Frm_Sales_Bills>(f => { f.Act(); f.Close(); })).Messages);
             Ui.WaitFor(() => pdfs() >= before + 2, 60);
+        }
+
+        [Fact]
+        public void PointsRule_SavedInTheDialog_IsWhatAQuickChargeEarns()
+        {
+            TestEnv.Ini("jifeng", "jifeng_xiaofei", "False");
+            Sql("update t_set_login set koufeihave='0'");
+            var ui = Run("jfsz", u => u.On<frm_jfsz>(f =>
+            {
+                ((CheckBox)f.Controls.Find("checkBox2", true)[0]).Checked = true;
+                f.Controls.Find("textBox1", true)[0].Text = "3";
+                ((Button)f.Controls.Find("metroButton1", true)[0]).PerformClick();
+            }));
+            Assert.Equal(new[] { "保存成功" }, ui.Messages);
+            QuickCharge();
+            Assert.Equal(90m, Dec("select jifeng from t_pos_outin"));
+            Assert.Equal(90m, Dec("select 积分余额 from t_set_kaika"));
+        }
+
+        [Fact]
+        public void SalesBills_ListTheBillWithItsLines()
+        {
+            Sell("K1", "可乐,毛巾", "10");
+            Func<ListView, string[]> rows = lv => lv.Items.Cast<ListViewItem>().Select(i => i.Text + "|" + i.SubItems[2].Text).ToArray();
+            string[] bills = null, lines = null;
+            Run("xsdj", u => u.On<Frm_Sales_Bills>(f => { bills = rows(f.lv_bills); lines = rows(f.lv_goods); f.Close(); }));
+            Assert.Equal(new[] { Row("select n_sale_bill from t_pos_outin")[0] + "|K1" }, bills);
+            Assert.Equal(new[] { "A01|1.00", "B01|1.00" }, lines);
         }
     }
 }
