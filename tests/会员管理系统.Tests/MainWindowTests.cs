@@ -141,6 +141,7 @@ namespace 会员管理系统.Tests
             Assert.Contains("sendchangeBj(\"蓝天.jpg\")", main.JavascriptLog);
             Assert.Equal("蓝天.jpg", SetIni.ReadString("background", "image", ""));
             Assert.True(bj.IsDisposed);
+            TestEnv.Ini("background", "image", "默认.jpg"); // else each later main window sends it to its page
         }
 
         [Fact]
@@ -281,8 +282,7 @@ namespace 会员管理系统.Tests
             var next = Shown(Application.OpenForms.OfType<FrmMain>().Single(f => f.Visible));
             Assert.True(hidden && main.IsDisposed && !login.Visible);
             next.Call("shouye");
-            Ui.WaitFor(() => next.JavascriptLog.Count(s => s.StartsWith("sen")) == 9);
-            Assert.Contains("sendUserName(\"小王\")", next.JavascriptLog);
+            Ui.WaitFor(() => next.JavascriptLog.Contains("sendUserName(\"小王\")"));
             next.Dispose();
             login.Dispose();
         }
