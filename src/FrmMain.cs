@@ -7,6 +7,7 @@ using MetroFramework.Forms;
 using NetDimension.NanUI;
 using System.ComponentModel;
 using System.Data;
+using System.Data.SqlClient;
 using System.Linq;
 using System.Windows.Forms;
 using 会员管理系统.Class;
@@ -850,7 +851,7 @@ namespace 会员管理系统
                             else
                             {
                                 string _pass = f.getPassword();
-                                DataSet data = global.sqlhelp.query("select * from t_set_login where 姓名=" + "'" + global.Static_UserName + "'" + " and 密码= " + "'" + SqlEscape(_pass) + "'", true, true);
+                                DataSet data = global.sqlhelp.queryWithPar("select * from t_set_login where 姓名=@name and 密码=@pass", new SqlParameter("@name", global.Static_UserName), new SqlParameter("@pass", _pass));
                                 if (data.Tables[0].Rows.Count <= 0)
                                 {
                                     MetroFramework.MetroMessageBox.Show(this, "密码错误", "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -1044,7 +1045,7 @@ namespace 会员管理系统
                         string _pass = f.getPassword();
                         try
                         {
-                            DataSet data = global.sqlhelp.query("select * from t_set_login where 姓名=" + "'" + global.Static_UserName + "'" + " and 密码= " + "'" + SqlEscape(_pass) + "'", true, true);
+                            DataSet data = global.sqlhelp.queryWithPar("select * from t_set_login where 姓名=@name and 密码=@pass", new SqlParameter("@name", global.Static_UserName), new SqlParameter("@pass", _pass));
                             if (data.Tables[0].Rows.Count <= 0)
                             {
                                 MetroFramework.MetroMessageBox.Show(this, "密码错误", "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -1062,18 +1063,19 @@ namespace 会员管理系统
 
                                         foreach (DataRow item in kaikaSet.Tables[0].Rows)
                                         {
-                                            List<String> sqllis = new List<string>();
+                                            List<KeyValuePair<string, SqlParameter[]>> sqllis = new List<KeyValuePair<string, SqlParameter[]>>();
                                             string _hy_id = item["id"].ToString();
                                             try
                                             {
                                                 string _order = "jfql" + DateTime.Now.ToString("yyyyMMddHHmmssffff");
-                                                sqllis.Add("insert into t_pos_outin (userid,shopname,usertype,cardNo,c_name,c_ka_type,c_change_type,c_beizhu,n_pay_cash,n_pay_card,n_pay_bank,n_pay_wx,n_pay_zfb,n_pay_qt,n_pay_should,n_pay_shiji,n_sale_bill,jifeng) values('"
-                                                    + item["id"] + "','" + item["店名"] + "','" + global.Static_UserName + "','" + item["卡号"] + "','" + item["姓名"] + "','" + item["会员类型"] + "','"
-                                                    + "积分清零" + "','" + "积分批量清零操作" + "','0.00','0.00','0.00','0.00','0.00','0.00','0.00','0.00','"
-                                                    + _order + "','-" + item["积分余额"] + "')");
+                                                sqllis.Add(new KeyValuePair<string, SqlParameter[]>("insert into t_pos_outin (userid,shopname,usertype,cardNo,c_name,c_ka_type,c_change_type,c_beizhu,n_pay_cash,n_pay_card,n_pay_bank,n_pay_wx,n_pay_zfb,n_pay_qt,n_pay_should,n_pay_shiji,n_sale_bill,jifeng) values("
+                                                    + "@id,@dian,@user,@ka,@name,@type,'"
+                                                    + "积分清零" + "','" + "积分批量清零操作" + "','0.00','0.00','0.00','0.00','0.00','0.00','0.00','0.00',"
+                                                    + "@order,@jifeng)", new[] { new SqlParameter("@id", _hy_id), new SqlParameter("@dian", item["店名"].ToString()), new SqlParameter("@user", global.Static_UserName), new SqlParameter("@ka", item["卡号"].ToString()),
+                                                    new SqlParameter("@name", item["姓名"].ToString()), new SqlParameter("@type", item["会员类型"].ToString()), new SqlParameter("@order", _order), new SqlParameter("@jifeng", "-" + item["积分余额"]) }));
 
-                                                sqllis.Add("update t_set_kaika set 积分余额=0 where id = " + _hy_id);
-                                                global.sqlhelp.openTrans(sqllis, "修改ID为:" + _hy_id + "的积分余额为0");
+                                                sqllis.Add(new KeyValuePair<string, SqlParameter[]>("update t_set_kaika set 积分余额=0 where id = " + _hy_id, new SqlParameter[0]));
+                                                global.sqlhelp.openTransWithPar(sqllis, "修改ID为:" + _hy_id + "的积分余额为0");
                                             }
                                             catch (Exception ex)
                                             {

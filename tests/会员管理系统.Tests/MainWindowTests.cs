@@ -219,11 +219,12 @@ namespace 会员管理系统.Tests
         public void DeleteData_RefusesAWrongPassword_ThenResetsTheDataAndEndsTheProgram()
         {
             Member("K1", 10);
-            global.sqlhelp.update("update t_set_login set 密码='9' where 姓名='admin'");
+            global.sqlhelp.update("update t_set_login set 密码='9',姓名='O''Neil' where 姓名='admin'");
+            global.Static_UserName = "O'Neil";
             Assert.Equal(new[] { "密码错误" }, Job(new FrmMain(null), "scsj"));
             Assert.Equal(1, TestEnv.Query("select * from t_set_kaika").Rows.Count);
 
-            global.sqlhelp.update("update t_set_login set 密码='' where 姓名='admin'");
+            global.sqlhelp.update("update t_set_login set 密码='',姓名='admin'");
             Assert.Equal(0, Child(nameof(DeleteData), out _));
             Assert.Equal(0, TestEnv.Query("select * from t_set_kaika").Rows.Count);
             Assert.Equal("10000 admin 您的公司", string.Join(" ", TestEnv.Query("select 员工号,姓名,归属店 from t_set_login").Rows.Cast<DataRow>().Single().ItemArray));
@@ -261,9 +262,13 @@ namespace 会员管理系统.Tests
             Member("K1", 10);
             Member("K2", 20);
             Member("K3", 30);
+            global.sqlhelp.update("update t_set_kaika set 姓名='O''Brien' where 卡号='K2'");
+            global.sqlhelp.update("update t_set_login set 姓名='O''Neil'");
+            global.Static_UserName = "O'Neil";
             Assert.Equal("会员积分清零成功！", Job(new FrmMain(null), "jfql").Last());
-            var rows = TestEnv.Query("select cardNo,jifeng from t_pos_outin where c_change_type='积分清零' order by cardNo").Rows.Cast<DataRow>();
+            var rows = TestEnv.Query("select cardNo,jifeng,c_name,usertype from t_pos_outin where c_change_type='积分清零' order by cardNo").Rows.Cast<DataRow>();
             Assert.Equal(new[] { "K1:-10", "K2:-20", "K3:-30" }, rows.Select(r => r[0] + ":" + Convert.ToDouble(r[1])));
+            Assert.Equal("O'Brien O'Neil", rows.ElementAt(1)[2] + " " + rows.ElementAt(1)[3]);
             Assert.Equal(0.0, Convert.ToDouble(TestEnv.Scalar("select sum(积分余额) from t_set_kaika")));
         }
 
