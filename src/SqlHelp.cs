@@ -62,7 +62,7 @@ namespace 会员管理系统
                 da.Fill(ds);
                 if (withNewConn)
                 {
-                    if (localConn.State == System.Data.ConnectionState.Open && closedConn)
+                    if (localConn.State == System.Data.ConnectionState.Open)
                     {
                         localConn.Close();
                     }
@@ -76,6 +76,7 @@ namespace 会员管理系统
             }
             catch (Exception ex)
             {
+                localConn.Close();
                 throw ex;
             }
         }
@@ -146,12 +147,13 @@ namespace 会员管理系统
                     }
                     catch (Exception ex)
                     {
+                        localConn.Close();
                         throw ex;
                     }
                 }
                 if (withNewConn)
                 {
-                    if (localConn.State == System.Data.ConnectionState.Open && closedConn)
+                    if (localConn.State == System.Data.ConnectionState.Open)
                     {
                         localConn.Close();
                     }
@@ -332,9 +334,9 @@ namespace 会员管理系统
 
         public void addLogBySendMessage(string message, string returnInfo)
         {
+            SqlConnection connname = new SqlConnection();
             try
             {
-                SqlConnection connname = new SqlConnection();
                 connname = CreateConn();
                 returnInfo = returnInfo.Replace("'", "\"");
                 SqlCommand sc = new SqlCommand();//apply a SqlComand,whitch can be used to execute the sql
@@ -350,7 +352,7 @@ namespace 会员管理系统
                     connname.Close();
                 }
             }
-            catch (Exception ex) { throw ex; }
+            catch (Exception ex) { connname.Close(); throw ex; }
 
         }
 
