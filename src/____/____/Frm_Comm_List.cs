@@ -453,7 +453,7 @@ namespace 会员管理系统.营销管理.积分兑换
         {
 
 
-            if (listview2.Items.Count > 0)
+            if (listview2.Items.Count > 0 && lv.FocusedItem != null)
             {
 
                 gift_Number.Text = lv.FocusedItem.SubItems[4].Text;
@@ -534,10 +534,12 @@ namespace 会员管理系统.营销管理.积分兑换
                         var dr = from_Edit_From_Ka.ShowDialog();
                         if (!(dr == DialogResult.OK))
                         {
+                            from_Edit_From_Ka.Dispose();
                             this.Close();
                             return;
                         }
                         var pass = from_Edit_From_Ka.GetKa();
+                        from_Edit_From_Ka.Dispose();
                         if (JiaoyiPass == pass)
                         {
                             break;
@@ -545,7 +547,7 @@ namespace 会员管理系统.营销管理.积分兑换
                     }
                 }
 
-                if (Convert.ToDouble(lab_jfye.Text.ToString()) >= Convert.ToDouble(lab_needJf.Text.ToString()))
+                if (jifeng >= Convert.ToDouble(lab_needJf.Text.ToString()))
                 {
                     jifeng -= double.Parse(lab_needJf.Text.ToString());
                 }
