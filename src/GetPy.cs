@@ -22,8 +22,9 @@ namespace 会员管理系统
                 int i = array[0] * 256 + array[1];
                 if (i == 58341) return ("m");
                 // The bounds must stay in ascending order because the first match wins. Any code
-                // below the first bound gives "a", and any code at or above the last bound gives
+                // below the first Chinese character (45217) or at or above the last bound gives
                 // "*".
+                if (i < 45217) return ("*");
                 if (i < 45253) return ("a");
                 if (i < 45761) return ("b");
                 if (i < 46318) return ("c");
