@@ -72,12 +72,12 @@ namespace 会员管理系统.Class
                     //读取文件流到当前流
                     System.Threading.Thread.Sleep(10);
                     srcStream = webResponse.GetResponseStream();
-                    srcStream.CopyTo(memStream);
+                    using (srcStream) srcStream.CopyTo(memStream);
 
                     //创建文件，写入本地文件路径
                     FileStream fileStream = new FileStream(destFile, FileMode.Create, FileAccess.Write);
 
-                    memStream.WriteTo(fileStream);
+                    using (fileStream) memStream.WriteTo(fileStream);
                     srcStream.Close();
                     fileStream.Close();
                     memStream.Close();
