@@ -14,7 +14,13 @@ start() { # name, command...
 }
 start smsgateway python3 "$root/stubs/SmsGateway/smsgateway.py" "$HY_SERVER" 8831 "$data/smsgateway"
 start sqlserver dotnet "$root/stubs/SqlServer/bin/Debug/net10.0/SqlServer.dll" "$data/huiyuansoft_Data.db" 8829 --bind "$HY_SERVER" --schema "$root/src/huiyuansoft_Data.sql"
-start smtp python3 "$root/stubs/SmtpServer/smtp_server.py" "$HY_SERVER" 2525 "$data/mail"
+# The mail stand-in's certificate: made once per user and put in this user's Mono trust store (btls's
+# hashed folder). Mono matches a host, an address too, against the DNS names only.
+cfg=${XDG_CONFIG_HOME:-$HOME/.config}; tls=$cfg/hy-standins
+[ -f "$tls/smtp.crt" ] || { mkdir -p "$tls"; openssl req -x509 -newkey rsa:2048 -nodes -days 3650 -subj "/CN=hy stand-in mail server" -addext basicConstraints=critical,CA:FALSE \
+  -addext "subjectAltName=IP:127.0.0.1,IP:127.0.0.2,DNS:localhost,DNS:127.0.0.1,DNS:127.0.0.2" -keyout "$tls/smtp.key" -out "$tls/smtp.crt" 2>/dev/null; }
+mkdir -p "$cfg/.mono/new-certs/Trust" && cp "$tls/smtp.crt" "$cfg/.mono/new-certs/Trust/$(openssl x509 -subject_hash -noout -in "$tls/smtp.crt").0"
+start smtp python3 "$root/stubs/SmtpServer/smtp_server.py" "$HY_SERVER" 2525 "$data/mail" "$tls/smtp.crt" "$tls/smtp.key"
 start update python3 "$root/stubs/UpdateServer/update_server.py" "$HY_SERVER" 8830
 for i in $(seq 50); do (exec 3<>/dev/tcp/$HY_SERVER/8829) 2>/dev/null && break; sleep 0.2; done
 # The receipt printer: CUPS's PDF queue "PDF", the default printer (cups-pdf writes ~/PDF, its Out setting
