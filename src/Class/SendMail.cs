@@ -40,8 +40,8 @@ namespace 会员管理系统.Class
                 sc.Port = int.Parse(SetIni.ReadString("mail", "smtp_port", "25"));
                 NetworkCredential basicAuthenticationInfo = new NetworkCredential(mail, pass);
                 sc.Credentials = basicAuthenticationInfo;//指定登录服务器的用户名和密码  
-                sc.EnableSsl = true;//用 STARTTLS 加密连接, 用户名和密码不再明文发送
-                sc.Send(se);
+                sc.EnableSsl = true;//用 STARTTLS 加密连接, 保护用户名和密码
+                using (se) using (sc) sc.Send(se);
                 
             }
             catch(Exception ee)
