@@ -28,7 +28,7 @@ namespace 会员管理系统
                     return;
                 }
                 // Past the check above, this always appends the backslash.
-                @global.static_serverPath = aa.Substring(aa.Length - 1, 1) == "\\" ? aa : aa + "\\";
+                global.static_serverPath = aa.Substring(aa.Length - 1, 1) == "\\" ? aa : aa + "\\";
                 //账户登录
                 if (Bootstrap.Load(settings =>
                 {

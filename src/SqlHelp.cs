@@ -89,7 +89,7 @@ namespace 会员管理系统
             try
             {
                 combox.Items.Clear();
-                DataSet ds = @global.sqlhelp.query(sql);
+                DataSet ds = global.sqlhelp.query(sql);
                 if (first_item != "")
                     combox.Items.Add(first_item);
                 foreach (DataRow item in ds.Tables[0].Rows)
@@ -323,7 +323,7 @@ namespace 会员管理系统
                 sc.CommandText = "insert into sqllog (操作记录,操作结果,操作人) values (@message,@returnInfo,@userName)";
                 sc.Parameters.AddWithValue("@message", message ?? "");
                 sc.Parameters.AddWithValue("@returnInfo", returnInfo);
-                sc.Parameters.AddWithValue("@userName", @global.Static_UserName ?? "");
+                sc.Parameters.AddWithValue("@userName", global.Static_UserName ?? "");
                 sc.CommandType = CommandType.Text;
                 sc.Connection = connname;
                 int num = sc.ExecuteNonQuery();
@@ -343,7 +343,7 @@ namespace 会员管理系统
                 sc.CommandText = "insert into sqllog (操作记录,操作结果,操作人) values (@message,@returnInfo,@userName)";
                 sc.Parameters.AddWithValue("@message", message ?? "");
                 sc.Parameters.AddWithValue("@returnInfo", returnInfo);
-                sc.Parameters.AddWithValue("@userName", @global.Static_UserName ?? "");
+                sc.Parameters.AddWithValue("@userName", global.Static_UserName ?? "");
                 sc.CommandType = CommandType.Text;
                 sc.Connection = connname;
                 int num = sc.ExecuteNonQuery();

@@ -5,7 +5,7 @@ using 会员管理系统.Class;
 
 namespace 会员管理系统
 {
-    class @global
+    class global
     {
         /// <summary>
         /// Shows or hides a control's scroll bars. The iBar argument takes one of the SB_ values

@@ -9,7 +9,7 @@ namespace 会员管理系统.FormMain
     public partial class FrmSuoding : Formium
     {
         public FrmSuoding(FrmMain fm)
-            : base(@global.static_serverPath + "html\\suoding.html")
+            : base(global.static_serverPath + "html\\suoding.html")
         {
             InitializeComponent();
             this.fm = fm;
@@ -23,8 +23,8 @@ namespace 会员管理系统.FormMain
         {
             if (e.Frame.IsMain)
             {
-                this.ExecuteJavascript("username('" + @global.Static_UserName + "')");
-                DataSet ds = @global.sqlhelp.query("select * from t_set_login where 姓名 ='" + (@global.Static_UserName ?? "").Replace("'", "''") + "'", true, true);
+                this.ExecuteJavascript("username('" + global.Static_UserName + "')");
+                DataSet ds = global.sqlhelp.query("select * from t_set_login where 姓名 ='" + (global.Static_UserName ?? "").Replace("'", "''") + "'", true, true);
                 byte[] img=null;
                 foreach(DataRow row in ds.Tables[0].Rows)
                 {

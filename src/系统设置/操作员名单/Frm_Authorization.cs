@@ -136,13 +136,13 @@ namespace 会员管理系统.系统设置.操作员名单
 			this.label5.Text = lv.SubItems[7].Text;
 			// Only the "admin" login may save or toggle boxes. Other users see the current rights
 			// read-only.
-			this.metroButton1.Enabled = (@global.Static_UserName == "admin");
+			this.metroButton1.Enabled = (global.Static_UserName == "admin");
 			foreach (Control control in this.groupBox1.Controls)
 			{
 				if (control is CheckBox)
 				{
 					CheckBox checkBox = (CheckBox)control;
-					checkBox.Enabled = (@global.Static_UserName == "admin");
+					checkBox.Enabled = (global.Static_UserName == "admin");
 				}
 			}
 			// Permission values are read by position: the nth entry of the returned array belongs
@@ -246,7 +246,7 @@ namespace 会员管理系统.系统设置.操作员名单
                         // The permission name becomes the column name in the SQL, so every entry
                         // in string_permisson must be a column of t_set_login. Only the employee
                         // number has its quotes doubled.
-                        @global.sqlhelp.update("update  t_set_login set " + text + " = '" + text2 + "' where 员工号= '" + this.label3.Text.Replace("'", "''") + "'", true, "操作员权限设置", true);
+                        global.sqlhelp.update("update  t_set_login set " + text + " = '" + text2 + "' where 员工号= '" + this.label3.Text.Replace("'", "''") + "'", true, "操作员权限设置", true);
                     }
                 }
                 MetroMessageBox.Show(this, "设置成功,权限已经设置生效！");

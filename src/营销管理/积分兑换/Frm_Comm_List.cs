@@ -571,7 +571,7 @@ namespace 会员管理系统.营销管理.积分兑换
                     sqllist.Add("insert into t_set_product_outin (编号,名称,出库价格,出库数量,店名,分类,单位,操作人,备注,操作类型,会员卡号,销售单号,兑换消耗积分) values('" + SqlText(bianhao) + "','" + SqlText(listview2.Items[i].SubItems[1].Text) + "'," + listview2.Items[i].SubItems[6].Text + "," + listview2.Items[i].SubItems[2].Text + ",'" + SqlText(global.Static_DianPu) + "','" + SqlText(fenlei) + "','" + SqlText(danwei) + "','" + SqlText(global.Static_UserName) + "','积分兑换礼物','积分兑换礼物','" + SqlText(this.lab_kh.Text.ToString()) + "','" + sale_bill + "','"+ SqlText(listview2.Items[i].SubItems[5].Text) + "')");
                 }
 
-                @global.sqlhelp.openTrans(sqllist, "积分兑换礼物");
+                global.sqlhelp.openTrans(sqllist, "积分兑换礼物");
                 var url = string.Format("您好:{0}，您会员卡积分兑换成功,消耗积分{1},剩余积分{2}.{3}祝您生活愉快!【华思会员管理系统】", lab_xm.Text, lab_needJf.Text,jifeng.ToString(),global.Static_DianPu);
                 await HttpRequestHelper.HttpGetRequestAsync(url, this.lab_dh.Text, bool.Parse(global.static_message_jifen));
                 MetroMessageBox.Show(this, "礼品兑换成功！", "提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
