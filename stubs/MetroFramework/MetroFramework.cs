@@ -46,9 +46,6 @@ namespace MetroFramework.Forms
 
         public bool Resizable { get; set; } = true;
         public bool Movable { get; set; } = true;
-        public bool IsMovable { get; set; } = true;
-        public bool IsMovable1 { get; set; } = true;
-        public bool IsMovable2 { get; set; } = true;
 
         public MetroForm()
         {

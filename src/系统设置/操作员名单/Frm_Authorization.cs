@@ -149,19 +149,19 @@ namespace 会员管理系统.系统设置.操作员名单
 			// to the nth name in SetPerMission.string_permisson. Both sequences must stay in the
 			// same order, or boxes get another permission's value.
 			string[] perMission = SetPerMission.GetPerMission(int.Parse(lv.SubItems[0].Text));
-			int num = 0;
-            foreach (string str in SetPerMission.string_permisson)
+			int index = 0;
+            foreach (string name in SetPerMission.string_permisson)
             {
                 // Each permission name maps to a checkbox named "check_" plus that name. Renaming
                 // a checkbox silently drops it from both loading and saving.
-                Control control2 = this.FindControl("check_" + str, this.groupBox1);
-                if (control2 != null)
+                Control control = this.FindControl("check_" + name, this.groupBox1);
+                if (control != null)
                 {
-                    ((CheckBox)control2).Checked = (perMission[num] != "0");
+                    ((CheckBox)control).Checked = (perMission[index] != "0");
                 }
                 // The index advances even when no box matches a name, so a permission without a
                 // checkbox keeps the positions of the ones after it aligned.
-                num++;
+                index++;
             }
         }
 
@@ -236,17 +236,17 @@ namespace 会员管理系统.系统设置.操作员名单
             {
                 // Each permission is written by its own update. If one fails, the earlier ones
                 // stay saved and the loop stops at the exception.
-                foreach (string text in SetPerMission.string_permisson)
+                foreach (string name in SetPerMission.string_permisson)
                 {
-                    Control control = this.FindControl("check_" + text, this.groupBox1);
+                    Control control = this.FindControl("check_" + name, this.groupBox1);
                     if (control != null)
                     {
                         CheckBox checkBox = (CheckBox)control;
-                        string text2 = checkBox.Checked ? "1" : "0";
+                        string value = checkBox.Checked ? "1" : "0";
                         // The permission name becomes the column name in the SQL, so every entry
                         // in string_permisson must be a column of t_set_login. Only the employee
                         // number has its quotes doubled.
-                        global.sqlhelp.update("update  t_set_login set " + text + " = '" + text2 + "' where 员工号= '" + this.label3.Text.Replace("'", "''") + "'", true, "操作员权限设置", true);
+                        global.sqlhelp.update("update  t_set_login set " + name + " = '" + value + "' where 员工号= '" + this.label3.Text.Replace("'", "''") + "'", true, "操作员权限设置", true);
                     }
                 }
                 MetroMessageBox.Show(this, "设置成功,权限已经设置生效！");
@@ -1008,7 +1008,6 @@ namespace 会员管理系统.系统设置.操作员名单
 			base.Controls.Add(this.label5);base.Controls.Add(this.label6);base.Controls.Add(this.label3);
 			base.Controls.Add(this.label4);base.Controls.Add(this.label2);base.Controls.Add(this.label1);
 			base.Icon = (Icon)componentResourceManager.GetObject("$this.Icon");
-			base.IsMovable = false;base.IsMovable1 = false;base.IsMovable2 = false;
 			base.MaximizeBox = false;base.MinimizeBox = false;
 			this.Movable = false;
 			base.Name = "Frm_Authorization";
