@@ -56,7 +56,7 @@ namespace 会员管理系统
                 global.static_userid = Convert.ToInt32(row["id"]);
                 global.Static_UserName = row["姓名"].ToString();
                 global.Static_DianPu = row["归属店"].ToString();
-                global.ImageLogoArray1 = row["头像"] as byte[];
+                global.ImageLogoArray = row["头像"] as byte[];
                 global.sqlhelp.updateWithPar("update t_set_login set 上次登录时间=getdate() where id=@id", new[] { new SqlParameter("@id", global.static_userid) });
             }
             catch (Exception ex)

@@ -1645,9 +1645,9 @@ namespace 会员管理系统
         private void ChangeHeadImage()
         {
             //刷新首页台页面 传入更改后的头像
-            if (global.ImageLogoArray1 != null)
+            if (global.ImageLogoArray != null)
             {
-                string b = Convert.ToBase64String(global.ImageLogoArray1);//将Byte类型的数组转化为base64的string类型
+                string b = Convert.ToBase64String(global.ImageLogoArray);//将Byte类型的数组转化为base64的string类型
                 this.ExecuteJavascript("ImageHead('" + b + "')");
             }
         }

@@ -96,17 +96,17 @@ namespace 会员管理系统
         public static string product_danwei = "个,包,份,瓶,箱,盒,袋,斤,块,条,次,支,双,片,套,把,板,对,单粒,杯,件,筒,罐,只,提,粒,单片装,张,枚,台,组,排";
 
         public static string static_serverPath;
-        private static byte[] ImageLogoArray;
-        public static byte[] ImageLogoArray1
+        private static byte[] imageLogoArray;
+        public static byte[] ImageLogoArray
         {
-            get { return ImageLogoArray; }
+            get { return imageLogoArray; }
             set
             {
                 // This compares array references, so a new array with the same bytes still raises
                 // the event.
-                if (ImageLogoArray != value)
+                if (imageLogoArray != value)
                 {
-                    ImageLogoArray = value;
+                    imageLogoArray = value;
                     WhenMyValueChange();
                 }
             }
@@ -157,7 +157,7 @@ namespace 会员管理系统
         /// </summary>
         /// <param name="oText"></param>
         /// <returns></returns>
-        public static bool IsNumEric(string oText)
+        public static bool IsNumeric(string oText)
         {
             try
             {

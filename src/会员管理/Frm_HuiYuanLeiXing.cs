@@ -50,7 +50,7 @@ namespace 会员管理系统.会员管理
         private void Save(bool edit)
         {
             string name = txt_name.Text.Trim();
-            if (name == "" || !global.IsNumEric(txt_len.Text) || !global.IsNumEric(txt_zk.Text) || !global.IsNumEric(txt_jf.Text)) { Hy.Msg(this, "请填写类型名称，有效期长度、打折比例和积分比例须为数字"); return; }
+            if (name == "" || !global.IsNumeric(txt_len.Text) || !global.IsNumeric(txt_zk.Text) || !global.IsNumeric(txt_jf.Text)) { Hy.Msg(this, "请填写类型名称，有效期长度、打折比例和积分比例须为数字"); return; }
             if (edit && lv.SelectedItems.Count == 0) { Hy.Msg(this, "请先选择要修改的类型"); return; }
             Hy.Try(this, () =>
             {

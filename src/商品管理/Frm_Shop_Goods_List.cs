@@ -80,7 +80,7 @@ namespace 会员管理系统
         void Save(bool edit)
         {
             if (!Allowed(p => edit ? p.editpd : p.addpd)) return;
-            if (edit && lv.SelectedItems.Count == 0 || cols.Any(c => f[c].Enabled && (numeric.Contains(c) ? !global.IsNumEric(f[c].Text) : (c == "编号" || c == "名称") && f[c].Text.Trim() == "")))
+            if (edit && lv.SelectedItems.Count == 0 || cols.Any(c => f[c].Enabled && (numeric.Contains(c) ? !global.IsNumeric(f[c].Text) : (c == "编号" || c == "名称") && f[c].Text.Trim() == "")))
             {
                 MetroMessageBox.Show(this, edit && lv.SelectedItems.Count == 0 ? "请先选择商品！" : "请填写编号、名称，价格、积分和库存下限须为数字！");
                 return;

@@ -426,7 +426,7 @@ namespace 会员管理系统.营销管理.积分兑换
         private void gift_Number_TextChanged(object sender, EventArgs e)
         {
             if (listview2.FocusedItem != null)
-                if (global.IsNumEric(gift_Number.Text))
+                if (global.IsNumeric(gift_Number.Text))
                 {
                     listview2.FocusedItem.SubItems[2].Text = gift_Number.Text.ToString();
                     Edit_Item_BY(Edit_Item_From.sale_number);
