@@ -101,16 +101,16 @@ namespace 会员管理系统
                 this.RequireUIThread(() =>
                 {
                     this.Hide();
-                    FormMain.FrmSuoding qy = new FormMain.FrmSuoding(this);
-                    qy.ShowDialog();
-                    qy.Close();
+                    FormMain.FrmSuoding suodingFrm = new FormMain.FrmSuoding(this);
+                    suodingFrm.ShowDialog();
+                    suodingFrm.Close();
                     this.Enabled = true; // a form hidden during a modal dialog may come back disabled
 
                 });
             };
             
-            Chromium.WebBrowser.JSFunction usehelp = main.AddFunction("rili");//日历
-            usehelp.Execute += (func, args) =>
+            Chromium.WebBrowser.JSFunction rili = main.AddFunction("rili");//日历
+            rili.Execute += (func, args) =>
             {
                 this.RequireUIThread(() =>
                 {
@@ -784,7 +784,7 @@ namespace 会员管理系统
                                _filePath += @"\";
                            try
                            {
-                               global.sqlhelp.update("BACKUP DATABASE huiyuansoft_Data TO DISK = '" + SqlEscape(_filePath) + DateTime.Now.ToLongDateString().ToString() + DateTime.Now.Hour.ToString() + DateTime.Now.Minute.ToString() + DateTime.Now.Second.ToString() + "数据备份.bak" + "' ",
+                               global.sqlhelp.update("BACKUP DATABASE huiyuansoft_Data TO DISK = '" + SqlEscape(_filePath) + DateTime.Now.ToLongDateString() + DateTime.Now.Hour.ToString() + DateTime.Now.Minute.ToString() + DateTime.Now.Second.ToString() + "数据备份.bak" + "' ",
                                    true, "手动备份数据库文件到:" + _filePath, true);
                                MetroMessageBox.Show(this, "备份成功");
                            }
@@ -1498,8 +1498,8 @@ namespace 会员管理系统
 
                 DataSet ds = global.sqlhelp.query(query, true, true);
 
-                int _C = int.Parse(ds.Tables[0].Rows[0]["NumberOfOrders"].ToString());
-                this.ExecuteJavascript("senBirthdayNumber('" + _C + "')");
+                int count = int.Parse(ds.Tables[0].Rows[0]["NumberOfOrders"].ToString());
+                this.ExecuteJavascript("senBirthdayNumber('" + count + "')");
 
 
             }
@@ -1520,13 +1520,13 @@ namespace 会员管理系统
                     if (SqlHelp.conn.State != ConnectionState.Closed)
                         SqlHelp.conn.Close();
                 }
-                string sqsldhsj = "select * into #Temp from t_set_product_outin where 单位 !='次'";
+                string sql = "select * into #Temp from t_set_product_outin where 单位 !='次'";
                 try
                 {
-                    global.sqlhelp.update(sqsldhsj, false, "", false);
-                    sqsldhsj = "SELECT 店名,编号,SUM(入库数量) - SUM(出库数量) as 库存,identity(int,1,1) AS ID into #TempRes  from #Temp GROUP BY 编号, 店名 order by 库存 desc ";
+                    global.sqlhelp.update(sql, false, "", false);
+                    sql = "SELECT 店名,编号,SUM(入库数量) - SUM(出库数量) as 库存,identity(int,1,1) AS ID into #TempRes  from #Temp GROUP BY 编号, 店名 order by 库存 desc ";
 
-                    global.sqlhelp.update(sqsldhsj, false, "", false);
+                    global.sqlhelp.update(sql, false, "", false);
                     string query = @"select #TempRes.编号 from #TempRes where #TempRes.编号 in (select t_set_shop_list.编号 from t_set_shop_list) and 库存 < (select 库存下限  from t_set_shop_list where  t_set_shop_list.编号=#TempRes.编号)";
                     DataSet ds = global.sqlhelp.query(query, false, false);
                     this.ExecuteJavascript("sendinventoryNumber('" + ds.Tables[0].Rows.Count.ToString() + "')");
@@ -1691,7 +1691,7 @@ namespace 会员管理系统
         private void FrmMain_Load(object sender, EventArgs e)
         {
             var calendar = new System.Globalization.ChineseLunisolarCalendar();           
-            Int32 year = calendar.GetYear(DateTime.Now); ;           
+            Int32 year = calendar.GetYear(DateTime.Now);           
             Int32 day = calendar.GetDayOfMonth(DateTime.Now);
             Int32 month = calendar.GetMonth(DateTime.Now);
             Int32 leap = calendar.GetLeapMonth(year);
@@ -1765,7 +1765,7 @@ namespace 会员管理系统
                         if (_filePath.Substring(_filePath.Length - 1) != @"\")
                             _filePath += @"\";
 
-                        _filePath = _filePath + DateTime.Now.ToLongDateString().ToString() + DateTime.Now.Hour.ToString() + DateTime.Now.Minute.ToString() + DateTime.Now.Second.ToString() + "数据备份.bak";
+                        _filePath = _filePath + DateTime.Now.ToLongDateString() + DateTime.Now.Hour.ToString() + DateTime.Now.Minute.ToString() + DateTime.Now.Second.ToString() + "数据备份.bak";
                         isInBackUp = true;
                         try
                         {
