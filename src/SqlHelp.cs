@@ -126,7 +126,7 @@ namespace 会员管理系统
                 sc.CommandText = sql;
                 sc.CommandType = CommandType.Text;
                 sc.Connection = withNewConn ? localConn : conn;
-                int num = sc.ExecuteNonQuery();
+                sc.ExecuteNonQuery();
 
                 retMsg = "操作成功";
             }
@@ -187,8 +187,7 @@ namespace 会员管理系统
                 {
                     for (int i = 0; i < lst.Count; i++)
                     {
-                        string sql = lst[i].ToString();
-                        com.CommandText = sql;
+                        com.CommandText = lst[i];
                         com.ExecuteNonQuery();
                     }
                     localtran.Commit();
@@ -326,7 +325,7 @@ namespace 会员管理系统
                 sc.Parameters.AddWithValue("@userName", global.Static_UserName ?? "");
                 sc.CommandType = CommandType.Text;
                 sc.Connection = connname;
-                int num = sc.ExecuteNonQuery();
+                sc.ExecuteNonQuery();
             }
             catch(Exception ex) { throw ex; }
             
@@ -346,7 +345,7 @@ namespace 会员管理系统
                 sc.Parameters.AddWithValue("@userName", global.Static_UserName ?? "");
                 sc.CommandType = CommandType.Text;
                 sc.Connection = connname;
-                int num = sc.ExecuteNonQuery();
+                sc.ExecuteNonQuery();
                 if (connname.State == System.Data.ConnectionState.Open)
                 {
                     connname.Close();

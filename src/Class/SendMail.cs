@@ -31,7 +31,6 @@ namespace 会员管理系统.Class
                     disposition.ReadDate = File.GetLastAccessTime(SUpFile);
                     //添加一个附件
                     se.Attachments.Add(attachment);
-                    ContentType content = new ContentType();
                 }
                 se.IsBodyHtml = true;
                 se.Priority = MailPriority.Normal;

@@ -27,17 +27,16 @@ namespace 会员管理系统.Class
 
                 XDocument doc = XDocument.Load(u);
 
-                XElement file = doc.Root;
+                XElement root = doc.Root;
 
-                var vvv = file.Elements();
-                foreach (var customer in vvv)
+                foreach (var group in root.Elements())
                 {
-                    foreach (var product in customer.Elements())
+                    foreach (var file in group.Elements())
                     {
-                        if (product.Name == "File")
+                        if (file.Name == "File")
                         {
-                            if (product.Parent.Name == "Files")
-                                result += product.Attribute("Ver").Value;
+                            if (file.Parent.Name == "Files")
+                                result += file.Attribute("Ver").Value;
                         }
                     }
 
