@@ -13,10 +13,9 @@ namespace 会员管理系统
         {
             try
             {
-                byte[] array = new byte[2];
-                // The result of GetBytes replaces the two-byte array. A one-byte or empty result
-                // makes the array index throw, and the catch turns that into a space.
-                array = System.Text.Encoding.Default.GetBytes(c);
+                // A one-byte or empty result makes the array index throw, and the catch turns that
+                // into a space.
+                byte[] array = Encoding.Default.GetBytes(c);
                 // Bytes are joined high byte first. For example, bytes 176 and 161 give
                 // 176*256+161 = 45217.
                 int i = array[0] * 256 + array[1];
@@ -66,17 +65,16 @@ namespace 会员管理系统
         {
             string tempStr = "";
 
-            string tempStr1 = str;
-            for (int i = 0; i < tempStr1.Length; i++)
+            for (int i = 0; i < str.Length; i++)
             {
-                char tempString = tempStr1[i];
-                if (tempString >= (char)33 && tempString <= (char)126)//字母和符号原样保留 
+                char ch = str[i];
+                if (ch >= 33 && ch <= 126)//字母和符号原样保留 
                 {
-                    tempStr += tempString.ToString();
+                    tempStr += ch.ToString();
                 }
                 else//累加拼音声母
                 {
-                    tempStr += GetPYChar(tempString.ToString());
+                    tempStr += GetPYChar(ch.ToString());
                 }
             }
             return tempStr;
