@@ -19,16 +19,16 @@ namespace 会员管理系统
                 Application.EnableVisualStyles();
                 Application.SetCompatibleTextRenderingDefault(false);
                 //检测目录是不是在磁盘根目录下
-                string aa = Environment.CurrentDirectory;
+                string currentDir = Environment.CurrentDirectory;
                 // Only a drive root such as "C:\" ends in a backslash. Everywhere else the setting
                 // and INI paths rely on a directory without one.
-                if (aa.Substring(aa.Length - 1, 1) == "\\")
+                if (currentDir.Substring(currentDir.Length - 1, 1) == "\\")
                 {
                     MessageBox.Show("为了程序的稳定性,请不要把程序安装在磁盘根目录!您需要重新安装本程序。");
                     return;
                 }
                 // Past the check above, this always appends the backslash.
-                global.static_serverPath = aa.Substring(aa.Length - 1, 1) == "\\" ? aa : aa + "\\";
+                global.static_serverPath = currentDir.Substring(currentDir.Length - 1, 1) == "\\" ? currentDir : currentDir + "\\";
                 //账户登录
                 if (Bootstrap.Load(settings =>
                 {

@@ -53,9 +53,8 @@ namespace 会员管理系统.FormMain
                 this.RequireUIThread(() =>
                 {
 
-                    var str = args.Arguments.FirstOrDefault(p => p.IsString);         //获取第一个字符串参数
-                    string ss = args.Arguments[0].StringValue;
-                    if (ss == password)
+                    string pass = args.Arguments[0].StringValue;         //获取第一个参数
+                    if (pass == password)
                     {
                         this.Hide();
                         fm.Show();
