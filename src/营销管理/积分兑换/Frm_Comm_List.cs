@@ -74,7 +74,7 @@ namespace 会员管理系统.营销管理.积分兑换
                 DataSet ds = global.sqlhelp.query(str_Sql, true, true);
                 foreach (DataRow ds_row in ds.Tables[0].Rows)
                 {
-                    List<string> itme_a1 = new List<string>
+                    List<string> items = new List<string>
                     {
                         ds_row["ID"].ToString(),
                         ds_row["编号"].ToString(),
@@ -86,8 +86,7 @@ namespace 会员管理系统.营销管理.积分兑换
                         ds_row["零售价"].ToString(),
                         ds_row["允许打折"].ToString()
                     };
-                    string[] itme_b1 = itme_a1.ToArray();
-                    ListView_Cs.ListViewAddItems(listView1, itme_b1);
+                    ListView_Cs.ListViewAddItems(listView1, items.ToArray());
                 }
 
                 if (listView1.Items.Count > 0)
@@ -115,14 +114,13 @@ namespace 会员管理系统.营销管理.积分兑换
                     if (ds.Tables[0].Rows.Count == 0) return;
                     foreach (DataRow ds_row in ds.Tables[0].Rows)
                     {
-                        List<string> itme_a1 = new List<string>();
+                        List<string> items = new List<string>();
 
                         for (int i = 0; i <= 10; i++)
                         {
-                            itme_a1.Add(ds_row[i].ToString());
+                            items.Add(ds_row[i].ToString());
                         }
-                        string[] itme_b1 = itme_a1.ToArray();
-                        ListView_Cs.ListViewAddItems(listView1, itme_b1);
+                        ListView_Cs.ListViewAddItems(listView1, items.ToArray());
                     }
                     bianHao = ds.Tables[0].Rows[ds.Tables[0].Rows.Count - 1].ItemArray[1].ToString();
                     if (listView1.Items.Count > 0)
@@ -154,14 +152,13 @@ namespace 会员管理系统.营销管理.积分兑换
 
                     foreach (DataRow ds_row in ds.Tables[0].Rows)
                     {
-                        List<string> itme_a1 = new List<string>();
+                        List<string> items = new List<string>();
 
                         for (int i = 0; i <= 10; i++)
                         {
-                            itme_a1.Add(ds_row[i].ToString());
+                            items.Add(ds_row[i].ToString());
                         }
-                        string[] itme_b1 = itme_a1.ToArray();
-                        ListView_Cs.ListViewAddItems(listView1, itme_b1);
+                        ListView_Cs.ListViewAddItems(listView1, items.ToArray());
                     }
                     bianHao = ds.Tables[0].Rows[ds.Tables[0].Rows.Count - 1].ItemArray[1].ToString();
                     if (listView1.Items.Count > 0)
@@ -213,30 +210,28 @@ namespace 会员管理系统.营销管理.积分兑换
         int Cnum;
         private void listView1_DoubleClick(object sender, EventArgs e)
         {
-            foreach (ListViewItem itme1 in listview2.Items)
+            foreach (ListViewItem item in listview2.Items)
             {
-                if (itme1.SubItems[1].Text == listView1.FocusedItem.SubItems[2].Text.ToString())
+                if (item.SubItems[1].Text == listView1.FocusedItem.SubItems[2].Text)
                 {
-                    itme1.Selected = true;
+                    item.Selected = true;
                     listview2.Focus();
-                    itme1.Focused = true;
+                    item.Focused = true;
                     return;
                 }
             }
-            List<string> itme_a2 = new List<string>
+            List<string> items = new List<string>
             {
-                listView1.FocusedItem.SubItems[0].Text.ToString(),
-                listView1.FocusedItem.SubItems[2].Text.ToString(),
+                listView1.FocusedItem.SubItems[0].Text,
+                listView1.FocusedItem.SubItems[2].Text,
                 "1.00",
-                listView1.FocusedItem.SubItems[3].Text.ToString(),
-                listView1.FocusedItem.SubItems[5].Text.ToString(),
-                getGF(1, Convert.ToDouble(listView1.FocusedItem.SubItems[3].Text.ToString())),
+                listView1.FocusedItem.SubItems[3].Text,
+                listView1.FocusedItem.SubItems[5].Text,
+                getGF(1, Convert.ToDouble(listView1.FocusedItem.SubItems[3].Text)),
 
-                listView1.FocusedItem.SubItems[7].Text.ToString()
+                listView1.FocusedItem.SubItems[7].Text
             };
-
-            string[] itme_b2 = itme_a2.ToArray();
-            ListView_Cs.ListViewAddItems(listview2, itme_b2);
+            ListView_Cs.ListViewAddItems(listview2, items.ToArray());
             if (listview2.Items.Count > 0)
             {
                 listview2.Items[listview2.Items.Count - 1].Focused = true;
@@ -366,10 +361,10 @@ namespace 会员管理系统.营销管理.积分兑换
         {
             total_num.Text = "0.00";
             lab_needJf.Text = "0.00";
-            foreach (ListViewItem itme in listview2.Items)
+            foreach (ListViewItem item in listview2.Items)
             {
-                total_num.Text = (Convert.ToDouble(total_num.Text) + Convert.ToDouble(itme.SubItems[2].Text.ToString())).ToString("0.00");
-                lab_needJf.Text = (Convert.ToDouble(lab_needJf.Text) + Convert.ToDouble(itme.SubItems[5].Text.ToString())).ToString("0.00");
+                total_num.Text = (Convert.ToDouble(total_num.Text) + Convert.ToDouble(item.SubItems[2].Text)).ToString("0.00");
+                lab_needJf.Text = (Convert.ToDouble(lab_needJf.Text) + Convert.ToDouble(item.SubItems[5].Text)).ToString("0.00");
             }
 
         }
@@ -393,7 +388,7 @@ namespace 会员管理系统.营销管理.积分兑换
             {
 
 
-                listview2.FocusedItem.SubItems[2].Text = (1 + Convert.ToDouble(listview2.FocusedItem.SubItems[2].Text.ToString())).ToString("0.00");
+                listview2.FocusedItem.SubItems[2].Text = (1 + Convert.ToDouble(listview2.FocusedItem.SubItems[2].Text)).ToString("0.00");
 
                 gift_Number.Text = listview2.FocusedItem.SubItems[2].Text;
                 Edit_Item_BY(Edit_Item_From.sale_number);
@@ -414,7 +409,7 @@ namespace 会员管理系统.营销管理.积分兑换
         {
             if (listview2.FocusedItem != null && Convert.ToDouble(listview2.FocusedItem.SubItems[2].Text) > 1)
             {
-                listview2.FocusedItem.SubItems[2].Text = (Convert.ToDouble(listview2.FocusedItem.SubItems[2].Text.ToString()) - 1).ToString("0.00");
+                listview2.FocusedItem.SubItems[2].Text = (Convert.ToDouble(listview2.FocusedItem.SubItems[2].Text) - 1).ToString("0.00");
                 if (Convert.ToDouble(listview2.FocusedItem.SubItems[2].Text) < 0) listview2.FocusedItem.SubItems[2].Text = "0.00";
 
                 gift_Number.Text = listview2.FocusedItem.SubItems[2].Text;
@@ -428,7 +423,7 @@ namespace 会员管理系统.营销管理.积分兑换
             if (listview2.FocusedItem != null)
                 if (global.IsNumeric(gift_Number.Text))
                 {
-                    listview2.FocusedItem.SubItems[2].Text = gift_Number.Text.ToString();
+                    listview2.FocusedItem.SubItems[2].Text = gift_Number.Text;
                     Edit_Item_BY(Edit_Item_From.sale_number);
                 }
                 else
@@ -547,9 +542,9 @@ namespace 会员管理系统.营销管理.积分兑换
                     }
                 }
 
-                if (jifeng >= Convert.ToDouble(lab_needJf.Text.ToString()))
+                if (jifeng >= Convert.ToDouble(lab_needJf.Text))
                 {
-                    jifeng -= double.Parse(lab_needJf.Text.ToString());
+                    jifeng -= double.Parse(lab_needJf.Text);
                 }
                 else
                 {
@@ -568,7 +563,7 @@ namespace 会员管理系统.营销管理.积分兑换
                     string  fenlei = ds1.Tables[0].Rows[0].ItemArray[1].ToString();
                     string  bianhao = ds1.Tables[0].Rows[0]["编号"].ToString();
                     if (listview2.Items[i].SubItems[2].Text == "0") { MetroMessageBox.Show(this, "礼品数不能为0", "提示", MessageBoxButtons.OK, MessageBoxIcon.Error); return; } 
-                    sqllist.Add("insert into t_set_product_outin (编号,名称,出库价格,出库数量,店名,分类,单位,操作人,备注,操作类型,会员卡号,销售单号,兑换消耗积分) values('" + SqlText(bianhao) + "','" + SqlText(listview2.Items[i].SubItems[1].Text) + "'," + listview2.Items[i].SubItems[6].Text + "," + listview2.Items[i].SubItems[2].Text + ",'" + SqlText(global.Static_DianPu) + "','" + SqlText(fenlei) + "','" + SqlText(danwei) + "','" + SqlText(global.Static_UserName) + "','积分兑换礼物','积分兑换礼物','" + SqlText(this.lab_kh.Text.ToString()) + "','" + sale_bill + "','"+ SqlText(listview2.Items[i].SubItems[5].Text) + "')");
+                    sqllist.Add("insert into t_set_product_outin (编号,名称,出库价格,出库数量,店名,分类,单位,操作人,备注,操作类型,会员卡号,销售单号,兑换消耗积分) values('" + SqlText(bianhao) + "','" + SqlText(listview2.Items[i].SubItems[1].Text) + "'," + listview2.Items[i].SubItems[6].Text + "," + listview2.Items[i].SubItems[2].Text + ",'" + SqlText(global.Static_DianPu) + "','" + SqlText(fenlei) + "','" + SqlText(danwei) + "','" + SqlText(global.Static_UserName) + "','积分兑换礼物','积分兑换礼物','" + SqlText(this.lab_kh.Text) + "','" + sale_bill + "','"+ SqlText(listview2.Items[i].SubItems[5].Text) + "')");
                 }
 
                 global.sqlhelp.openTrans(sqllist, "积分兑换礼物");
@@ -633,7 +628,7 @@ namespace 会员管理系统.营销管理.积分兑换
 
                     foreach (DataRow ds_row in ds.Tables[0].Rows)
                     {
-                        List<string> itme_a1 = new List<string>
+                        List<string> items = new List<string>
                         {
                             ds_row["id"].ToString(),
                             ds_row["卡号"].ToString(),
@@ -642,8 +637,7 @@ namespace 会员管理系统.营销管理.积分兑换
                             ds_row["性别"].ToString(),
                             ds_row["剩余金额"].ToString()
                         };
-                        string[] itme_b1 = itme_a1.ToArray();
-                        ListView_Cs.ListViewAddItems(ListViewHuiYuan, itme_b1);
+                        ListView_Cs.ListViewAddItems(ListViewHuiYuan, items.ToArray());
                     }
 
 
