@@ -851,8 +851,8 @@ namespace 会员管理系统
                             else
                             {
                                 string _pass = f.getPassword();
-                                DataSet data = global.sqlhelp.queryWithPar("select * from t_set_login where 姓名=@name and 密码=@pass", new SqlParameter("@name", global.Static_UserName), new SqlParameter("@pass", _pass));
-                                if (data.Tables[0].Rows.Count <= 0)
+                                DataTable data = Trade.Query("select * from t_set_login where 姓名=@p0 and 密码=@p1", global.Static_UserName, _pass);
+                                if (data.Rows.Count <= 0)
                                 {
                                     MetroFramework.MetroMessageBox.Show(this, "密码错误", "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                                     return;
@@ -1045,8 +1045,8 @@ namespace 会员管理系统
                         string _pass = f.getPassword();
                         try
                         {
-                            DataSet data = global.sqlhelp.queryWithPar("select * from t_set_login where 姓名=@name and 密码=@pass", new SqlParameter("@name", global.Static_UserName), new SqlParameter("@pass", _pass));
-                            if (data.Tables[0].Rows.Count <= 0)
+                            DataTable data = Trade.Query("select * from t_set_login where 姓名=@p0 and 密码=@p1", global.Static_UserName, _pass);
+                            if (data.Rows.Count <= 0)
                             {
                                 MetroFramework.MetroMessageBox.Show(this, "密码错误", "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                                 return;
@@ -1068,13 +1068,13 @@ namespace 会员管理系统
                                             try
                                             {
                                                 string _order = "jfql" + DateTime.Now.ToString("yyyyMMddHHmmssffff");
-                                                sqllis.Add(new KeyValuePair<string, SqlParameter[]>("insert into t_pos_outin (userid,shopname,usertype,cardNo,c_name,c_ka_type,c_change_type,c_beizhu,n_pay_cash,n_pay_card,n_pay_bank,n_pay_wx,n_pay_zfb,n_pay_qt,n_pay_should,n_pay_shiji,n_sale_bill,jifeng) values("
-                                                    + "@id,@dian,@user,@ka,@name,@type,'"
+                                                sqllis.Add(Trade.Cmd("insert into t_pos_outin (userid,shopname,usertype,cardNo,c_name,c_ka_type,c_change_type,c_beizhu,n_pay_cash,n_pay_card,n_pay_bank,n_pay_wx,n_pay_zfb,n_pay_qt,n_pay_should,n_pay_shiji,n_sale_bill,jifeng) values("
+                                                    + "@p0,@p1,@p2,@p3,@p4,@p5,'"
                                                     + "积分清零" + "','" + "积分批量清零操作" + "','0.00','0.00','0.00','0.00','0.00','0.00','0.00','0.00',"
-                                                    + "@order,@jifeng)", new[] { new SqlParameter("@id", _hy_id), new SqlParameter("@dian", item["店名"].ToString()), new SqlParameter("@user", global.Static_UserName), new SqlParameter("@ka", item["卡号"].ToString()),
-                                                    new SqlParameter("@name", item["姓名"].ToString()), new SqlParameter("@type", item["会员类型"].ToString()), new SqlParameter("@order", _order), new SqlParameter("@jifeng", "-" + item["积分余额"]) }));
+                                                    + "@p6,@p7)", _hy_id, item["店名"].ToString(), global.Static_UserName, item["卡号"].ToString(),
+                                                    item["姓名"].ToString(), item["会员类型"].ToString(), _order, "-" + item["积分余额"]));
 
-                                                sqllis.Add(new KeyValuePair<string, SqlParameter[]>("update t_set_kaika set 积分余额=0 where id = " + _hy_id, new SqlParameter[0]));
+                                                sqllis.Add(Trade.Cmd("update t_set_kaika set 积分余额=0 where id = " + _hy_id));
                                                 global.sqlhelp.openTransWithPar(sqllis, "修改ID为:" + _hy_id + "的积分余额为0");
                                             }
                                             catch (Exception ex)
